@@ -1,0 +1,143 @@
+using UnityEngine;
+
+/// <summary>
+/// An end-of-fight handler for challenges launched from an adventure. It switches between the
+/// adventure camera and the challenge camera, and can swap the music for the fight.
+/// </summary>
+public class DefaultAdventureChallengeScript : ChallengeScript
+{
+    public GameObject WinOverlay;
+    public GameObject GameOverOverlay;
+    private ChallengeOutcome outcome;
+    public string FadeToSong; 
+    private string oldSong;
+
+    public override void ChallengeFinished(ChallengeOutcome outcome)
+    {
+        this.outcome = outcome;
+        base.ChallengeFinished(outcome);
+        
+        // oldSong is set only when FadeToSong was non-empty at start. Otherwise it is still null
+        // here, which also passes this check.
+        if (oldSong != string.Empty)
+        {
+            InstancedMonoBehaviour<SoundManager>.Instance.GetManager("MUSIC").FadeToClip(oldSong, SoundManager.MUSIC_VOLUME);
+        }
+        
+        
+        // A loss skips XP and item removal. The restart button only hides the overlay and shows
+        // the adventure camera again; it does not restart the challenge.
+        if (outcome == ChallengeOutcome.PLAYER_LOSS)
+        {
+            GameOverOverlay.FadeIn(() =>
+            {
+                Challenge.SetCameraEnabled(false);
+                InstancedMonoBehaviour<ComicCamera>.Instance.DisplayRestartButton(() =>
+                {
+                    GameOverOverlay.FadeOut();
+                    InstancedMonoBehaviour<ComicCamera>.Instance.HideRestartButton();
+                    Challenge.StartedFromAdventure.Camera.gameObject.SetActive(true);
+                });
+            });
+            return;
+        }
+
+        InstancedMonoBehaviour<PlayerInventory>.Instance.RemoveUsedEquippedItems();
+        // Each entity whose name matches a team character gets a flat 18 XP, on top of
+        // ExperienceReward.
+        foreach (var entity in GetChallenge<CombatChallenge>().Entities)
+        {
+            var character = InstancedMonoBehaviour<PlayerTeam>.Instance.GetCharacter(entity.Name);
+            if (character != null)
+            {
+                character.CurrentXp += 18;
+            }
+        }
+        // The overlays come after the XP screen, through the callback.
+        InstancedMonoBehaviour<ChallengeSuccessHandler>.Instance.GiveExperience(Challenge.ExperienceReward, PostFinishScreen);
+    }
+
+    private void PostFinishScreen()
+    {
+        switch (outcome)
+        {
+            case ChallengeOutcome.PLAYER_WIN:
+                InstancedMonoBehaviour<MenuAnimationControl>.Instance.CanBeOpened = true;
+                GetChallenge<CombatChallenge>().SaveCharacterStats();
+                WinOverlay.FadeIn(() =>
+                {
+                    Challenge.SetCameraEnabled(false);
+                    Challenge.StartedFromAdventure.Camera.gameObject.SetActive(true);
+                    WinOverlay.FadeOut();
+                });
+                break;
+            case ChallengeOutcome.PLAYER_LOSS:
+                break;
+            case ChallengeOutcome.PLAYER_FLEE:
+                InstancedMonoBehaviour<MenuAnimationControl>.Instance.CanBeOpened = true;
+                GetChallenge<CombatChallenge>().SaveCharacterStats();
+                WinOverlay.FadeIn(() =>
+                {
+                    Challenge.SetCameraEnabled(false);  
+                    Challenge.StartedFromAdventure.Camera.gameObject.SetActive(true);
+                    WinOverlay.FadeOut();
+                });
+                break;
+            default:
+                break;
+        }
+    }
+
+    private void HandlePlayerLoss()
+    {
+        InstancedMonoBehaviour<ComicCamera>.Instance.DisplayRestartButton(HandleRestart);
+    }
+
+  
+
+    private void HandleRestart()
+    {
+        Debug.Log("Restart!");
+        InstancedMonoBehaviour<ComicCamera>.Instance.HideRestartButton();
+        Challenge.StartChallenge(true, null, true);
+        GameOverOverlay.FadeOut();
+    }
+
+    /// <summary>
+    /// Movement is locked and the menu disabled on every start, restarts included. The adventure
+    /// camera is switched off while the challenge camera renders.
+    /// </summary>
+    public override void ChallengeStarted(bool isRestart)
+    {
+        base.ChallengeStarted(isRestart);
+        
+ 
+        InstancedMonoBehaviour<NewComicInputHandler>.Instance.LockMovement();
+        Challenge.InputEnabled = true;
+        //Disable menu
+        InstancedMonoBehaviour<MenuAnimationControl>.Instance.CanBeOpened = false;
+
+        if (FadeToSong != string.Empty)
+        {
+            // Keeps the current clip name so ChallengeFinished can fade back to it. This assumes a
+            // clip is playing on the active music source.
+            oldSong = InstancedMonoBehaviour<SoundManager>.Instance.GetManager("MUSIC").ActiveSource.clip.name;
+            InstancedMonoBehaviour<SoundManager>.Instance.GetManager("MUSIC").FadeToClip(FadeToSong, SoundManager.MUSIC_VOLUME);
+        }
+        
+        Challenge.SetCameraEnabled(true);
+        Challenge.StartedFromAdventure.Camera.gameObject.SetActive(false);
+
+    }
+
+    private void ShowRestartButton()
+    {
+        Challenge.SetCameraEnabled(false);
+        InstancedMonoBehaviour<ComicCamera>.Instance.DisplayRestartButton(() =>
+        {
+            GameOverOverlay.FadeOut();
+            InstancedMonoBehaviour<ComicCamera>.Instance.HideRestartButton();
+            Challenge.StartedFromAdventure.Camera.gameObject.SetActive(true);
+        });
+    }
+}

@@ -1,0 +1,4 @@
+/// <summary>
+/// Receives the TriggerBase that was clicked as its single argument.
+/// </summary>
+public delegate void EventTriggerClicked(TriggerBase tb);

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds no behaviour to IpadChallengeGUI.
+/// </summary>
+class IpadChallengeGUIInitialSlime : IpadChallengeGUI {
+}

@@ -1,0 +1,45 @@
+using System.Collections;
+using UnityEngine;
+
+public class ShieldAbility : Ability {
+
+	public GameObject ShieldParticle;
+
+    protected override IEnumerator CastChain(AbilityContext context) {
+        CombatChallengeEntity caster = context.Caster;
+        CombatChallengeEntity target = context.GetTarget(0);
+
+        caster.Animation.Play("SpellBurst");
+        caster.PlayIdleAnimation();
+
+        yield return new WaitForSeconds(1.0f);
+
+        bool appliedNew = false;
+
+        // Particles are attached only for a new buff. A refresh keeps the buff's existing particle
+        // object.
+        var buff = BaseBuff.ApplyBuff<TlobShieldBuff>(target, caster, out appliedNew);
+
+        if (appliedNew)
+        {
+            // This passes the quaternion's y component, not an angle in degrees, to Euler.
+            Quaternion rot = Quaternion.Euler(0, target.transform.rotation.y, 0);
+
+            var shieldObj = (GameObject)Instantiate(ShieldParticle, target.transform.position, rot);
+            buff.ShieldParticle = shieldObj;
+        }
+
+        yield return new WaitForSeconds(2.0f);
+
+        Finish(context);
+        
+		yield return null;
+	}
+
+    /// <summary>
+    /// Any living entity can be shielded, the caster included.
+    /// </summary>
+    public override bool ValidateTarget(AbilityContext context, CombatChallengeEntity target) {
+        return target.IsAlive;
+	}
+}

@@ -1,0 +1,30 @@
+using UnityEngine;
+
+/// <summary>
+/// Heals the entity named "Nate" when it is alive and at or below HealPercentage (default 0.6)
+/// health. Otherwise it ends the turn.
+/// </summary>
+public class TlobAI : CombatChallengeAI
+{
+    public float HealPercentage = .6f;
+
+    public override void DoTurn()
+    {
+        var tlob = Challenge.GetEntity("Nate");
+
+        // CombatStats is used without a null check here.
+        if (tlob.IsAlive && tlob.CombatStats.HealthPercentage <= HealPercentage)
+        {
+            var heal = InstancedMonoBehaviour<AbilityData>.Instance.GetAbility("TLOB_HEAL");
+            var healContext = heal.GetContext(Owner);
+            healContext.AddTarget(tlob);
+            Challenge.ExecuteContext(healContext);
+        }
+        else
+        {
+            Owner.EndTurn();
+        }
+
+        base.DoTurn();
+    }
+}
