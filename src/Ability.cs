@@ -52,7 +52,7 @@ public class AbilityContext {
 	/// The ability is looked up by SpellId at execution time, so changing SpellId after GetContext
 	/// changes which ability runs.
 	/// </summary>
-	public void Execute(Action<AbilityContext> onFinished) {
+	public void Execute(Action<AbilityContext> onFinished = null) {
 		Ability a = AbilityData.Instance.GetAbility(SpellId);
 		a.Cast(this, onFinished);
 	}

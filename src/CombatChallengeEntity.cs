@@ -189,7 +189,7 @@ public class CombatChallengeEntity : MonoBehaviour {
         Animation.CrossFade("Death", 0.1f, PlayMode.StopAll);
     }
 
-    public void PlayIdleAnimation(bool queue, float crossfadeTime = 0) {
+    public void PlayIdleAnimation(bool queue = true, float crossfadeTime = 0) {
         string animName = (IsDefending) ? "DefensiveStance" : "Idle";
         if (crossfadeTime > 0) {
             if (queue) {

@@ -35,9 +35,16 @@ public class ComicControlButton : MonoBehaviour {
 	}
 	void OnClick()
 	{
-		
+		NewComicInputHandler handler = InputHandler.GetComponent<NewComicInputHandler>();
+		if(Disabled || handler.IsMovementLocked)
+			return;
+		if(Type == ControlType.FORWARD)
+			handler.MoveToNext();
+		else
+			handler.MoveToPrevious();
 	}
 	public void EnableDisable(bool enable)
 	{
+		gameObject.SetActive(enable);
 	}
 }

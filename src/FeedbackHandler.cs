@@ -7,6 +7,8 @@ using System.Collections.Generic;
 /// Sends survey answers as one GET query string; there is no retry.
 /// </summary>
 public class FeedbackHandler {
+
+	static public string Address = "http://survey.example/pages/survey.php";
 	
 	static public void SendFeedback(string rating, string tablet, string phone, string desktop, string steam, string price, string comment){
 		Debug.Log("Sending feedback data");
@@ -19,7 +21,7 @@ public class FeedbackHandler {
 	static IEnumerator SendFeedbackToServer(string rating, string tablet, string phone, string desktop, string steam, string price, string comment){
         // Every field begins with "&", so the query begins "?&rating=..."; the server must accept
         // an empty first pair.
-        string url = "http://survey.example/pages/survey.php?" +
+        string url = Address + "?" +
         	AddData("rating", rating) +
         	AddData("tablet", tablet) +
         	AddData("phone", phone) +

@@ -34,7 +34,7 @@ public class IpadChallengeGUI : ChallengeGUI {
         ButtonManager.ChallengeEnded();
     }
 
-    public void DamageText(string text, CombatChallengeEntity target, Color color, float size) {
+    public void DamageText(string text, CombatChallengeEntity target, Color color, float size = 1) {
         // Converts the target's viewport point (0..1 on each axis) to -1..1 centred on the screen;
         // for example 0.75 becomes 0.5. Z is dropped so the number sits on the GUI plane.
         Vector3 point = Challenge.ViewportCamera.WorldToViewportPoint(target.transform.position);

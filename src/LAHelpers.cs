@@ -5,7 +5,12 @@ using System;
 public static class LAHelpers 
 {
 
-    public static void ExecuteIn(float d,Action action,MonoBehaviour from=null)
+    public static void ExecuteIn(this MonoBehaviour from,float d,Action action)
+    {
+        ExecuteIn(d, action, from);
+    }
+
+    public static void ExecuteIn(this float d,Action action,MonoBehaviour from=null)
     {
         if (from != null)
         {

@@ -66,7 +66,7 @@ public class NewComicInputHandler : InstancedMonoBehaviour<NewComicInputHandler>
 		IsMoving = true;
 		
 		EventMessageSystem.
-			MessageEvent.
+			MessageEventEventCustomEvent.
 			Send("Comic:MovingFromWaypoint", CurrentWaypoint);
 		
 		// The coroutine gets the next waypoint as an argument, so changing CurrentWaypoint right
@@ -91,7 +91,7 @@ public class NewComicInputHandler : InstancedMonoBehaviour<NewComicInputHandler>
 		IsMoving = true;
 		
 		EventMessageSystem.
-			MessageEvent.
+			MessageEventEventCustomEvent.
 			Send("Comic:MovingFromWaypoint", CurrentWaypoint);
 		
 		StartCoroutine(MoveToPoint(CurrentWaypoint.Next, CurrentWaypoint.MovementCurve, OnFinishedMoving));
@@ -131,7 +131,7 @@ public class NewComicInputHandler : InstancedMonoBehaviour<NewComicInputHandler>
 			IsMoving = true;
 			
 			EventMessageSystem.
-				MessageEvent.
+				MessageEventEventCustomEvent.
 				Send("Comic:MovingBackFromWaypoint", CurrentWaypoint);
 			
 			StartCoroutine(MoveToPreviousPoint(point, point.MovementCurve, OnFinishedMoving));
@@ -185,7 +185,7 @@ public class NewComicInputHandler : InstancedMonoBehaviour<NewComicInputHandler>
 			if(time >= curve[curve.length - 1].time) {
 				
 				EventMessageSystem.
-					MessageEvent.
+					MessageEventEventCustomEvent.
 					Send("Comic:ArrivedAtWaypoint", point);
 				
 				break;
@@ -235,7 +235,7 @@ public class NewComicInputHandler : InstancedMonoBehaviour<NewComicInputHandler>
 		IsMoving = true;
 		
 		EventMessageSystem.
-			MessageEvent.
+			MessageEventEventCustomEvent.
 				Send("Comic:MovingFromWaypoint", CurrentWaypoint);
 		
 		StartCoroutine(MoveToPoint(point, 4.0f));
@@ -294,7 +294,7 @@ public class NewComicInputHandler : InstancedMonoBehaviour<NewComicInputHandler>
 			{
 				
 				EventMessageSystem.
-					MessageEvent.
+					MessageEventEventCustomEvent.
 						Send("Comic:ArrivedAtWaypoint", point);
 				
 				break;
@@ -332,7 +332,7 @@ public class NewComicInputHandler : InstancedMonoBehaviour<NewComicInputHandler>
 			if(time >= curve[curve.length - 1].time) {
 				
 				EventMessageSystem.
-					MessageEvent.
+					MessageEventEventCustomEvent.
 						Send("Comic:ArrivedAtWaypoint", point);
 				
 				break;

@@ -175,9 +175,9 @@ public class NewPageSwipe : MonoBehaviour
 				}
 			}
 		}
-		// Clamp runs before WaypointCheck, so it uses the previous frame's WaypointClamp.
-		Clamp ();
+		// WaypointCheck runs first, so Clamp uses the waypoint reached by a move started elsewhere.
 		WaypointCheck();
+		Clamp ();
 	}
 	public void WaypointCheck()
 	{

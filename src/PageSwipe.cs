@@ -189,6 +189,7 @@ public class PageSwipe : MonoBehaviour
 	
 	public void PageBackward()
 	{
+		InstancedMonoBehaviour<NewComicInputHandler>.Instance.MoveToPrevious();
 	}
 	
 	public void PageLeft()

@@ -411,7 +411,7 @@ public class TutorialScript : MonoBehaviour
 			
 			// On a loss nothing is disabled and onFinished is not called, so the trigger remains
 			// and the fight can be retried.
-			if (y == ChallengeOutcome.WON) {
+			if (y == ChallengeOutcome.PLAYER_WIN) {
 				foreach (string obj in objectsToDisableOnFinished) {
 					GameObject go = GameObject.Find(obj);
 					// Find only sees active objects; a path already disabled is skipped.
