@@ -72,8 +72,8 @@ static class SceneAdventures
 		var cam = SceneKit.Cam("Camera", room, 0, 0, 0);
 		var explore = SceneKit.Add<ExplorationCamera>(cam.gameObject);
 		explore.PanSpeed = 1;
-		explore.LimitX = 2;
-		explore.LimitY = 1;
+		explore.LimitX = 3;
+		explore.LimitY = 2;
 		locks[i] = SceneKit.Add<CameraLock>(cam.gameObject);
 		SceneKit.Add<Adventure>(room).Camera = cam;
 		return room;

@@ -23,8 +23,10 @@ static class SceneComic
 
 	static readonly Dictionary<string, ComicWaypoint> wp = new Dictionary<string, ComicWaypoint>();
 	static GameObject[] pageObjects;
-	static GameObject handlerGo, camGo, ui, indexButton, tutorialGo, tutorialCircles;
-	static TutorialScript tutorial;
+	static GameObject handlerGo, camGo, ui, indexButton, tutorialGo, tutorialCircles, fightBubble, avoidBubble;
+	static UIStarLabel[][] tutorialStats;
+	static UILabel[] hitpoints = new UILabel[2];
+	static UILabel finText;
 
 	public static void Build()
 	{
@@ -236,10 +238,10 @@ static class SceneComic
 
 	static void PageContents()
 	{
-		Bubble(1, "Bubble", "Page1_1", 4, "Nate! Wake up, we're late!");
-		Bubble(3, "Bubble", "Page3_1", 4, "What was [FF0000]that[-] noise?");
-		Bubble(7, "Bubble", "Page7_2", -2, "Tlob, stay behind me.");
-		Bubble(9, "Bubble", "Page9_1", 4, "More slimes? Really?");
+		Bubble(pageObjects[1], 2, 4, "Nate! Wake up, we're late!", wp["Page1_1"]);
+		Bubble(pageObjects[3], 2, 4, "What was [FF0000]that[-] noise?", wp["Page3_1"]);
+		Bubble(pageObjects[7], 2, -2, "Tlob, stay behind me.", wp["Page7_2"]);
+		Bubble(pageObjects[9], 2, 4, "More slimes? Really?", wp["Page9_1"]);
 
 		var boom = SceneKit.Go("Boom", pageObjects[4], 2, 2, -0.1f);
 		SceneKit.Clips(boom, 0.5f, "BoomShake");
@@ -273,10 +275,6 @@ static class SceneComic
 		finText.alpha = 0;
 	}
 
-	static UIStarLabel[][] tutorialStats;
-	static UILabel finText;
-	static UILabel[] hitpoints = new UILabel[2];
-
 	static UIStarLabel[] Stats(string name, float x)
 	{
 		var card = SceneKit.Go(name, pageObjects[2], x, 4, -0.1f);
@@ -293,15 +291,15 @@ static class SceneComic
 		return labels;
 	}
 
-	static SpeechBubbleScript Bubble(int page, string name, string at, float y, string text)
+	static SpeechBubbleScript Bubble(GameObject parent, float x, float y, string text, ComicWaypoint at)
 	{
-		var go = SceneKit.Go(name, pageObjects[page], 2, y, -0.1f);
+		var go = SceneKit.Go("Bubble", parent, x, y, -0.1f);
 		SceneKit.Add<AudioSource>(go);
 		SceneKit.Clips(go, 0.5f, "SpeechBubbleFade");
 		SceneKit.Add<UIPanel>(go).enabled = false;
 		SceneKit.Sprite("Balloon", go, "speech_bubble");
 		var b = SceneKit.Add<SpeechBubbleScript>(go);
-		b.SpeechBubbleWaypoint = wp[at];
+		b.SpeechBubbleWaypoint = at;
 		b.TextLabel = SceneKit.Label("Text", go, text);
 		b.EmptyTextLabel = SceneKit.Label("Empty", go);
 		b.DelayPerCharacters = 0.03f;
@@ -315,8 +313,6 @@ static class SceneComic
 		r.material = new Material();
 		r.material.color = new Color(1, 1, 1, 0);
 	}
-
-	static GameObject fightBubble, avoidBubble;
 
 	// Page 8's question: Fight or Avoid, each answer's panel fading in with its bubble.
 	static void Question()
@@ -334,22 +330,8 @@ static class SceneComic
 		Faded(fight);
 		var avoid = SceneKit.Go("Avoid Panel", question, 3, -3, 0);
 		Faded(avoid);
-		fightBubble = Answer(fight, "Bring it on, slime!");
-		avoidBubble = Answer(avoid, "Let's sneak past it...");
-	}
-
-	static GameObject Answer(GameObject panel, string text)
-	{
-		var go = SceneKit.Go("Bubble", panel, 0, 1, 0);
-		SceneKit.Add<AudioSource>(go);
-		SceneKit.Clips(go, 0.5f, "SpeechBubbleFade");
-		SceneKit.Add<UIPanel>(go).enabled = false;
-		var b = SceneKit.Add<SpeechBubbleScript>(go);
-		b.TextLabel = SceneKit.Label("Text", go, text);
-		b.EmptyTextLabel = SceneKit.Label("Empty", go);
-		b.DelayPerCharacters = 0.03f;
-		b.speed = 0.2f;
-		return go;
+		fightBubble = Bubble(fight, 0, 1, "Bring it on, slime!", null).gameObject;
+		avoidBubble = Bubble(avoid, 0, 1, "Let's sneak past it...", null).gameObject;
 	}
 
 	// Each group plays through its own source and crossfades through a second one.
@@ -376,7 +358,7 @@ static class SceneComic
 		handlerGo.GetComponent<ComicInputHandler>().Adventure01Camera = SceneKit.Get("Adventure01_Cave_Mid/Camera");
 		SceneKit.Add<TapCircleCreator>(tutorialCircles).circlePrefab = SceneFights.TapCircle;
 
-		tutorial = SceneKit.Add<TutorialScript>(tutorialGo);
+		var tutorial = SceneKit.Add<TutorialScript>(tutorialGo);
 		tutorial.FightBubble = fightBubble;
 		tutorial.AvoidBubble = avoidBubble;
 		tutorial.FinPanel = SceneKit.Get("Page_13/FinPanel");

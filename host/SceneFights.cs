@@ -33,12 +33,12 @@ static class SceneFights
 		var nate = SceneKit.Get("Nate01");
 		var tlob = SceneKit.Get("Tlob01");
 		nate.transform.localPosition = new Vector3(-9, 0, 0);
-		tlob.transform.localPosition = new Vector3(-10, 0, 1.5f);
+		tlob.transform.localPosition = new Vector3(-8, 0, 2.25f);
 		tlob.GetComponent<CombatChallengeEntity>().AI = SceneKit.Add<TlobAI>(tlob);
 		var dual = SceneKit.Add<ChallengeScript_RunDualSlime>(c.gameObject);
 		Overlays(dual);
-		dual.NatePath01 = SceneKit.Go("NatePath01", c.gameObject, -2, 0, 0).transform;
-		dual.TlobPath01 = SceneKit.Go("TlobPath01", c.gameObject, -3, 0, 1.5f).transform;
+		dual.NatePath01 = SceneKit.Go("NatePath01", c.gameObject, -1.5f, 0, 0).transform;
+		dual.TlobPath01 = SceneKit.Go("TlobPath01", c.gameObject, -0.681f, 0, 2.25f).transform;
 		dual.CameraPoint01 = SceneKit.Go("CameraPoint01", c.gameObject, 0, 1, -10).transform;
 
 		// Page 10: Tlob shields Nate, then defends by himself; the items are introduced.
@@ -69,12 +69,12 @@ static class SceneFights
 
 	public static void Link()
 	{
-		var comicCamera = Object.FindObjectOfType(typeof(ComicCamera)) as ComicCamera;
+		var comicCamera = SceneKit.Get("Comic Camera").GetComponent<ComicCamera>();
 		restartButton.transform.parent = comicCamera.transform;
 		comicCamera.RestartButton = restartButton.GetComponent<ComicRestartChallengeButton>();
 		loadingScreen.transform.parent = comicCamera.transform;
 		comicCamera.CombatChallengeLoadingScreen = loadingScreen;
-		var sounds = Object.FindObjectOfType(typeof(SoundManager)) as SoundManager;
+		var sounds = SceneKit.Get("SoundManager").GetComponent<SoundManager>();
 		foreach (var n in clipNames) sounds.Clips.Add(SceneKit.Sound(n));
 	}
 
@@ -195,7 +195,7 @@ static class SceneFights
 		stars.Stars = new List<UISprite>();
 		stars.StarsGained = new List<UISprite>();
 		stars.StarBackgrounds = new List<UISprite>();
-		for (int i = 0; i < 8; i++)
+		for (int i = 0; i < 4; i++)
 		{
 			stars.StarBackgrounds.Add(SceneKit.Sprite("Background" + i, go));
 			stars.StarsGained.Add(SceneKit.Sprite("Gained" + i, go));
@@ -213,8 +213,8 @@ static class SceneFights
 		c.ChallengeScripts = new List<ChallengeScript>();
 		c.CanFlee = true;
 		bool adventure = n >= 3;
-		Fighter(root, "Nate", tag, -2, 0, false, adventure ? new List<string> { "ATTACK", "DEFEND", "NATE_CHEER" } : new List<string> { "ATTACK", "DEFEND" });
-		if (n >= 1) Fighter(root, "Tlob", tag, -3, 1.5f, false, adventure ? new List<string> { "ATTACK", "DEFEND", "TLOB_HEAL", "TLOB_SHIELD" } : new List<string> { "TLOB_HEAL", "TLOB_SHIELD" });
+		Fighter(root, "Nate", tag, -1.5f, 0, false, adventure ? new List<string> { "ATTACK", "DEFEND", "NATE_CHEER" } : new List<string> { "ATTACK", "DEFEND" });
+		if (n >= 1) Fighter(root, "Tlob", tag, -0.681f, 2.25f, false, adventure ? new List<string> { "ATTACK", "DEFEND", "TLOB_HEAL", "TLOB_SHIELD" } : new List<string> { "TLOB_HEAL", "TLOB_SHIELD" });
 		for (int i = 0; i < foes.Length; i++)
 		{
 			var foe = Fighter(root, foes[i], foes.Length > 1 ? tag + (char)('A' + i) : tag, 2 + 1.5f * i, 1.5f * i, true, new List<string> { "ATTACK" });

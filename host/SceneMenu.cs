@@ -108,9 +108,9 @@ static class SceneMenu
 		s.StrengthStars = stars[0]; s.SpeedStars = stars[1]; s.IntelligenceStars = stars[2]; s.ArmorStars = stars[3];
 
 		s.ptName = SceneKit.Label("TraitName", traits);
-		s.ptTrait = new UILabel[4];
-		s.ptTraitValue = new UILabel[4];
-		for (int i = 0; i < 4; i++)
+		s.ptTrait = new UILabel[3];
+		s.ptTraitValue = new UILabel[3];
+		for (int i = 0; i < 3; i++)
 		{
 			var row = SceneKit.Go("Trait" + i, traits, 0, -0.1f * (i + 1));
 			s.ptTrait[i] = SceneKit.Label("Trait", row);
@@ -220,7 +220,7 @@ static class SceneMenu
 
 		for (int i = 1; i <= 5; i++)
 		{
-			var star = Click<StarScript>("Star" + i, form, 0.1f * i, 0.4f);
+			var star = Click<StarScript>("RateStar" + i, form, 0.1f * i, 0.4f);
 			star.Rating = i;
 			SceneKit.Add<UISprite>(star.gameObject).spriteName = "star_empty";
 		}

@@ -43,6 +43,8 @@ public class DefaultAdventureChallengeScript : ChallengeScript
         }
 
         InstancedMonoBehaviour<PlayerInventory>.Instance.RemoveUsedEquippedItems();
+        // Stats are saved before any XP, so level-ups are not overwritten by the save.
+        GetChallenge<CombatChallenge>().SaveCharacterStats();
         // Each entity whose name matches a team character gets a flat 18 XP, on top of
         // ExperienceReward.
         foreach (var entity in GetChallenge<CombatChallenge>().Entities)
@@ -63,7 +65,6 @@ public class DefaultAdventureChallengeScript : ChallengeScript
         {
             case ChallengeOutcome.PLAYER_WIN:
                 InstancedMonoBehaviour<MenuAnimationControl>.Instance.CanBeOpened = true;
-                GetChallenge<CombatChallenge>().SaveCharacterStats();
                 WinOverlay.FadeIn(() =>
                 {
                     Challenge.SetCameraEnabled(false);
@@ -75,7 +76,6 @@ public class DefaultAdventureChallengeScript : ChallengeScript
                 break;
             case ChallengeOutcome.PLAYER_FLEE:
                 InstancedMonoBehaviour<MenuAnimationControl>.Instance.CanBeOpened = true;
-                GetChallenge<CombatChallenge>().SaveCharacterStats();
                 WinOverlay.FadeIn(() =>
                 {
                     Challenge.SetCameraEnabled(false);  

@@ -45,9 +45,10 @@ public class DefaultChallengeScript : ChallengeScript
             return;
         }
 
-        // Only a win or a flee reaches here. Used items are removed and XP is granted before the
-        // outcome screen.
+        // Only a win or a flee reaches here. Used items are removed, the fighters' stats saved and
+        // XP granted before the outcome screen, so level-ups are not overwritten by the save.
         InstancedMonoBehaviour<PlayerInventory>.Instance.RemoveUsedEquippedItems();
+        GetChallenge<CombatChallenge>().SaveCharacterStats();
         InstancedMonoBehaviour<ChallengeSuccessHandler>.Instance.GiveExperience(Challenge.ExperienceReward, PostFinishScreen);
     }
     
@@ -68,8 +69,6 @@ public class DefaultChallengeScript : ChallengeScript
                         Challenge.SetCameraEnabled(false);
                     });
                 }   
-              
-                GetChallenge<CombatChallenge>().SaveCharacterStats();
                 break;
             case ChallengeOutcome.PLAYER_FLEE:
                 if (LockComicMovement)
@@ -94,7 +93,6 @@ public class DefaultChallengeScript : ChallengeScript
                     });
                 }
                 
-                GetChallenge<CombatChallenge>().SaveCharacterStats();
                 UnityEngine.Debug.Log("PLAYER FLEE");
                 break;
             // PLAYER_LOSS never reaches this point, because ChallengeFinished returns early for

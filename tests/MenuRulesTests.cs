@@ -38,6 +38,56 @@ public class MenuRulesTests
 	}
 
 	[Fact]
+	public void MenuFlagsFollowThePopUpButtonAndTheOpenSwitch()
+	{
+		var o = HostRunner.Play(@"wait 0.1
+click Menu/MenuButton/PopUpCollider
+click StatusMenuButton
+click Menu/MenuButton/PopUpCollider
+show Menu/MenuButton
+show Menu
+show Comic Input Handler
+click Menu/MenuButton/PopUpCollider
+click InventoryMenuButton
+key X
+show Menu
+click Menu/MenuButton/PopUpCollider
+key X
+click Menu/MenuButton/PopUpCollider
+show Menu/MenuButton
+show Menu");
+		var flags = MenuJobsTests.Lines(o, "MenuAnimationControl");
+		// The menu button closes an open screen together with the buttons, and gives movement back.
+		Assert.Contains("CanBeOpened=True, ActivateMenuPoint=Page8_3, initCharacter=NateButton, MenuActive=False, Delay=False, DelayTime=0, Status=False, Equip=False, Inventory=False, Index=False, PoppedUp=False", flags[0]);
+		Assert.Contains("movementLockCount=0", MenuJobsTests.Lines(o, "NewComicInputHandler")[0]);
+		// Switching the menu off closes what was open and hides and disables the button until it is on again.
+		Assert.Contains("CanBeOpened=False, ActivateMenuPoint=Page8_3, initCharacter=NateButton, MenuActive=False, Delay=False, DelayTime=0, Status=False, Equip=False, Inventory=False, Index=False, PoppedUp=False", flags[1]);
+		Assert.Contains("click refused: Menu/MenuButton/PopUpCollider", o);
+		Assert.Contains("CanBeOpened=True, ActivateMenuPoint=Page8_3, initCharacter=NateButton, MenuActive=False, Delay=False, DelayTime=0, Status=False, Equip=False, Inventory=False, Index=False, PoppedUp=True", flags[2]);
+		var renderers = MenuJobsTests.Lines(o, "Renderer");
+		Assert.Contains("enabled=False", renderers[2]);
+		Assert.Contains("enabled=True", renderers[renderers.Length - 1]);
+	}
+
+	[Fact]
+	public void EquipFillsTheFirstFreeSlotWhicheverSlotIsPressed()
+	{
+		var o = HostRunner.Play(@"wait 0.1
+click Menu/MenuButton/PopUpCollider
+click InventoryMenuButton
+click InventoryScreen/EquipSlot0
+click Item1
+click EquipSlot0
+show PlayerInventory
+show InventoryScreen/EquipSlot0/Icon
+show InventoryScreen/EquipSlot2/Icon");
+		Assert.Contains("Items=[TeamHealPotion HealingPotion HealingPotion], EquippedItems=[HealingPotion HealingPotion RevivePotion]", o);
+		var icons = MenuJobsTests.Lines(o, "UISprite");
+		Assert.Contains("spriteName=\"Health Potion\"", icons[0]);
+		Assert.Contains("spriteName=\"Revive Potion\"", icons[1]);
+	}
+
+	[Fact]
 	public void EachPotionKeepsItsOwnRuleWhenUsedFromTheMenu()
 	{
 		PlayerCharacter nate = null, tlob = null;

@@ -1,0 +1,103 @@
+using System.Linq;
+using Xunit;
+
+// Jobs 1, 2, 3 and 7 played through the host: reading the comic, the index wheel, the story's events, the dialogs.
+public class ComicJobsTests
+{
+	// Space through the comic from the cover, one waypoint a press.
+	static string Read(int waypoints)
+	{
+		return "wait 0.5\n" + string.Concat(Enumerable.Repeat("key Space\nwait 1.3\n", waypoints));
+	}
+
+	[Fact]
+	public void ReadsForwardWithSpaceButtonAndSwipeAndBackWithAnUpwardSwipe()
+	{
+		var o = HostRunner.Play(Read(1) + @"click ComicControlButtons/FORWARD
+wait 1.3
+point Page_01
+drag 0 -60
+wait 1.3
+show Comic Input Handler
+point Page_02
+drag 0 60
+wait 1.3
+show Comic Input Handler
+point Page_01
+show Page_01/Bubble/Text");
+		var moves = MenuJobsTests.Lines(o, "NewComicInputHandler");
+		Assert.Contains("Page=3, ComicCamera=Comic Camera, CurrentWaypoint=Page2_1", moves[0]);
+		Assert.Contains("Page=2, ComicCamera=Comic Camera, CurrentWaypoint=Page1_2", moves[1]);
+		// The camera sits 3.5 above each waypoint reached: at Page1_2 page 1's middle is 1.5 units above the view's centre.
+		var mouse = o.Split('\n').Where(l => l.Contains("mouse at")).Select(l => l.Substring(l.IndexOf("at ") + 3));
+		Assert.Equal(new[] { "512,484", "512,284", "512,484" }, mouse);
+		Assert.Contains("sound MUSIC: 7. What's in here", o);
+		Assert.Equal(27, o.Split('\n').Count(l => l.Contains("sound Comic Camera: speech_blip")));
+		Assert.Contains("text=\"Nate! Wake up, we're late!\"", o);
+	}
+
+	[Fact]
+	public void TheWheelJumpsToAReachedIssueOnly()
+	{
+		var o = HostRunner.Play(Read(5) + @"click Menu/MenuButton/PopUpCollider
+click IndexButton
+wait 0.2
+click IssueWheel/Issue04
+click IssueWheel/Issue02
+wait 0.2
+show Comic Input Handler
+point Page_02");
+		Assert.Contains("click refused: IssueWheel/Issue04", o);
+		Assert.Contains("Page=3, ComicCamera=Comic Camera, CurrentWaypoint=Page3_1", o);
+		Assert.Contains("mouse at 512,284", o);
+	}
+
+	[Fact]
+	public void PageEightAsksThenStartsTheFight()
+	{
+		var o = HostRunner.Play(Read(17) + @"show Comic Input Handler
+click Page_08/Question/Question Panel/AvoidButton
+wait 1.5
+show Comic Input Handler
+show Page_08/Question/Question Panel
+key Space
+wait 1.5
+show Comic Input Handler
+show Page_08/Question/Avoid Panel/Bubble/Text");
+		var locks = MenuJobsTests.Lines(o, "NewComicInputHandler");
+		Assert.Contains("Page=16, ComicCamera=Comic Camera, CurrentWaypoint=Page8_2, IsMoving=False, movementLockCount=1", locks[0]);
+		Assert.Contains("movementLockCount=0", locks[1]);
+		Assert.Contains("FightButton (inactive)", o);
+		Assert.Contains("AvoidButton (inactive)", o);
+		Assert.Contains("text=\"Let's sneak past it...\"", o);
+		Assert.Contains("sound MUSIC: 4. Stuff gets serious (battle theme 2)", o);
+		// The slime fight holds the reader at Page8_3 while it runs.
+		Assert.Contains("CurrentWaypoint=Page8_3, IsMoving=False, movementLockCount=1", locks[2]);
+		Assert.Single(o.Split('\n'), l => l.Contains("Initializing gui"));
+	}
+
+	[Fact]
+	public void DialogTypesThenCompletesAndAdvancesOnSpaceAndClick()
+	{
+		var o = HostRunner.Play(Read(17) + @"click Page_08/Question/Question Panel/FightButton
+wait 1.5
+key Space
+wait 3
+key Space
+wait 0.1
+show DialogSystem/Text
+key Space
+wait 0.1
+show DialogSystem/Text
+tap
+wait 0.1
+show DialogSystem/TalkerRight
+show DialogSystem/Text");
+		var text = MenuJobsTests.Lines(o, "UILabel");
+		Assert.Contains("text=\"Hi! \"", text[0]);
+		Assert.Contains("text=\"Hi! I'm Iggy, the creator of", text[1]);
+		Assert.Contains("(Click anywhere to continue)\"", o);
+		Assert.Contains("spriteName=\"Igor_portrait_1\"", o);
+		Assert.Contains("text=\"In \"", text[2]);
+	}
+}

@@ -1,0 +1,156 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The rules under reading and dialogs, on objects made in the test process.
+[Collection("Engine")]
+public class ComicRulesTests
+{
+	static void Fresh(Action build)
+	{
+		Player.SceneBuilder = build;
+		Player.LoadScene();
+		Player.Step();
+	}
+
+	static void Frames(int n)
+	{
+		for (int i = 0; i < n; i++) Player.Step();
+	}
+
+	static void Press(KeyCode key)
+	{
+		Player.KeyDown(key);
+		Player.Step();
+		Player.KeyUp(key);
+		Player.Step();
+	}
+
+	static T Child<T>(GameObject parent, string name) where T : Component
+	{
+		var go = new GameObject(name);
+		go.transform.parent = parent.transform;
+		return go.AddComponent<T>();
+	}
+
+	static DialogSystem Dialog()
+	{
+		var go = new GameObject("DialogSystem");
+		go.AddComponent<BoxCollider>();
+		var ds = go.AddComponent<DialogSystem>();
+		ds.TextLabel = Child<UILabel>(go, "Text");
+		ds.Background = Child<UISprite>(go, "Background");
+		ds.TalkerLeft = Child<UISprite>(go, "TalkerLeft");
+		ds.TalkerRight = Child<UISprite>(go, "TalkerRight");
+		ds.SpeechMarkerLeft = Child<UISprite>(go, "SpeechMarkerLeft");
+		ds.SpeechMarkerRight = Child<UISprite>(go, "SpeechMarkerRight");
+		return ds;
+	}
+
+	[Fact]
+	public void WaypointMovesFollowTheChainAndStopUnderLocks()
+	{
+		NewComicInputHandler input = null;
+		ComicControlButton forward = null;
+		var arrived = new List<string>();
+		EventMessageSystem.MessageEventEventCustomEvent.RegisterHandler("Comic:ArrivedAtWaypoint", d => arrived.Add(((ComicWaypoint)d[0]).name));
+		Fresh(() =>
+		{
+			var comic = new GameObject("Comic");
+			ComicWaypoint last = null;
+			foreach (var (name, y) in new[] { ("A", 0f), ("B", -4f), ("C", -8f) })
+			{
+				var w = Child<ComicWaypoint>(comic, name);
+				w.transform.localPosition = new Vector3(0, y, 0);
+				w.MovementCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1));
+				if (last != null) last.Next = w;
+				last = w;
+			}
+			input = Child<NewComicInputHandler>(comic, "Comic Input Handler");
+			input.ComicCamera = new GameObject("Camera").AddComponent<Camera>();
+			input.CurrentWaypoint = comic.transform.Find("A").GetComponent<ComicWaypoint>();
+			Dialog();
+			forward = new GameObject("Forward").AddComponent<ComicControlButton>();
+			forward.gameObject.AddComponent<BoxCollider>();
+			forward.InputHandler = input.gameObject;
+		});
+		var cam = input.ComicCamera.transform;
+		Assert.Equal(new Vector3(0, 3.5f, 0), cam.position);
+
+		// The FORWARD button moves along Next; a second move waits for the first to end.
+		Assert.True(UICamera.Click(forward.gameObject));
+		Assert.False(input.MoveToNext());
+		Assert.Equal("B", input.CurrentWaypoint.name);
+		Frames(90);
+		Assert.Equal(new Vector3(0, -0.5f, 0), cam.position);
+		Assert.Equal(new[] { "B" }, arrived);
+		Assert.Equal(1, input.Page);
+
+		// Locks count to one at most, so one unlock frees them all; the button holds still while locked or disabled.
+		input.LockMovement();
+		input.LockMovement();
+		UICamera.Click(forward.gameObject);
+		input.UnlockMovement();
+		Assert.False(input.IsMovementLocked);
+		forward.Disabled = true;
+		UICamera.Click(forward.gameObject);
+		Frames(90);
+		Assert.Equal("B", input.CurrentWaypoint.name);
+
+		// Back along the chain to the start, where Page stays at zero and nothing moves.
+		input.MoveToPrevious();
+		Frames(90);
+		Assert.Equal(new Vector3(0, 3.5f, 0), cam.position);
+		Assert.True(input.MoveToPrevious());
+		Assert.False(input.IsMoving);
+		Assert.Equal(0, input.Page);
+		Assert.Equal(new[] { "B", "A" }, arrived);
+	}
+
+	[Fact]
+	public void DialogTypesTagsWholeAdvancesOnInputAndRunsALockedTreeOnce()
+	{
+		DialogSystem ds = null;
+		Fresh(() => ds = Dialog());
+		int finished = 0;
+		const string first = "[00BFFF]Crystals[000000], Nate..";
+		var tree = new DialogTree("CrystalTest",
+			new DialogActionText("Nate_portrait_1", first, IconPos.LEFT, 0.02f),
+			new DialogActionText("Tlob_portrait_1", "Gotcha!", IconPos.RIGHT, 0.02f));
+		ds.StartDialogTree(tree, () => finished++);
+		Assert.True(ds.IsShown);
+		Assert.Equal("Nate_portrait_1", ds.TalkerLeft.spriteName);
+		Assert.True(ds.SpeechMarkerLeft.enabled && !ds.SpeechMarkerRight.enabled);
+
+		// Too early after the start, Space is ignored; the text then types letter by letter, each tag whole.
+		Press(KeyCode.Space);
+		var shown = new List<string>();
+		for (int i = 0; i < 40 && !ds.WaitingForInput; i++)
+		{
+			Player.Step();
+			shown.Add(ds.TextLabel.text);
+		}
+		Assert.Equal(first, shown.Last());
+		Assert.True(shown.Distinct().Count() > 10);
+		Assert.All(shown, t => Assert.True(first.StartsWith(t) && t.LastIndexOf('[') <= t.LastIndexOf(']')));
+
+		// The next press advances; a press while typing completes the line; the last press ends the tree.
+		Press(KeyCode.Space);
+		Assert.Equal("Tlob_portrait_1", ds.TalkerRight.spriteName);
+		Press(KeyCode.Space);
+		Assert.Equal("Gotcha!", ds.TextLabel.text);
+		Press(KeyCode.Space);
+		Assert.False(ds.IsShown);
+		Assert.Equal(1, finished);
+
+		// A tree with a lock is not shown again, and its callback is not called.
+		ds.StartDialogTree(tree, () => finished++);
+		Assert.False(ds.IsShown);
+		Assert.Equal(1, finished);
+		Assert.False(ds.IsDialogLocked("Door01Locked"));
+		ds.StartDialogTree("Door01Locked");
+		Assert.True(ds.IsDialogLocked("Door01Locked"));
+	}
+}
