@@ -27,6 +27,7 @@ static class Program
 			try { Command(line); }
 			catch (Exception e) { Player.Print("cannot " + line + ": " + e.Message); }
 		}
+		Player.Settle();
 		Player.Print("end, " + Player.ErrorCount + " exceptions");
 		return 0;
 	}
@@ -45,10 +46,13 @@ static class Program
 				if (!UICamera.Click(Find(rest))) Player.Print("click refused: " + rest + " is inactive or has no enabled collider");
 				break;
 			case "send":
-				string[] p = words.Length > 3 ? new[] { words[1], words[2], string.Join(" ", words.Skip(3)) } : words.Skip(1).ToArray();
-				Find(p[0]).SendMessage(p[1], p.Length > 2 ? Arg(p[2]) : null);
+				int n = Enumerable.Range(1, words.Length - 2).Last(i => i == 1 || Player.Lookup(string.Join(" ", words.Skip(1).Take(i))) != null);
+				Find(string.Join(" ", words.Skip(1).Take(n))).SendMessage(words[n + 1], words.Length > n + 2 ? Arg(string.Join(" ", words.Skip(n + 2))) : null);
 				break;
-			case "point": Point(words[1], words.Length > 2 ? words[2] : null); break;
+			case "point":
+				bool cam = words.Length > 2 && Player.Lookup(words[words.Length - 1])?.GetComponent<Camera>() != null && Player.Lookup(rest) == null;
+				Point(cam ? string.Join(" ", words.Skip(1).SkipLast(1)) : rest, cam ? words[words.Length - 1] : null);
+				break;
 			case "tap": Player.KeyDown(KeyCode.Mouse0); Frames(1); Player.KeyUp(KeyCode.Mouse0); Frames(1); break;
 			case "drag": Drag(float.Parse(words[1], Inv), float.Parse(words[2], Inv)); break;
 			case "scroll": Player.SetAxis("Mouse ScrollWheel", float.Parse(words[1], Inv)); Frames(1); break;

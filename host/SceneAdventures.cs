@@ -51,8 +51,9 @@ static class SceneAdventures
 		Opens<Openable>(Trigger(boss, "Doorway", "Ext_Boss_Door", 3.5f, 1));
 	}
 
-	// Each room's panel corner on the page: the top left of the comic camera's view from the room's waypoint,
-	// so the room's camera shows through the whole page there and stays off (its rect out of 0..1) elsewhere.
+	// Each room's lock point: near the top left corner of the comic camera's view from the room's waypoint, one
+	// unit in front of it. From another room's waypoint it lies off the view, so that room's rect falls out of
+	// 0..1 and its ExplorationCamera stays idle: only the room being read takes taps and drags.
 	public static void Link()
 	{
 		var comic = (Object.FindObjectOfType(typeof(ComicCamera)) as ComicCamera).camera;

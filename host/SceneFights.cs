@@ -286,11 +286,10 @@ static class SceneFights
 		e.Abilities = abilities;
 		e.Animation = SceneKit.Clips(go, 1, "Idle", "DefensiveStance", "LightHit", "Death", "Run", "Attack1", "AttackToIdle1", "IdleToWithdraw", "Withdraw", "SpellCure", "SpellBurst", "SpellCheer");
 		var data = SceneKit.Add<CombatChallengeEntityCombatData>(go);
-		// Foes' own values; the heroes' stats and hitpoints come from the party at each start.
-		int hp = name == "Boss Slime" ? 150 : name == "Lizard" ? 60 : 40;
-		int str = name == "Boss Slime" ? 7 : name == "Lizard" ? 5 : 3;
-		data.Hitpoints = data.MaxHitpoints = hp;
-		data.Stats = new CombatChallengeEntityStats { Strength = str, Defense = str - 1, Agility = 3, Intellect = 1, BaseCritChance = 0.1f, BaseEvadeChance = 0.05f };
+		// The heroes' stats and hitpoints come from the party at each start; the foes keep these.
+		int str = ai ? (name == "Boss Slime" ? 7 : name == "Lizard" ? 5 : 3) : 0;
+		data.Hitpoints = data.MaxHitpoints = name == "Boss Slime" ? 100 : name == "Lizard" ? 60 : ai ? 40 : 0;
+		data.Stats = new CombatChallengeEntityStats { Strength = str, Defense = ai ? str - 1 : 0, Agility = ai ? 3 : 0, Intellect = ai ? 1 : 0, BaseCritChance = 0.1f, BaseEvadeChance = 0.05f };
 		data.Weapon = new CombatChallengeEntityWeapon { WeaponDamage = name == "Nate" ? 5 : name == "Tlob" ? 3 : str + 1 };
 		SceneKit.Add<CombatChallengeEntityAnimationData>(go).AttackDelays = new List<float> { 0.5f };
 		var sound = SceneKit.Add<CombatChallengeEntitySoundData>(go);

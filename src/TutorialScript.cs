@@ -55,9 +55,12 @@ public class TutorialScript : MonoBehaviour
 	/// </summary>
 	bool InputEnabled = true;
 
-	/// <summary>
-	/// Handlers are registered here and nothing shown unregisters them.
-	/// </summary>
+	void OnDestroy() {
+		EventMessageSystem.MessageEventEventTriggerClicked.UnregisterHandler(HandleEventClick);
+		EventMessageSystem.MessageEventEventCustomEvent.UnregisterHandler("Comic:MovingFromWaypoint", MovingFromWaypoint);
+		EventMessageSystem.MessageEventEventCustomEvent.UnregisterHandler("Comic:ArrivedAtWaypoint", ArrivedAtWaypoint);
+	}
+
 	void Awake() {
 		EventMessageSystem.MessageEventEventTriggerClicked.RegisterHandler(HandleEventClick);
 		EventMessageSystem.MessageEventEventCustomEvent.RegisterHandler("Comic:MovingFromWaypoint", MovingFromWaypoint);

@@ -13,7 +13,8 @@ public class ComicJobsTests
 	[Fact]
 	public void ReadsForwardWithSpaceButtonAndSwipeAndBackWithAnUpwardSwipe()
 	{
-		var o = HostRunner.Play(Read(1) + @"click ComicControlButtons/FORWARD
+		var o = HostRunner.Play(Read(1) + @"click ComicControlButtons/BACKWARDS
+click ComicControlButtons/FORWARD
 wait 1.3
 point Page_01
 drag 0 -60
@@ -31,6 +32,8 @@ show Page_01/Bubble/Text");
 		// The camera sits 3.5 above each waypoint reached: at Page1_2 page 1's middle is 1.5 units above the view's centre.
 		var mouse = o.Split('\n').Where(l => l.Contains("mouse at")).Select(l => l.Substring(l.IndexOf("at ") + 3));
 		Assert.Equal(new[] { "512,484", "512,284", "512,484" }, mouse);
+		// TutorialScript hides the BACKWARDS button half a second in.
+		Assert.Contains("click refused: ComicControlButtons/BACKWARDS", o);
 		Assert.Contains("sound MUSIC: 7. What's in here", o);
 		Assert.Equal(27, o.Split('\n').Count(l => l.Contains("sound Comic Camera: speech_blip")));
 		Assert.Contains("text=\"Nate! Wake up, we're late!\"", o);
@@ -52,14 +55,30 @@ point Page_02");
 		Assert.Contains("mouse at 512,284", o);
 	}
 
-	[Fact]
-	public void PageEightAsksThenStartsTheFight()
+	static string Repeat(string command, int times)
 	{
+		return string.Concat(Enumerable.Repeat(command + "\n", times));
+	}
+
+	[Fact]
+	public void PageEightAsksThenStartsTheFightOnlyUntilItIsDone()
+	{
+		// Avoid, then the fight's defend, stun and flee (its dialogs read with Space and taps), then back past Page8_2.
 		var o = HostRunner.Play(Read(17) + @"show Comic Input Handler
 click Page_08/Question/Question Panel/AvoidButton
 wait 1.5
 show Comic Input Handler
 show Page_08/Question/Question Panel
+key Space
+wait 3.5
+" + Repeat("key Space\nwait 0.2", 6) + "wait 2\nclick Defend00\nwait 0.5\n" + Repeat("key Space\nwait 0.3", 3)
+			+ Repeat("tap\nwait 0.3", 30) + @"click Flee00
+wait 4
+click SuccessScreen/Continue
+wait 3
+point Page_08
+drag 0 60
+wait 1.5
 key Space
 wait 1.5
 show Comic Input Handler
@@ -70,10 +89,11 @@ show Page_08/Question/Avoid Panel/Bubble/Text");
 		Assert.Contains("FightButton (inactive)", o);
 		Assert.Contains("AvoidButton (inactive)", o);
 		Assert.Contains("text=\"Let's sneak past it...\"", o);
-		Assert.Contains("sound MUSIC: 4. Stuff gets serious (battle theme 2)", o);
-		// The slime fight holds the reader at Page8_3 while it runs.
-		Assert.Contains("CurrentWaypoint=Page8_3, IsMoving=False, movementLockCount=1", locks[2]);
+		Assert.Contains("PLAYER FLEE", o);
+		// Leaving Page8_2 twice turns the battle music on twice, but the finished fight starts only once.
+		Assert.Equal(2, o.Split('\n').Count(l => l.Contains("sound MUSIC: 4. Stuff gets serious (battle theme 2)")));
 		Assert.Single(o.Split('\n'), l => l.Contains("Initializing gui"));
+		Assert.Contains("CurrentWaypoint=Page8_3, IsMoving=False, movementLockCount=0", locks[2]);
 	}
 
 	[Fact]

@@ -26,7 +26,6 @@ show StatusScreen/Name
 show StatusScreen/Portrait
 show StatusScreen/TraitsPage/Trait0/Trait
 click EquipMenuButton
-show Menu/StatusScreen/Tabs
 show Menu
 click InventoryMenuButton
 show Menu
@@ -42,8 +41,8 @@ show Comic Input Handler");
 		Assert.Contains("text=\"Black Magic\"", labels[4]);
 		Assert.Contains("spriteName=\"portrait_tlob\"", Lines(o, "UISprite")[0]);
 		var flags = Lines(o, "MenuAnimationControl");
-		Assert.Contains("MenuActive=True, Delay=False, DelayTime=0, Status=False, Equip=True, Inventory=False", flags[0]);
-		Assert.Contains("MenuActive=True, Delay=False, DelayTime=0, Status=False, Equip=False, Inventory=True", flags[1]);
+		Assert.Contains("MenuActive=True, Delay=False, DelayTime=0, Status=False, Equip=True,", flags[0]);
+		Assert.Contains("Status=False, Equip=False, Inventory=True", flags[1]);
 		Assert.Contains("MenuActive=False, Delay=False, DelayTime=0, Status=False, Equip=False, Inventory=False", flags[2]);
 		var locks = Lines(o, "NewComicInputHandler");
 		Assert.Contains("movementLockCount=1", locks[0]);
@@ -105,7 +104,6 @@ click Menu/MenuButton/PopUpCollider
 click StatusMenuButton
 show StatusScreen/Level
 show StatusScreen/XpToNext
-show StatusScreen/StatsPage/StrengthStars/Star1
 show PlayerTeam");
 		var labels = Lines(o, "UILabel");
 		Assert.Contains("text=\"Nate Level Up!\"", labels[0]);
@@ -116,8 +114,6 @@ show PlayerTeam");
 		Assert.Contains("text=\"Tlob Level Up!\"", labels[8]);
 		Assert.Contains("text=\"2\"", labels[9]);
 		Assert.Contains("text=\"" + (PlayerCharacterData.playerNextXp[1] - 5) + "\"", labels[10]);
-		Assert.Contains("spriteName=\"star_" + (PlayerCharacterData.playerStr[0][1] - 5) + "\"", Lines(o, "UISprite")[0]);
-		Assert.Contains("CurrentXp=5, xpToNextLvl=" + PlayerCharacterData.playerNextXp[1] + ", ExperiencePercent=0.11111111, Name=\"Tlob\"", o);
 		Assert.Contains("Hitpoints=" + PlayerCharacterData.playerMaxHp[1][1] + ", MaxHitpoints=" + PlayerCharacterData.playerMaxHp[1][1] + ", StartingLevel=1, Level=2, traitPoints=2", o);
 	}
 

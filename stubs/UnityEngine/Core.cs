@@ -6,6 +6,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading.Tasks;
 
 namespace UnityEngine
 {
@@ -427,7 +428,8 @@ namespace UnityEngine
 		// Destroys the current scene and builds a new one with SceneBuilder; Awake runs after the whole build.
 		public static void LoadScene()
 		{
-			foreach (var g in objects) if (!g.isPrefab && !g.transform.root.gameObject.isPrefab) g.destroyed = true;
+			foreach (var g in objects.Where(g => g.transform.parent == null && g.InScene).ToArray()) Kill(g);
+			foreach (var g in objects) if (g.InScene) g.destroyed = true;
 			foreach (var c in components) if (c.gameObject.destroyed) c.destroyed = true;
 			Sweep();
 			coroutines.Clear();
@@ -445,6 +447,15 @@ namespace UnityEngine
 			return new GameObject(name) { isPrefab = true };
 		}
 
+		// Waits, in real time, for the requests still in flight, then runs a frame so that their coroutines go on.
+		public static void Settle()
+		{
+			if (WWW.inFlight.Count == 0) return;
+			Task.WaitAll(WWW.inFlight.ToArray(), 10000);
+			WWW.inFlight.Clear();
+			Step();
+		}
+
 		public static void KeyDown(KeyCode key) { if (Input.held.Add(key)) Input.down.Add(key); }
 		public static void KeyUp(KeyCode key) { if (Input.held.Remove(key)) Input.up.Add(key); }
 		public static void MoveMouse(Vector3 position) { Input.mousePosition = position; }
@@ -455,15 +466,17 @@ namespace UnityEngine
 			Time.deltaTime = FrameTime * Time.timeScale;
 			Time.time += Time.deltaTime;
 			FrameCount++;
-			foreach (var c in Live()) if (!(c is MonoBehaviour m && m.awoken)) Awake(c);
-			foreach (var m in Behaviours())
-				if (!m.started) { m.started = true; Run(m, "Start"); }
-			foreach (var m in Behaviours()) if (m.started) Run(m, "Update");
-			foreach (var c in Live()) c.EngineFrame();
+			var live = Live().ToArray();
+			foreach (var c in live) if (!(c is MonoBehaviour m && m.awoken)) Awake(c);
+			var behaviours = live.OfType<MonoBehaviour>().ToArray();
+			foreach (var m in behaviours)
+				if (Runs(m) && !m.started) { m.started = true; Run(m, "Start"); }
+			foreach (var m in behaviours) if (Runs(m) && m.started) Run(m, "Update");
+			foreach (var c in live) if (!c.destroyed && c.gameObject.activeInHierarchy) c.EngineFrame();
 			RunCoroutines(false);
-			foreach (var m in Behaviours()) if (m.started) Run(m, "LateUpdate");
+			foreach (var m in behaviours) if (Runs(m) && m.started) Run(m, "LateUpdate");
 			BeginGUI?.Invoke();
-			foreach (var m in Behaviours()) if (m.started) Run(m, "OnGUI");
+			foreach (var m in behaviours) if (Runs(m) && m.started) Run(m, "OnGUI");
 			EndGUI?.Invoke();
 			RunCoroutines(true);
 			foreach (var d in destroys.ToArray())
@@ -478,9 +491,9 @@ namespace UnityEngine
 		{
 			return components.ToArray().Where(c => !c.destroyed && c.gameObject.InScene && c.gameObject.activeInHierarchy);
 		}
-		static IEnumerable<MonoBehaviour> Behaviours()
+		static bool Runs(MonoBehaviour m)
 		{
-			return Live().OfType<MonoBehaviour>().Where(m => m.enabled && m.awoken && !m.destroyed && m.gameObject.activeInHierarchy);
+			return m.enabled && m.awoken && !m.destroyed && m.gameObject.activeInHierarchy;
 		}
 
 		static void RunCoroutines(bool endOfFrame)
@@ -544,16 +557,22 @@ namespace UnityEngine
 			{
 				foreach (var x in g.Tree(true).ToArray())
 				{
+					foreach (var c in x.components) Gone(c);
 					x.destroyed = true;
-					foreach (var c in x.components) c.destroyed = true;
 				}
 				g.transform.p?.children.Remove(g.transform);
 			}
 			else if (o is Component c)
 			{
-				c.destroyed = true;
+				Gone(c);
 				c.gameObject.components.Remove(c);
 			}
+		}
+
+		static void Gone(Component c)
+		{
+			if (c is MonoBehaviour m && m.awoken && !m.destroyed) Run(m, "OnDestroy");
+			c.destroyed = true;
 		}
 
 		static void Sweep()

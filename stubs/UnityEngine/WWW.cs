@@ -14,11 +14,13 @@ namespace UnityEngine
 	public class WWW : CustomYieldInstruction
 	{
 		static readonly HttpClient client = new HttpClient();
+		internal static readonly System.Collections.Generic.List<Task> inFlight = new System.Collections.Generic.List<Task>();
 		readonly Task<string> request;
 
 		public WWW(string url)
 		{
 			request = Get(url);
+			inFlight.Add(request);
 		}
 
 		// Resolves to the error text, or null when the server answered with success.

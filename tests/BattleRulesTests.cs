@@ -1,0 +1,216 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+// The battle rules the fight jobs rest on. The formulas and buffs use bare fighters; the turn rules run in the
+// host's scene, loaded in this process, with the frames stepped here.
+[Collection("Engine")]
+public class BattleRulesTests : IDisposable
+{
+	static readonly MethodInfo build = Assembly.Load("Host").GetType("Scene").GetMethod("Build", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
+	readonly TextWriter output = Player.Out;
+	readonly int errors = Player.ErrorCount;
+
+	public BattleRulesTests()
+	{
+		Player.Out = TextWriter.Null;
+	}
+
+	public void Dispose()
+	{
+		Player.SceneBuilder = () => { };
+		Player.LoadScene();
+		Player.Out = output;
+		Assert.Equal(errors, Player.ErrorCount);
+	}
+
+	static void Frames(int n)
+	{
+		for (int i = 0; i < n; i++) Player.Step();
+	}
+
+	static CombatChallengeEntity Fighter(int strength, int defense, int weapon, int hitpoints)
+	{
+		var go = new GameObject("Fighter");
+		var e = go.AddComponent<CombatChallengeEntity>();
+		e.Animation = go.AddComponent<Animation>();
+		e.Animation.AddClip("Idle", 1);
+		e.CombatStats = go.AddComponent<CombatChallengeEntityCombatData>();
+		e.CombatStats.Stats = new CombatChallengeEntityStats { Strength = strength, Defense = defense };
+		e.CombatStats.Weapon = new CombatChallengeEntityWeapon { WeaponDamage = weapon };
+		e.CombatStats.Hitpoints = e.CombatStats.MaxHitpoints = hitpoints;
+		return e;
+	}
+
+	// A fresh scene with the fight started; the first turn (Nate's) has begun.
+	static CombatChallenge Start(string name, bool tutorial = false, bool fight = false)
+	{
+		TutorialScript.UseTutorialAttack = tutorial;
+		TutorialScript.PickedFight = fight;
+		Player.SceneBuilder = () => build.Invoke(null, null);
+		Player.LoadScene();
+		Frames(2);
+		var c = GameObject.Find(name).GetComponent<CombatChallenge>();
+		c.StartedFromAdventure = Adventure.GetAdventureByName("Adventure01_Cave_Top");
+		c.StartChallenge(true);
+		Frames(2);
+		return c;
+	}
+
+	static AbilityContext Context(string id, CombatChallengeEntity caster, CombatChallengeEntity target)
+	{
+		var context = AbilityData.Instance.GetAbility(id).GetContext(caster);
+		if (target) context.AddTarget(target);
+		return context;
+	}
+
+	[Fact]
+	public void DamageIsTwiceStrengthPlusWeaponCutByDefenceAndStopsAtZero()
+	{
+		Assert.Equal(15, Fighter(5, 0, 5, 1).CombatStats.CalculateDamage());
+		// Defence 10 cuts 0.3: 20 becomes 14, truncated.
+		var target = Fighter(0, 10, 0, 100);
+		target.TakeDamage(target, 20);
+		Assert.Equal(86, target.CombatStats.Hitpoints);
+		target.TakeDamage(target, 500);
+		Assert.Equal(0, target.CombatStats.Hitpoints);
+		Assert.False(target.IsAlive);
+	}
+
+	[Fact]
+	public void ShieldHalvesAndCheerRaisesForThreeTurnsThenTheyAreUndone()
+	{
+		var tlob = Fighter(2, 0, 3, 30);
+		var nate = Fighter(5, 10, 5, 100);
+		bool applied;
+		BaseBuff.ApplyBuff<TlobShieldBuff>(nate, tlob, out applied);
+		BaseBuff.ApplyBuff<NateCheerBuff>(nate, nate, out applied);
+		Assert.True(applied);
+		// Cheer: strength +10, defence +5 (0.45 cut). Shield: 42 halves to 21, then 11 after defence.
+		Assert.Equal(35, nate.CombatStats.CalculateDamage());
+		nate.TakeDamage(tlob, 42);
+		Assert.Equal(89, nate.CombatStats.Hitpoints);
+		// A second cheer refreshes without stacking; the next start of turn ends it.
+		BaseBuff.ApplyBuff<NateCheerBuff>(nate, nate, out applied);
+		Assert.False(applied);
+		Assert.Equal(15, nate.CombatStats.Stats.Strength);
+		nate.StartOfTurn();
+		Frames(1);
+		Assert.Equal(5, nate.CombatStats.Stats.Strength);
+		Assert.Equal(10, nate.CombatStats.Stats.Defense);
+		nate.StartOfTurn();
+		Frames(1);
+		Assert.NotNull(nate.GetComponent<TlobShieldBuff>());
+		nate.StartOfTurn();
+		Frames(1);
+		Assert.Null(nate.GetComponent<TlobShieldBuff>());
+		nate.TakeDamage(tlob, 20);
+		Assert.Equal(75, nate.CombatStats.Hitpoints);
+	}
+
+	[Fact]
+	public void StunnedFoesLoseTheirTurnAndFleeIsOfferedOnlyWhileAllAreStunned()
+	{
+		var c = Start("Challenge03_Adventure01_2Slimes");
+		CombatChallengeEntity nate = c.Entities[0], tlob = c.Entities[1], a = c.Entities[2], b = c.Entities[3];
+		var flee = c.GetGUI<IpadChallengeGUI>().ButtonManager.FleeButton.gameObject;
+		Assert.Equal(nate, c.ActiveEntity);
+		a.IsStunned = true;
+		c.EndTurn(nate);
+		Frames(2);
+		Assert.Equal(tlob, c.ActiveEntity);
+		Assert.False(flee.activeSelf);
+		b.IsStunned = true;
+		c.EndTurn(tlob);
+		Frames(2);
+		// Both slimes were passed over, their stun spent.
+		Assert.Equal(nate, c.ActiveEntity);
+		Assert.False(a.IsStunned || b.IsStunned || flee.activeSelf);
+		a.IsStunned = b.IsStunned = true;
+		c.EndTurn(nate);
+		Frames(2);
+		Assert.True(flee.activeSelf);
+		c.TryFlee();
+		Assert.Equal(CombatChallenge.CombatChallengeState.FINISHING, c.State);
+		Assert.True(c.HasBeenCompleted);
+	}
+
+	[Fact]
+	public void ADefenderStunsTheFoeWithAnInnerTapAndTakesTwoThirdsWithout()
+	{
+		var c = Start("Challenge03_Adventure01_2Slimes");
+		CombatChallengeEntity nate = c.Entities[0], slime = c.Entities[2];
+		nate.IsDefending = true;
+		c.ExecuteContext(Context("ATTACK", slime, nate));
+		while (!UnityEngine.Object.FindObjectOfType(typeof(NewTapCircle))) Frames(1);
+		// The hit window is 0.5 to 0.65 of the circle's one second.
+		Frames(34);
+		Player.KeyDown(KeyCode.Mouse0);
+		Frames(1);
+		Player.KeyUp(KeyCode.Mouse0);
+		Frames(240);
+		Assert.True(slime.IsStunned);
+		Assert.Equal(40, nate.CombatStats.Hitpoints);
+		c.ExecuteContext(Context("ATTACK", slime, nate));
+		Frames(300);
+		// The slime's 10 becomes 6; Nate's defence 4 cuts 0.12 of that.
+		Assert.Equal(35, nate.CombatStats.Hitpoints);
+	}
+
+	[Fact]
+	public void TheTutorialFightsHoldTheFirstActionBackUntilTheTapDialogCloses()
+	{
+		var c = Start("Challenge00_Initial Slime", true, true);
+		CombatChallengeEntity nate = c.Entities[0], slime = c.Entities[1];
+		var start = nate.transform.position;
+		c.ExecuteContext(Context("ATTACK", nate, slime));
+		Frames(30);
+		var dialog = DialogSystem.Instance;
+		Assert.True(dialog.IsShown);
+		Assert.False(c.InputEnabled);
+		Assert.Equal(start, nate.transform.position);
+		dialog.DoNextAction();
+		Frames(30);
+		Assert.False(dialog.IsShown);
+		Assert.NotEqual(start, nate.transform.position);
+
+		c = Start("Challenge01_Run And Slime Battle", true);
+		var dual = c.GetComponent<ChallengeScript_RunDualSlime>();
+		var defend = Context("DEFEND", c.Entities[0], null);
+		foreach (int step in new[] { 0, 5 })
+		{
+			dual.hasShowntutorial = step;
+			Assert.False(dual.ExecutingContext(defend));
+			Assert.True(DialogSystem.Instance.IsShown);
+			Assert.True(dual.ExecutingContext(defend));
+		}
+	}
+
+	[Fact]
+	public void AnItemHealsWithoutUsingTheTurnAndIsUsedUpWhenTheFightEnds()
+	{
+		var c = Start("Challenge03_Adventure01_2Slimes");
+		var nate = c.Entities[0];
+		var inventory = PlayerInventory.Instance;
+		Func<int> potions = () => inventory.Items.Concat(inventory.EquippedItems).Count(i => i is HealingPotion);
+		int before = potions();
+		nate.CombatStats.MaxHitpoints = 100;
+		nate.CombatStats.Hitpoints = 1;
+		c.SelectItemFromIndex(0);
+		c.SendMessage("EntityClicked", nate);
+		Frames(150);
+		Assert.Equal(41, nate.CombatStats.Hitpoints);
+		Assert.Equal(nate, c.ActiveEntity);
+		Assert.Equal(CombatChallenge.CombatChallengeState.PLAYER_TURN_INIT, c.State);
+		Assert.True(inventory.equippedItemsUsed[0]);
+		Assert.Equal(before, potions());
+		c.Entities[2].CombatStats.Hitpoints = c.Entities[3].CombatStats.Hitpoints = 0;
+		c.EndTurn(nate);
+		Frames(2);
+		Assert.Equal(before - 1, potions());
+		Assert.False(inventory.equippedItemsUsed[0]);
+	}
+}
