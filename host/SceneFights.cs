@@ -5,7 +5,8 @@ using UnityEngine;
 // the success and level-up screens, the restart button and the prefabs the fights make.
 static class SceneFights
 {
-	public static GameObject DamageNumber, TapCircle, NewTapCircle, HitParticle, HealEffect, ShieldParticle, CheerParticle;
+	public static GameObject TapCircle;
+	static GameObject DamageNumber, NewTapCircle, HitParticle, HealEffect, ShieldParticle, CheerParticle;
 	static GameObject restartButton, loadingScreen;
 	static GameObject win, loss, flee;
 	static readonly string[] clipNames = { "endturn5", "combo_1", "combo_2", "combo_3", "running", "sword_swing", "staff_swing", "slime_attack", "lizard_attack", "hit_1", "hit_2" };
@@ -16,11 +17,11 @@ static class SceneFights
 		Abilities();
 		Party();
 		SuccessScreens();
-		restartButton = SceneKit.Go("RestartChallengeButton", null, 0, -0.3f, 2);
+		restartButton = SceneKit.Go("RestartChallengeButton");
 		SceneKit.Box(restartButton, 0.3f, 0.1f, 0.01f);
 		SceneKit.Add<ComicRestartChallengeButton>(restartButton);
 		SceneKit.Sprite("Icon", restartButton, "button_restart");
-		loadingScreen = SceneKit.Go("ChallengeLoadingScreen", null, 0, 0, 1.5f);
+		loadingScreen = SceneKit.Go("ChallengeLoadingScreen");
 		SceneKit.Clips(loadingScreen, 2, "ChallengeAnimation");
 
 		// Page 8: Nate alone against a slime, fight or avoid.
@@ -28,7 +29,7 @@ static class SceneFights
 		Default(c);
 		SceneKit.Add<ChallengeScript_InitialSlime>(c.gameObject);
 
-		// Page 8: Nate and Tlob run in, two slimes; Tlob heals by himself.
+		// Page 8: Nate and Tlob run in against two slimes; Tlob heals Nate by himself.
 		c = Fight("Challenge01_Run And Slime Battle", "01", 1, "Slime", "Slime");
 		var nate = SceneKit.Get("Nate01");
 		var tlob = SceneKit.Get("Tlob01");
@@ -70,9 +71,11 @@ static class SceneFights
 	public static void Link()
 	{
 		var comicCamera = SceneKit.Get("Comic Camera").GetComponent<ComicCamera>();
-		restartButton.transform.parent = comicCamera.transform;
+		// Both sit in front of the comic camera.
+		restartButton.transform.parent = loadingScreen.transform.parent = comicCamera.transform;
+		restartButton.transform.localPosition = new Vector3(0, -0.3f, 2);
+		loadingScreen.transform.localPosition = new Vector3(0, 0, 1.5f);
 		comicCamera.RestartButton = restartButton.GetComponent<ComicRestartChallengeButton>();
-		loadingScreen.transform.parent = comicCamera.transform;
 		comicCamera.CombatChallengeLoadingScreen = loadingScreen;
 		var sounds = SceneKit.Get("SoundManager").GetComponent<SoundManager>();
 		foreach (var n in clipNames) sounds.Clips.Add(SceneKit.Sound(n));

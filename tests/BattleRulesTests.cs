@@ -190,7 +190,7 @@ public class BattleRulesTests : IDisposable
 	}
 
 	[Fact]
-	public void AnItemHealsWithoutUsingTheTurnAndIsUsedUpWhenTheFightEnds()
+	public void AnItemHealsWithoutUsingTheTurnAndTheWonFightUsesItUpAndKeepsTheLevelUp()
 	{
 		var c = Start("Challenge03_Adventure01_2Slimes");
 		var nate = c.Entities[0];
@@ -212,5 +212,10 @@ public class BattleRulesTests : IDisposable
 		Frames(2);
 		Assert.Equal(before - 1, potions());
 		Assert.False(inventory.equippedItemsUsed[0]);
+		// 18 + 15 XP levels Nate up; saving the fight's stats must not undo the level's table values.
+		foreach (var button in new[] { "SuccessContinueBtn", "LevelUpContinueBtn", "LevelUpContinueBtn" }) ChallengeSuccessHandler.Instance.SendMessage(button);
+		var saved = PlayerTeam.Instance.GetCharacter("Nate");
+		Assert.Equal(2, saved.Level);
+		Assert.Equal(PlayerCharacterData.playerMaxHp[0][1], saved.MaxHitpoints);
 	}
 }

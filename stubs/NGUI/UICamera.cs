@@ -4,6 +4,20 @@ using UnityEngine;
 public class UICamera : MonoBehaviour
 {
 	public static GameObject hoveredObject;
+	static int hoverFrame;
+
+	// Each frame the first UI camera whose ray from the mouse hits a collider sets the hovered object.
+	void Update()
+	{
+		if (hoverFrame != Player.FrameCount)
+		{
+			hoverFrame = Player.FrameCount;
+			hoveredObject = null;
+		}
+		RaycastHit hit;
+		if (hoveredObject == null && camera != null && camera.enabled && Physics.Raycast(camera.ScreenPointToRay(Input.mousePosition), out hit, 100f))
+			hoveredObject = hit.collider.gameObject;
+	}
 
 	public static void Notify(GameObject go, string message, object arg)
 	{

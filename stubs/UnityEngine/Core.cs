@@ -287,6 +287,7 @@ namespace UnityEngine
 			get { return p; }
 			set
 			{
+				for (var t = value; t != null; t = t.p) if (t == this) return;
 				Vector3 pos = position, scale = lossyScale;
 				Quaternion rot = rotation;
 				if (p != null) p.children.Remove(this);
