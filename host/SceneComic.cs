@@ -204,12 +204,13 @@ static class SceneComic
 		return SceneKit.Add<FrameShiftButtons>(go);
 	}
 
-	// The index wheel: one issue per page, two units apart; dragging it left shows later issues, as far as reached.
+	// The index wheel: one issue per page, two units apart, issue 1 in the middle; dragging it left shows later issues,
+	// as far as reached. Its collider is the strip across the screen (15.4 units wide at the UI camera's distance).
 	static void Wheel(Camera uiCam)
 	{
 		var wheel = SceneKit.Go("IssueWheel", ui, 0, 3, 0);
 		wheel.tag = "Scroll";
-		SceneKit.Box(wheel, 28, 1.5f, 0.1f).center = new Vector3(12, 0, 0);
+		SceneKit.Box(wheel, 15, 1.5f, 0.1f);
 		SceneKit.Add<Rigidbody>(wheel);
 		SceneKit.Add<IssueWheelScript>(wheel);
 		var swipe = SceneKit.Add<ChapterSwipeScript>(wheel);

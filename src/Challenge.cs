@@ -81,13 +81,11 @@ public class Challenge : MonoBehaviour
         {
             IsStarted = true;
             InternalStartChallenge(isRestart);
-            // Scripts are added to ChallengeScripts on each start without clearing it first, so
-            // after a restart each script can appear more than once and get every callback more
-            // than once.
+            // A restart finds the scripts already listed, so each gets every callback once.
             foreach (var cs in GetComponents<ChallengeScript>())
             {
                 cs.Initialize(this);
-                ChallengeScripts.Add(cs);
+                if (!ChallengeScripts.Contains(cs)) ChallengeScripts.Add(cs);
             }
             ChallengeScripts.ForEach(x => x.ChallengeStarted(isRestart));
             IsStarted = true;
@@ -108,7 +106,7 @@ public class Challenge : MonoBehaviour
         foreach (var cs in GetComponents<ChallengeScript>())
         {
             cs.Initialize(this);
-            ChallengeScripts.Add(cs);
+            if (!ChallengeScripts.Contains(cs)) ChallengeScripts.Add(cs);
         }
         ChallengeScripts.ForEach(x => x.ChallengeStarted(isRestart));
         IsStarted = true;

@@ -139,6 +139,24 @@ public class BattleRulesTests : IDisposable
 	}
 
 	[Fact]
+	public void ALossOffersARestartThatStartsTheFightAgainWithEachScriptOnce()
+	{
+		var c = Start("Challenge00_Initial Slime", true);
+		var nate = c.Entities[0];
+		nate.CombatStats.Hitpoints = 0;
+		c.EndTurn(nate);
+		Frames(90);
+		var restart = ComicCamera.Instance.RestartButton;
+		Assert.True(c.GetComponent<DefaultChallengeScript>().GameOverOverlay.renderer.material.color.a >= 1);
+		Assert.True(restart.gameObject.activeSelf);
+		restart.SendMessage("OnClick");
+		Assert.True(c.IsStarted);
+		Assert.False(restart.gameObject.activeSelf);
+		Assert.Equal(40, nate.CombatStats.Hitpoints);
+		Assert.Equal(2, c.ChallengeScripts.Count);
+	}
+
+	[Fact]
 	public void ADefenderStunsTheFoeWithAnInnerTapAndTakesTwoThirdsWithout()
 	{
 		var c = Start("Challenge03_Adventure01_2Slimes");

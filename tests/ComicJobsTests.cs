@@ -46,11 +46,21 @@ show Page_01/Bubble/Text");
 click IndexButton
 wait 0.2
 click IssueWheel/Issue04
+point IssueWheel UICamera
+drag -400 0
+point IssueWheel/Issue02 UICamera
+hold Mouse0
+wait 0.1
 click IssueWheel/Issue02
+release Mouse0
 wait 0.2
 show Comic Input Handler
 point Page_02");
 		Assert.Contains("click refused: IssueWheel/Issue04", o);
+		// The drag stops with issue 3, the furthest reached, in the middle: issue 2 two units (133 px) left of it.
+		Assert.Contains("mouse at 512,584", o);
+		Assert.Contains("mouse at 378,585", o);
+		// A press held still on an issue is no swipe, so it jumps there.
 		Assert.Contains("Page=3, ComicCamera=Comic Camera, CurrentWaypoint=Page3_1", o);
 		Assert.Contains("mouse at 512,284", o);
 	}
