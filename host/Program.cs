@@ -131,7 +131,7 @@ static class Program
 
 	static bool Shown(Type t)
 	{
-		return t != typeof(UnityEngine.Object) && t != typeof(Component) && t != typeof(Behaviour) && t != typeof(MonoBehaviour) && t != typeof(object);
+		return t != typeof(UnityEngine.Object) && t != typeof(Component) && t != typeof(MonoBehaviour) && t != typeof(object);
 	}
 
 	static string Value(Component c, MemberInfo m)

@@ -158,6 +158,8 @@ static class SceneFights
 		{
 			var pc = SceneKit.Add<PlayerCharacter>(team);
 			pc.Name = name;
+			// At its starting level, so Awake's LevelUp sets the stats without recording them as a gain.
+			pc.Level = pc.StartingLevel;
 			pc.CombatChallengeData = new CombatChallengeEntityStats { Defense = name == "Nate" ? 4 : 3, BaseCritChance = 0.1f, BaseEvadeChance = 0.05f };
 		}
 	}

@@ -67,8 +67,8 @@ public class PlayerCharacter : MonoBehaviour
   // Use this for initialization
   void Awake()
   {
-    // Applies the table stats for the starting level; Level starts at 0, so this takes the upward
-    // branch.
+    // Applies the table stats for the starting level; a Level left at 0 takes the upward branch and
+    // records those stats as a gain.
     LevelUp(StartingLevel);
   }
 

@@ -108,9 +108,9 @@ show PlayerTeam");
 		var labels = Lines(o, "UILabel");
 		Assert.Contains("text=\"Nate Level Up!\"", labels[0]);
 		Assert.Contains("text=\"Level 2\"", labels[1]);
-		// The record holds every gain since the start, the starting level's stats included.
-		Assert.Contains("text=\"HP +" + PlayerCharacterData.playerMaxHp[0][1] + "\"", labels[2]);
-		Assert.Contains("text=\"TP +2\"", labels[6]);
+		// Only the level gained is recorded, not the starting level's stats.
+		Assert.Contains("text=\"HP +" + (PlayerCharacterData.playerMaxHp[0][1] - PlayerCharacterData.playerMaxHp[0][0]) + "\"", labels[2]);
+		Assert.Contains("text=\"TP +1\"", labels[6]);
 		Assert.Contains("text=\"Tlob Level Up!\"", labels[8]);
 		Assert.Contains("text=\"2\"", labels[9]);
 		Assert.Contains("text=\"" + (PlayerCharacterData.playerNextXp[1] - 5) + "\"", labels[10]);
