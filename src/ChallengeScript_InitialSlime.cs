@@ -77,9 +77,11 @@ public class ChallengeScript_InitialSlime : ChallengeScript
 	public override void ChallengeStarted(bool isRestart)
 	{
 		base.ChallengeStarted(isRestart);
-		// A restart skips the intro dialogs and keeps the current tutorial stages.
+		// A restart skips the intro dialogs and keeps the current tutorial stages, but shows the
+		// branch's button again, since starting hides them all.
 		if (isRestart)
 		{
+			InitialDialogFinished();
 			return;
 		}
 		// Fleeing is turned off and input stays locked until the intro dialog finishes.

@@ -502,7 +502,7 @@ public class CombatChallenge : Challenge {
 
     /// <summary>
     /// Writes hitpoints and stats of player fighters back to the saved party; fighters with no
-    /// party entry are skipped.
+    /// party entry are skipped. Buffs still on are taken off first, so their gains are not kept.
     /// </summary>
     public void SaveCharacterStats() {
         foreach (var entity in Entities) {
@@ -511,6 +511,7 @@ public class CombatChallenge : Challenge {
             } else {
                 var character = PlayerTeam.Instance.GetCharacter(entity.Name);
                 if (character) {
+                    entity.GetBuffs().ForEach(x => x.Remove());
                     entity.CombatStats.Save(character);
                 }
 

@@ -154,6 +154,9 @@ public class BattleRulesTests : IDisposable
 		Assert.False(restart.gameObject.activeSelf);
 		Assert.Equal(40, nate.CombatStats.Hitpoints);
 		Assert.Equal(2, c.ChallengeScripts.Count);
+		// Starting hid every button; the restart shows the avoid branch's Defend again.
+		Frames(2);
+		Assert.True(c.GetGUI<IpadChallengeGUI>().ButtonManager.DefendButton.gameObject.activeSelf);
 	}
 
 	[Fact]
@@ -205,6 +208,19 @@ public class BattleRulesTests : IDisposable
 			Assert.True(DialogSystem.Instance.IsShown);
 			Assert.True(dual.ExecutingContext(defend));
 		}
+	}
+
+	[Fact]
+	public void ACheerStillOnAtTheEndIsNotSavedToTheTeam()
+	{
+		var c = Start("Challenge03_Adventure01_2Slimes");
+		var saved = PlayerTeam.Instance.GetCharacter("Nate").CombatChallengeData;
+		int strength = saved.Strength, defense = saved.Defense;
+		bool applied;
+		BaseBuff.ApplyBuff<NateCheerBuff>(c.Entities[0], c.Entities[0], out applied);
+		c.SaveCharacterStats();
+		Assert.Equal(strength, saved.Strength);
+		Assert.Equal(defense, saved.Defense);
 	}
 
 	[Fact]
