@@ -123,14 +123,10 @@ static class SceneComic
 		tutorialGo = SceneKit.Go("TutorialScript");
 	}
 
-	// The NGUI layer, far from the comic and the fights, seen by its own camera ten units in front of it.
-	static void UI()
+	// The dialog box: text, background, a portrait and a speech marker on each side.
+	public static DialogSystem Dialog(GameObject parent)
 	{
-		ui = SceneKit.Go("UIRoot", null, -500, 0, 0);
-		var uiCam = SceneKit.Cam("UICamera", ui, 0, 0, -10);
-		SceneKit.Add<UICamera>(uiCam.gameObject);
-
-		var dialog = SceneKit.Go("DialogSystem", ui, 0, -3.5f, 0);
+		var dialog = SceneKit.Go("DialogSystem", parent, 0, -3.5f, 0);
 		SceneKit.Box(dialog, 15, 3, 0.1f);
 		var ds = SceneKit.Add<DialogSystem>(dialog);
 		ds.Background = SceneKit.Sprite("Background", dialog, "dialog_background");
@@ -141,6 +137,17 @@ static class SceneComic
 		ds.SpeechMarkerRight = SceneKit.Sprite("SpeechMarkerRight", dialog, "speech_marker_right");
 		ds.TalkerLeft.transform.localPosition = new Vector3(-6, 1, 0);
 		ds.TalkerRight.transform.localPosition = new Vector3(6, 1, 0);
+		return ds;
+	}
+
+	// The NGUI layer, far from the comic and the fights, seen by its own camera ten units in front of it.
+	static void UI()
+	{
+		ui = SceneKit.Go("UIRoot", null, -500, 0, 0);
+		var uiCam = SceneKit.Cam("UICamera", ui, 0, 0, -10);
+		SceneKit.Add<UICamera>(uiCam.gameObject);
+
+		Dialog(ui);
 
 		var popup = SceneKit.Go("ItemPopup", ui, 0, 0, 0);
 		var items = SceneKit.Add<ItemPopupHandler>(popup);

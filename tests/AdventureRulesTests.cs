@@ -16,9 +16,7 @@ public class AdventureRulesTests
 
 	static T Child<T>(GameObject parent, string name) where T : Component
 	{
-		var go = new GameObject(name);
-		if (parent != null) go.transform.parent = parent.transform;
-		return go.AddComponent<T>();
+		return SceneKit.Add<T>(SceneKit.Go(name, parent));
 	}
 
 	static TriggerBase Trigger(string name, bool oneTimeUse = false)
@@ -42,15 +40,7 @@ public class AdventureRulesTests
 		Player.SceneBuilder = () =>
 		{
 			inventory = Child<PlayerInventory>(null, "PlayerInventory");
-			dialog = Child<DialogSystem>(null, "DialogSystem");
-			var ds = dialog.gameObject;
-			ds.AddComponent<BoxCollider>();
-			dialog.TextLabel = Child<UILabel>(ds, "Text");
-			dialog.Background = Child<UISprite>(ds, "B");
-			dialog.TalkerLeft = Child<UISprite>(ds, "L");
-			dialog.TalkerRight = Child<UISprite>(ds, "R");
-			dialog.SpeechMarkerLeft = Child<UISprite>(ds, "ML");
-			dialog.SpeechMarkerRight = Child<UISprite>(ds, "MR");
+			dialog = SceneComic.Dialog(null);
 			var items = Child<ItemPopupHandler>(null, "ItemPopup");
 			items.Popup = items.gameObject;
 			popup = items.Label = Child<UILabel>(items.gameObject, "Label");

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -10,7 +9,6 @@ using Xunit;
 [Collection("Engine")]
 public class BattleRulesTests : IDisposable
 {
-	static readonly MethodInfo build = Assembly.Load("Host").GetType("Scene").GetMethod("Build", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
 	readonly TextWriter output = Player.Out;
 	readonly int errors = Player.ErrorCount;
 
@@ -50,7 +48,7 @@ public class BattleRulesTests : IDisposable
 	{
 		TutorialScript.UseTutorialAttack = tutorial;
 		TutorialScript.PickedFight = fight;
-		Player.SceneBuilder = () => build.Invoke(null, null);
+		Player.SceneBuilder = Scene.Build;
 		Player.LoadScene();
 		Frames(2);
 		var c = GameObject.Find(name).GetComponent<CombatChallenge>();

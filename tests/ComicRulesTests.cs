@@ -30,23 +30,7 @@ public class ComicRulesTests
 
 	static T Child<T>(GameObject parent, string name) where T : Component
 	{
-		var go = new GameObject(name);
-		go.transform.parent = parent.transform;
-		return go.AddComponent<T>();
-	}
-
-	static DialogSystem Dialog()
-	{
-		var go = new GameObject("DialogSystem");
-		go.AddComponent<BoxCollider>();
-		var ds = go.AddComponent<DialogSystem>();
-		ds.TextLabel = Child<UILabel>(go, "Text");
-		ds.Background = Child<UISprite>(go, "Background");
-		ds.TalkerLeft = Child<UISprite>(go, "TalkerLeft");
-		ds.TalkerRight = Child<UISprite>(go, "TalkerRight");
-		ds.SpeechMarkerLeft = Child<UISprite>(go, "SpeechMarkerLeft");
-		ds.SpeechMarkerRight = Child<UISprite>(go, "SpeechMarkerRight");
-		return ds;
+		return SceneKit.Add<T>(SceneKit.Go(name, parent));
 	}
 
 	[Fact]
@@ -71,7 +55,7 @@ public class ComicRulesTests
 			input = Child<NewComicInputHandler>(comic, "Comic Input Handler");
 			input.ComicCamera = new GameObject("Camera").AddComponent<Camera>();
 			input.CurrentWaypoint = comic.transform.Find("A").GetComponent<ComicWaypoint>();
-			Dialog();
+			SceneComic.Dialog(null);
 			forward = new GameObject("Forward").AddComponent<ComicControlButton>();
 			forward.gameObject.AddComponent<BoxCollider>();
 			forward.InputHandler = input.gameObject;
@@ -113,7 +97,7 @@ public class ComicRulesTests
 	public void DialogTypesTagsWholeAdvancesOnInputAndRunsALockedTreeOnce()
 	{
 		DialogSystem ds = null;
-		Fresh(() => ds = Dialog());
+		Fresh(() => ds = SceneComic.Dialog(null));
 		int finished = 0;
 		const string first = "[00BFFF]Crystals[000000], Nate..";
 		var tree = new DialogTree("CrystalTest",

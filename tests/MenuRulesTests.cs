@@ -29,9 +29,7 @@ public class MenuRulesTests
 
 	static T Child<T>(GameObject parent, string name) where T : Component
 	{
-		var go = new GameObject(name);
-		go.transform.parent = parent.transform;
-		return go.AddComponent<T>();
+		return SceneKit.Add<T>(SceneKit.Go(name, parent));
 	}
 
 	static UILabel[] Labels(GameObject parent, int n)

@@ -11,9 +11,7 @@ public class MiscJobsTests
 {
 	static GameObject Child(GameObject parent, string name)
 	{
-		var go = new GameObject(name);
-		go.transform.parent = parent.transform;
-		return go;
+		return SceneKit.Go(name, parent);
 	}
 
 	static void Run(float seconds)
