@@ -39,7 +39,7 @@ static class Program
 		switch (words[0])
 		{
 			case "wait": Frames(Mathf.RoundToInt(float.Parse(words[1], Inv) / Player.FrameTime)); break;
-			case "key": Player.KeyDown(Key(words[1])); Frames(1); Player.KeyUp(Key(words[1])); Frames(1); break;
+			case "key": Press(Key(words[1])); break;
 			case "hold": Player.KeyDown(Key(words[1])); break;
 			case "release": Player.KeyUp(Key(words[1])); break;
 			case "click":
@@ -53,7 +53,7 @@ static class Program
 				bool cam = words.Length > 2 && Player.Lookup(words[words.Length - 1])?.GetComponent<Camera>() != null && Player.Lookup(rest) == null;
 				Point(cam ? string.Join(" ", words.Skip(1).SkipLast(1)) : rest, cam ? words[words.Length - 1] : null);
 				break;
-			case "tap": Player.KeyDown(KeyCode.Mouse0); Frames(1); Player.KeyUp(KeyCode.Mouse0); Frames(1); break;
+			case "tap": Press(KeyCode.Mouse0); break;
 			case "drag": Drag(float.Parse(words[1], Inv), float.Parse(words[2], Inv)); break;
 			case "scroll": Player.SetAxis("Mouse ScrollWheel", float.Parse(words[1], Inv)); Frames(1); break;
 			case "gui": GUILayout.Press(rest); Frames(1); break;
@@ -68,6 +68,15 @@ static class Program
 	static void Frames(int n)
 	{
 		for (int i = 0; i < n; i++) Player.Step();
+	}
+
+	// Down one frame, up the next.
+	static void Press(KeyCode key)
+	{
+		Player.KeyDown(key);
+		Frames(1);
+		Player.KeyUp(key);
+		Frames(1);
 	}
 
 	static KeyCode Key(string name)

@@ -430,8 +430,6 @@ namespace UnityEngine
 		public static void LoadScene()
 		{
 			foreach (var g in objects.Where(g => g.transform.parent == null && g.InScene).ToArray()) Kill(g);
-			foreach (var g in objects) if (g.InScene) g.destroyed = true;
-			foreach (var c in components) if (c.gameObject.destroyed) c.destroyed = true;
 			Sweep();
 			coroutines.Clear();
 			destroys.Clear();
@@ -468,7 +466,7 @@ namespace UnityEngine
 			Time.time += Time.deltaTime;
 			FrameCount++;
 			var live = Live().ToArray();
-			foreach (var c in live) if (!(c is MonoBehaviour m && m.awoken)) Awake(c);
+			foreach (var c in live) Awake(c);
 			var behaviours = live.OfType<MonoBehaviour>().ToArray();
 			foreach (var m in behaviours)
 				if (Runs(m) && !m.started) { m.started = true; Run(m, "Start"); }
