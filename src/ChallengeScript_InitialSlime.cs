@@ -132,6 +132,7 @@ public class ChallengeScript_InitialSlime : ChallengeScript
 	{
 		Challenge.GetGUI<IpadChallengeGUI>().ButtonManager.FleeButton.PopIn();
 		Challenge.InputEnabled = true;
+		Challenge.CanFlee = true;
 	}
 
 	private void OnTutorialClosed()

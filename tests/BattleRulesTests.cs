@@ -209,6 +209,34 @@ public class BattleRulesTests : IDisposable
 	}
 
 	[Fact]
+	public void TheAvoidBranchStillOffersFleeAtAStunnedTurnAfterTheFirstOfferIsDeclined()
+	{
+		var c = Start("Challenge00_Initial Slime", true);
+		CombatChallengeEntity nate = c.Entities[0], slime = c.Entities[1];
+		var flee = c.GetGUI<IpadChallengeGUI>().ButtonManager.FleeButton.gameObject;
+		var dialog = DialogSystem.Instance;
+		Action close = () => { Frames(200); while (dialog.IsShown) { dialog.DoNextAction(); Frames(30); } };
+		close();
+		// As after the first defended hit: the slime stunned, its turn passed over, Nate's next turn brings the flee dialog.
+		c.GetComponent<ChallengeScript_InitialSlime>().DefendTutorialState = ChallengeScript_InitialSlime.DefendutorialStage.DEFENDING;
+		slime.IsStunned = true;
+		c.EndTurn(nate);
+		close();
+		Assert.True(flee.activeSelf);
+		c.ExecuteContext(Context("DEFEND", nate, null));
+		while (!UnityEngine.Object.FindObjectOfType(typeof(NewTapCircle))) Frames(1);
+		Frames(34);
+		Player.KeyDown(KeyCode.Mouse0);
+		Frames(1);
+		Player.KeyUp(KeyCode.Mouse0);
+		while (c.ActiveEntity != nate) Frames(1);
+		Frames(2);
+		Assert.True(slime.IsStunned && flee.activeSelf);
+		c.TryFlee();
+		Assert.Equal(CombatChallenge.CombatChallengeState.FINISHING, c.State);
+	}
+
+	[Fact]
 	public void ACheerStillOnAtTheEndIsNotSavedToTheTeam()
 	{
 		var c = Start("Challenge03_Adventure01_2Slimes");

@@ -24,7 +24,7 @@ namespace UnityEngine
 			if (clip == null)
 				return;
 			isPlaying = true;
-			Player.Print("sound " + gameObject.name + ": " + clip.name + " " + volume.ToString("0.##", CultureInfo.InvariantCulture));
+			Player.Print("sound " + gameObject.name + ": " + clip.name + " " + (volume * AudioListener.volume).ToString("0.##", CultureInfo.InvariantCulture));
 		}
 
 		public void Stop()
