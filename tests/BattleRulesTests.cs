@@ -58,6 +58,16 @@ public class BattleRulesTests : IDisposable
 		return c;
 	}
 
+	// Waits for the tap circle and taps inside the hit window, 0.5 to 0.65 of the circle's one second.
+	static void InnerTap()
+	{
+		while (!UnityEngine.Object.FindObjectOfType(typeof(NewTapCircle))) Frames(1);
+		Frames(34);
+		Player.KeyDown(KeyCode.Mouse0);
+		Frames(1);
+		Player.KeyUp(KeyCode.Mouse0);
+	}
+
 	static AbilityContext Context(string id, CombatChallengeEntity caster, CombatChallengeEntity target)
 	{
 		var context = AbilityData.Instance.GetAbility(id).GetContext(caster);
@@ -164,12 +174,7 @@ public class BattleRulesTests : IDisposable
 		CombatChallengeEntity nate = c.Entities[0], slime = c.Entities[2];
 		nate.IsDefending = true;
 		c.ExecuteContext(Context("ATTACK", slime, nate));
-		while (!UnityEngine.Object.FindObjectOfType(typeof(NewTapCircle))) Frames(1);
-		// The hit window is 0.5 to 0.65 of the circle's one second.
-		Frames(34);
-		Player.KeyDown(KeyCode.Mouse0);
-		Frames(1);
-		Player.KeyUp(KeyCode.Mouse0);
+		InnerTap();
 		Frames(240);
 		Assert.True(slime.IsStunned);
 		Assert.Equal(40, nate.CombatStats.Hitpoints);
@@ -224,11 +229,7 @@ public class BattleRulesTests : IDisposable
 		close();
 		Assert.True(flee.activeSelf);
 		c.ExecuteContext(Context("DEFEND", nate, null));
-		while (!UnityEngine.Object.FindObjectOfType(typeof(NewTapCircle))) Frames(1);
-		Frames(34);
-		Player.KeyDown(KeyCode.Mouse0);
-		Frames(1);
-		Player.KeyUp(KeyCode.Mouse0);
+		InnerTap();
 		while (c.ActiveEntity != nate) Frames(1);
 		Frames(2);
 		Assert.True(slime.IsStunned && flee.activeSelf);
