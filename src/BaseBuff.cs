@@ -55,8 +55,7 @@ public class BaseBuff : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Only one buff of each type per entity. Reapplying sets currentDuration to Duration, so the
-	/// next start of turn removes the buff.
+	/// Only one buff of each type per entity. Reapplying starts its duration again.
 	/// </summary>
 	public static T ApplyBuff<T>(CombatChallengeEntity to , CombatChallengeEntity by ,out bool applied) where T : BaseBuff {
 		var b = to.gameObject.GetComponent<T>();
@@ -68,7 +67,7 @@ public class BaseBuff : MonoBehaviour
 			b.Applied(to, by);
 			applied = true;
         } else {
-			b.currentDuration = b.Duration;
+			b.currentDuration = 0;
 			applied = false;
 		}
 		return b;

@@ -62,12 +62,12 @@ public class CombatChallenge : Challenge {
             }
 
             // AI foes always start at full health, while player fighters carry the hitpoints saved
-            // on the party between fights.
+            // on the party between fights; one with no saved character keeps its own.
             if (entity.IsAI)
             {
                 entity.CombatStats.Hitpoints = entity.CombatStats.MaxHitpoints;
             }
-            else
+            else if (PlayerTeam.Instance.GetCharacter(entity.Name))
             {
                 entity.CombatStats.MaxHitpoints = PlayerTeam.Instance.GetCharacter(entity.Name).MaxHitpoints;
                 entity.CombatStats.Hitpoints = PlayerTeam.Instance.GetCharacter(entity.Name).Hitpoints;

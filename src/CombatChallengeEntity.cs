@@ -201,7 +201,7 @@ public class CombatChallengeEntity : MonoBehaviour {
             if (queue) {
                 Animation.PlayQueued(animName);
             } else {
-                Animation.PlayQueued(animName);
+                Animation.Play(animName);
             }
 
         }
@@ -219,7 +219,7 @@ public class CombatChallengeEntity : MonoBehaviour {
             if (queue) {
                 Animation.PlayQueued(animName);
             } else {
-                Animation.PlayQueued(animName);
+                Animation.Play(animName);
             }
 
         }

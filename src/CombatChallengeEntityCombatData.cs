@@ -28,9 +28,9 @@ public class CombatChallengeEntityCombatData : MonoBehaviour {
     }
 
     public virtual int TakeDamage(CombatChallengeEntity by, int amount) {
-		// Defense 10 gives 0.3 reduction, so 20 damage becomes (int)(0.7 * 20) = 14. Defense above
-		// 33 makes the reduction exceed 1 and the damage negative, which then raises hitpoints.
-		int reducedAmount = (int) (( 1 - CalcuateDamageReduction () ) * amount); 
+		// Defense 10 gives 0.3 reduction, so 20 damage becomes (int)(0.7 * 20) = 14. The reduction
+		// stops at 1, so defense above 33 takes no damage.
+		int reducedAmount = (int) (( 1 - Mathf.Clamp01 (CalcuateDamageReduction ()) ) * amount); 
 		Debug.Log ("Took " + reducedAmount + " damage - reduced from " + amount); 
 		Hitpoints -= reducedAmount; 
 		if (Hitpoints <= 0) {

@@ -17,16 +17,15 @@ public class DefaultAdventureChallengeScript : ChallengeScript
         this.outcome = outcome;
         base.ChallengeFinished(outcome);
         
-        // oldSong is set only when FadeToSong was non-empty at start. Otherwise it is still null
-        // here, which also passes this check.
-        if (oldSong != string.Empty)
+        // oldSong is set only when FadeToSong was non-empty at start.
+        if (!string.IsNullOrEmpty(oldSong))
         {
             InstancedMonoBehaviour<SoundManager>.Instance.GetManager("MUSIC").FadeToClip(oldSong, SoundManager.MUSIC_VOLUME);
         }
         
         
-        // A loss skips XP and item removal. The restart button only hides the overlay and shows
-        // the adventure camera again; it does not restart the challenge.
+        // A loss skips XP and item removal. The restart button hides the overlay, gives the menu
+        // back and shows the adventure camera again; it does not restart the challenge.
         if (outcome == ChallengeOutcome.PLAYER_LOSS)
         {
             GameOverOverlay.FadeIn(() =>
@@ -36,6 +35,7 @@ public class DefaultAdventureChallengeScript : ChallengeScript
                 {
                     GameOverOverlay.FadeOut();
                     InstancedMonoBehaviour<ComicCamera>.Instance.HideRestartButton();
+                    InstancedMonoBehaviour<MenuAnimationControl>.Instance.CanBeOpened = true;
                     Challenge.StartedFromAdventure.Camera.gameObject.SetActive(true);
                 });
             });
@@ -137,6 +137,7 @@ public class DefaultAdventureChallengeScript : ChallengeScript
         {
             GameOverOverlay.FadeOut();
             InstancedMonoBehaviour<ComicCamera>.Instance.HideRestartButton();
+            InstancedMonoBehaviour<MenuAnimationControl>.Instance.CanBeOpened = true;
             Challenge.StartedFromAdventure.Camera.gameObject.SetActive(true);
         });
     }

@@ -98,6 +98,7 @@ public class NewTapCircle : MonoBehaviour
 		
 		
 		whiteRing.transform.localScale = new Vector3((1f - myTime / lifeTime), (1f - myTime / lifeTime),1f);
+		Zone.GetComponent<UISprite>().alpha = Mathf.Lerp(0.5f, targetAlpha, myTime / fadeInTime);
 		
 		// Reaching full progress without a tap reports FAILED and removes the circle at once.
 		if(progress >= 1f)

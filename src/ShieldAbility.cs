@@ -22,8 +22,7 @@ public class ShieldAbility : Ability {
 
         if (appliedNew)
         {
-            // This passes the quaternion's y component, not an angle in degrees, to Euler.
-            Quaternion rot = Quaternion.Euler(0, target.transform.rotation.y, 0);
+            Quaternion rot = Quaternion.Euler(0, target.transform.rotation.eulerAngles.y, 0);
 
             var shieldObj = (GameObject)Instantiate(ShieldParticle, target.transform.position, rot);
             buff.ShieldParticle = shieldObj;

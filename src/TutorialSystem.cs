@@ -48,11 +48,12 @@ public class TutorialSystem : InstancedMonoBehaviour<TutorialSystem>
   public void CloseTutorial()
   {
     transform.GetChild(0).gameObject.SetActive(false);
+    // Cleared before the callback, so taps are ignored once closed and a tutorial it opens keeps
+    // its script.
+    script = null;
     if (onFinish != null)
     {
       onFinish();
     }
-    // Cleared after the callback, so taps are ignored once closed.
-    script = null;
   }
 }

@@ -18,9 +18,9 @@ public class UIStarLabelGained : UIStarLabel
 			StarsGained[i].spriteName = "empty";
 			StarBackgrounds[i].spriteName = "empty";
 		}
-		// Only the current value is clamped; value + gained may exceed the star capacity and index
-		// past the list.
+		// Both are clamped so value + gained stays within the star capacity.
 		value = Mathf.Clamp(value, 0, Stars.Count * 5);
+		gained = Mathf.Clamp(gained, 0, Stars.Count * 5 - value);
 
 		//old
 		for (int i = 0; i < (value); i++)

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -86,6 +87,10 @@ public class BattleRulesTests : IDisposable
 		target.TakeDamage(target, 500);
 		Assert.Equal(0, target.CombatStats.Hitpoints);
 		Assert.False(target.IsAlive);
+		// Defence 40 would cut more than all of it: no damage, and no healing.
+		var wall = Fighter(0, 40, 0, 100);
+		wall.TakeDamage(wall, 20);
+		Assert.Equal(100, wall.CombatStats.Hitpoints);
 	}
 
 	[Fact]
@@ -101,20 +106,19 @@ public class BattleRulesTests : IDisposable
 		Assert.Equal(35, nate.CombatStats.CalculateDamage());
 		nate.TakeDamage(tlob, 42);
 		Assert.Equal(89, nate.CombatStats.Hitpoints);
-		// A second cheer refreshes without stacking; the next start of turn ends it.
+		// A second cheer a turn later starts its three turns again without stacking: it outlasts the shield.
+		Action turn = () => { nate.StartOfTurn(); Frames(1); };
+		turn();
 		BaseBuff.ApplyBuff<NateCheerBuff>(nate, nate, out applied);
 		Assert.False(applied);
+		turn();
+		Assert.NotNull(nate.GetComponent<TlobShieldBuff>());
+		turn();
+		Assert.Null(nate.GetComponent<TlobShieldBuff>());
 		Assert.Equal(15, nate.CombatStats.Stats.Strength);
-		nate.StartOfTurn();
-		Frames(1);
+		turn();
 		Assert.Equal(5, nate.CombatStats.Stats.Strength);
 		Assert.Equal(10, nate.CombatStats.Stats.Defense);
-		nate.StartOfTurn();
-		Frames(1);
-		Assert.NotNull(nate.GetComponent<TlobShieldBuff>());
-		nate.StartOfTurn();
-		Frames(1);
-		Assert.Null(nate.GetComponent<TlobShieldBuff>());
 		nate.TakeDamage(tlob, 20);
 		Assert.Equal(75, nate.CombatStats.Hitpoints);
 	}
@@ -235,6 +239,44 @@ public class BattleRulesTests : IDisposable
 		Assert.True(slime.IsStunned && flee.activeSelf);
 		c.TryFlee();
 		Assert.Equal(CombatChallenge.CombatChallengeState.FINISHING, c.State);
+	}
+
+	[Fact]
+	public void AnAdventureFightKeepsAFighterWithNoSavedCharacterAndTheMusicAndALossGivesTheMenuBack()
+	{
+		var c = Start("Challenge03_Adventure01_2Slimes");
+		CombatChallengeEntity nate = c.Entities[0], tlob = c.Entities[1];
+		// A helper who is not in the team, with no health bar of Tlob's.
+		tlob.Name = "Igor";
+		tlob.CombatStats.Hitpoints = 7;
+		c.GetComponent<ChallengeScriptGUIDisplay>().ShowTlobHealth = false;
+		c.StartChallenge(true);
+		Frames(2);
+		Assert.Equal(7, tlob.CombatStats.Hitpoints);
+		var music = SoundManager.Instance.GetManager("MUSIC");
+		music.PlayClip("7. What's in here");
+		nate.CombatStats.Hitpoints = tlob.CombatStats.Hitpoints = 0;
+		c.EndTurn(c.ActiveEntity);
+		Frames(90);
+		// No song was swapped in at the start, so none is faded back to.
+		Assert.Equal(1f, music.ActiveSource.volume);
+		Assert.Null(music.fadeSource.clip);
+		ComicCamera.Instance.RestartButton.SendMessage("OnClick");
+		Assert.True(MenuAnimationControl.Instance.CanBeOpened);
+		Assert.True(c.StartedFromAdventure.Camera.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void LevelUpStarsStopAtTheirCapacity()
+	{
+		var stars = new GameObject("Strength").AddComponent<UIStarLabelGained>();
+		Func<List<UISprite>> row = () => Enumerable.Range(0, 2).Select(i => new GameObject("Star").AddComponent<UISprite>()).ToList();
+		stars.Stars = row();
+		stars.StarsGained = row();
+		stars.StarBackgrounds = row();
+		stars.SetValue(8, 3);
+		Assert.Equal(new[] { "star_5", "star_3" }, stars.Stars.Select(s => s.spriteName));
+		Assert.Equal(new[] { "star_5", "star_5" }, stars.StarsGained.Select(s => s.spriteName));
 	}
 
 	[Fact]

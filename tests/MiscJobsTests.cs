@@ -68,8 +68,8 @@ public class MiscJobsTests
 		int finished = 0;
 		try
 		{
-			// Attack: outer, inner, then the red middle; a middle tap on the outer step repeats it.
-			system.DisplayTutorial(new AttackTutorialScript(), () => finished++);
+			// Attack: outer, inner, then the red middle; a middle tap on the outer step repeats it. Its close opens the defend one.
+			system.DisplayTutorial(new AttackTutorialScript(), () => { finished++; system.DisplayTutorial(new DefendTutorialScript(), () => finished++); });
 			Assert.True(panel.activeSelf);
 			Run(3.6f); Tap();
 			Run(1); Tap();
@@ -80,10 +80,9 @@ public class MiscJobsTests
 			Assert.Equal(0, finished);
 			Run(1); Tap();
 			Assert.Equal(1, finished);
-			Assert.False(panel.activeSelf);
+			Assert.True(panel.activeSelf);
 
 			// Defend: an early tap is a miss and repeats; a hit explains its zone, then two taps close it.
-			system.DisplayTutorial(new DefendTutorialScript(), () => finished++);
 			Run(10.2f); Tap();
 			Assert.Equal("You missed. Try again", system.TextLabel.text);
 			Run(1.1f); Tap();
