@@ -103,7 +103,7 @@ public class ChapterSwipeScript : MonoBehaviour {
 			
 	 		if(gameObject.rigidbody.velocity.magnitude >= TopSpeed)
 			{
-				gameObject.rigidbody.velocity = gameObject.rigidbody.velocity.normalized;
+				gameObject.rigidbody.velocity = gameObject.rigidbody.velocity.normalized * TopSpeed;
 			}
 			gameObject.rigidbody.drag = Mathf.Lerp(StopSpeed, 0, 0);
 			
@@ -115,7 +115,7 @@ public class ChapterSwipeScript : MonoBehaviour {
 			Swiping = true;
 		}
 		
-		if(swipeValueX < 1)
+		if(swipeValueX < -1)
 		{
 			Swiping = true;
 		}

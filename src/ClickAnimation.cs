@@ -34,10 +34,6 @@ public class ClickAnimation : MonoBehaviour
 	// Update is called once per frame
 	void Update () 
 	{
-		if (Pressing)
-		{
-			StartCoroutine(ClickFunction());
-		}
 		
 		
 	}
@@ -49,6 +45,7 @@ public class ClickAnimation : MonoBehaviour
 			animation["Click"].speed = 1f;
 			animation.Play("Click");
 			Pressing = true;
+			StartCoroutine(ClickFunction());
 		
 		}
 

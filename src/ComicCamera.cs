@@ -8,6 +8,7 @@ public class ComicCamera : InstancedMonoBehaviour<ComicCamera>
     public Vector3 LockedPoint;
     public GameObject CombatChallengeLoadingScreen;
     public ComicRestartChallengeButton RestartButton;
+    bool shaking;
 
 	void Awake() 
 	{ TargetPoint = transform.position; }
@@ -15,7 +16,10 @@ public class ComicCamera : InstancedMonoBehaviour<ComicCamera>
     public void MoveTo(Vector3 targetPoint) { TargetPoint = targetPoint; }
     
     public void LockCameraToPoint(Camera pcam, Vector3 point) { LockedCamera = pcam; LockedPoint = point; }
-	public void UnlockCamera () { LockedCamera = null; }
+	public void UnlockCamera () {
+		if (LockedCamera != null) { LockedCamera.rect = new Rect(0, 0, 1, 1); LockedCamera.ResetProjectionMatrix(); }
+		LockedCamera = null;
+	}
 
     void LateUpdate()
     {
@@ -24,14 +28,15 @@ public class ComicCamera : InstancedMonoBehaviour<ComicCamera>
     
 	void Update ()
 	{
-		if (Input.GetKeyDown (KeyCode.B)) {
-			// Debug key: half-second shake with a 0.1 unit amplitude.
+		if (Input.GetKeyDown (KeyCode.B) && !shaking) {
+			// Debug key: half-second shake with a 0.1 unit amplitude; ignored while one runs.
 			StartCoroutine (Shake (0.5f, 0.1f));
 		}
 	}
 	
 	IEnumerator Shake (float duration, float magnitude) {
 
+        shaking = true;
         float elapsed = 0f;
         // Local position is captured so the shake offsets around it and can be restored exactly
         // afterwards.
@@ -59,6 +64,7 @@ public class ComicCamera : InstancedMonoBehaviour<ComicCamera>
 		
 		// Without this reset the camera would stay at the last random offset.
 		transform.localPosition = originalCamPos;
+		shaking = false;
     }
 	
 	/// <summary>

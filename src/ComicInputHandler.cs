@@ -91,9 +91,8 @@ public class ComicInputHandler : MonoBehaviour {
 			debugPageToFade.renderer.material.color += new Color(0,0,0,1) * Time.deltaTime;
 			if(debugPageToFade.renderer.material.color.a >= 1)
 			{
-				// Snaps alpha to exactly 1 so overshoot does not linger; the colour channels are
-				// taken from the DebugPageToFade field, not the argument.
-				debugPageToFade.renderer.material.color = new Color(DebugPageToFade.renderer.material.color.r, DebugPageToFade.renderer.material.color.g, DebugPageToFade.renderer.material.color.b, 1);
+				// Snaps alpha to exactly 1 so overshoot does not linger.
+				debugPageToFade.renderer.material.color = new Color(debugPageToFade.renderer.material.color.r, debugPageToFade.renderer.material.color.g, debugPageToFade.renderer.material.color.b, 1);
 				
 				break;
 			}
@@ -109,7 +108,7 @@ public class ComicInputHandler : MonoBehaviour {
 			// A 0.01 threshold instead of 0 guarantees the loop ends even with uneven frame steps.
 			if(debugPageToFade.renderer.material.color.a <= 0.01f)
 			{
-				debugPageToFade.renderer.material.color = new Color(DebugPageToFade.renderer.material.color.r, DebugPageToFade.renderer.material.color.g, DebugPageToFade.renderer.material.color.b, 0);
+				debugPageToFade.renderer.material.color = new Color(debugPageToFade.renderer.material.color.r, debugPageToFade.renderer.material.color.g, debugPageToFade.renderer.material.color.b, 0);
 					
 				break;
 			}

@@ -81,7 +81,7 @@ public class ComicReadingScript : MonoBehaviour {
 		if (!LockControls)
 		{
 			//next clip!
-			if(GameStart)
+			if(!GameStart)
 			{
 				animation["Animation" + Frame].speed = 1;
 				animation.Play("Animation"+Frame);
@@ -91,7 +91,7 @@ public class ComicReadingScript : MonoBehaviour {
 				yield return new WaitForSeconds(DelayTime);
 				LockControls = false;
 			}
-			else if (!GameStart)
+			else if (GameStart)
 			{
 				InstancedMonoBehaviour<NewComicInputHandler>.Instance.MoveToNext (Mathf.Abs(5));
 				InstancedMonoBehaviour<NewComicInputHandler>.Instance.MoveToNext (Mathf.Abs(10));

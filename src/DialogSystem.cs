@@ -140,11 +140,10 @@ public class DialogSystem : InstancedMonoBehaviour<DialogSystem> {
 	
 	/// <summary>
 	/// An unknown treeName throws KeyNotFoundException. A locked tree that already ran returns
-	/// before Show, so it stores onFinished but never calls it.
+	/// before Show and leaves the running tree's onFinished as it was; its own is never called.
 	/// </summary>
 	public void StartDialogTree(string treeName, Action onFinished = null) {
 		GoNext = false;
-		this.onFinished = onFinished;
 		if(DialogTrees[treeName].KeyLock != string.Empty) {
 			if(usedLocks.Contains(DialogTrees[treeName].KeyLock)) {
 				return;
@@ -155,6 +154,7 @@ public class DialogSystem : InstancedMonoBehaviour<DialogSystem> {
 				usedLocks.Add(DialogTrees[treeName].KeyLock);
 			}
 		}
+		this.onFinished = onFinished;
 		// Starts at -1 because DoNextAction increments the index before using it.
 		currentActionIndex = -1;
 		Show();
@@ -166,7 +166,6 @@ public class DialogSystem : InstancedMonoBehaviour<DialogSystem> {
 	
 	public void StartDialogTree(DialogTree tree, Action onFinished = null) {
 		GoNext = false;
-		this.onFinished = onFinished;
 		if(tree.KeyLock != string.Empty) {
 			if(usedLocks.Contains(tree.KeyLock)) {
 				return;
@@ -175,6 +174,7 @@ public class DialogSystem : InstancedMonoBehaviour<DialogSystem> {
 				usedLocks.Add(tree.KeyLock);
 			}
 		}
+		this.onFinished = onFinished;
 		currentActionIndex = -1;
 		Show();
 		currentTree = tree;

@@ -330,15 +330,15 @@ public class MenuAnimationControl : InstancedMonoBehaviour<MenuAnimationControl>
 		if(!Checking)
 		{
 			Checking = true;
-			// Collapses the buttons after 25 seconds if no panel was opened. Checking keeps
-			// overlapping timers from stacking, but it is cleared even when a call returns early.
+			// Collapses the buttons after 25 seconds if no panel was opened and they are still up.
+			// Checking keeps overlapping timers from stacking.
 			yield return new WaitForSeconds(25f);
-			if(!MenuActive)
+			if(!MenuActive && PoppedUp)
 			{
 				StartCoroutine(PopUp());	
 			}
+			Checking = false;
 		}
-		Checking = false;
 		yield return null;
 	}
 	public IEnumerator MenuButtonDown()

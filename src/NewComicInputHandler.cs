@@ -267,6 +267,7 @@ public class NewComicInputHandler : InstancedMonoBehaviour<NewComicInputHandler>
 		{
 			Vector3 position = point.transform.position + (Vector3.up * 3.5f);
 			ComicCamera.transform.position = position;
+			CurrentWaypoint = point;
 		}
 
 		Page = pageIndex;

@@ -108,7 +108,8 @@ public class NewPageSwipe : MonoBehaviour
 				startedSwipePoint -= MouseDirection * 0.95f;
 			}
 		}
-		else
+		// A release ends the swipe above and then runs the release check below in the same frame.
+		if(!IsSwiping)
 		{
 			// Space advances only when sitting exactly on the waypoint clamp.
 			if(Input.GetMouseButton(0)== false && Input.GetKeyDown(KeyCode.Space) && WaypointLock == true)

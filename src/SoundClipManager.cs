@@ -41,11 +41,12 @@ public class SoundClipManager : MonoBehaviour
   /// </summary>
   public void FadeToClip(string clipName, float toVolume = 1f)
   {
+    AudioSource from = ActiveSource;
     StartCoroutine(FadeToVolume(ActiveSource, 0, (x) => x.Stop()));
     PlayClip(fadeSource, clipName, 0);
     StartCoroutine(FadeToVolume(fadeSource, toVolume, x =>
     {
-      fadeSource = ActiveSource;
+      fadeSource = from;
       ActiveSource = x;
     }));
   }

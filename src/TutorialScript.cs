@@ -104,11 +104,10 @@ public class TutorialScript : MonoBehaviour
 				});
 				break;
 			case "Page12_Adventure_Computer_Boss":
-				// Input is switched on again straight away, so the block only covers the
-				// synchronous part of StartDialogTree, not the dialog while it stays open.
-				InputEnabled = false;
-				InstancedMonoBehaviour<DialogSystem>.Instance.StartDialogTree(Dialogs.BossDialog);
-				InputEnabled = true;
+				// Input comes back when the dialog ends; a dialog whose lock is used shows nothing and
+				// leaves input on.
+				InputEnabled = InstancedMonoBehaviour<DialogSystem>.Instance.usedLocks.Contains(Dialogs.BossDialog.KeyLock);
+				InstancedMonoBehaviour<DialogSystem>.Instance.StartDialogTree(Dialogs.BossDialog, () => { InputEnabled = true; });
 				break;
 			case "Page13_End":
 				InstancedMonoBehaviour<NewComicInputHandler>.Instance.UnlockMovement();

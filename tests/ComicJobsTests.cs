@@ -48,6 +48,7 @@ wait 0.2
 click IssueWheel/Issue04
 point IssueWheel UICamera
 drag -400 0
+show IssueWheel
 point IssueWheel/Issue02 UICamera
 hold Mouse0
 wait 0.1
@@ -55,14 +56,24 @@ click IssueWheel/Issue02
 release Mouse0
 wait 0.2
 show Comic Input Handler
+click IndexButton
+wait 0.5
+key Space
+wait 1.3
+show Comic Input Handler
 point Page_02");
 		Assert.Contains("click refused: IssueWheel/Issue04", o);
 		// The drag stops with issue 3, the furthest reached, in the middle: issue 2 two units (133 px) left of it.
 		Assert.Contains("mouse at 512,584", o);
 		Assert.Contains("mouse at 378,585", o);
-		// A press held still on an issue is no swipe, so it jumps there.
-		Assert.Contains("Page=3, ComicCamera=Comic Camera, CurrentWaypoint=Page3_1", o);
-		Assert.Contains("mouse at 512,284", o);
+		// The fast drag leaves the wheel moving at its top speed.
+		var v = MenuJobsTests.Lines(o, "Rigidbody")[0].Split('(', ')')[1].Split(", ").Select(n => float.Parse(n, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+		Assert.InRange(System.Math.Sqrt(v[0] * v[0] + v[1] * v[1]), 9.9, 10.1);
+		// A press held still on an issue is no swipe, so it jumps there, and reading goes on from there.
+		var moves = MenuJobsTests.Lines(o, "NewComicInputHandler");
+		Assert.Contains("Page=3, ComicCamera=Comic Camera, CurrentWaypoint=Page2_1", moves[0]);
+		Assert.Contains("Page=4, ComicCamera=Comic Camera, CurrentWaypoint=Page2_2", moves[1]);
+		Assert.Contains("mouse at 512,484", o);
 	}
 
 	static string Repeat(string command, int times)
@@ -104,6 +115,19 @@ show Page_08/Question/Avoid Panel/Bubble/Text");
 		Assert.Equal(2, o.Split('\n').Count(l => l.Contains("sound MUSIC: 4. Stuff gets serious (battle theme 2)")));
 		Assert.Single(o.Split('\n'), l => l.Contains("Initializing gui"));
 		Assert.Contains("CurrentWaypoint=Page8_3, IsMoving=False, movementLockCount=0", locks[2]);
+	}
+
+	[Fact]
+	public void TheBossDialogHoldsTriggersUntilItEndsAndOnlyTheFirstTime()
+	{
+		const string up = "send Adventure01_Ext_Third/LadderUp Trigger\nwait 3\n", down = "send Adventure01_Ext_Boss/Ladder Trigger\nwait 3\nshow Comic Input Handler\n";
+		var o = HostRunner.Play("wait 0.5\n" + up + down + Repeat("key Space\nwait 1", 5) + down + up + down);
+		var at = MenuJobsTests.Lines(o, "NewComicInputHandler");
+		Assert.Contains("CurrentWaypoint=Page12_Adventure_Computer_Boss", at[0]);
+		Assert.Contains("CurrentWaypoint=Page12_Adventure_Computer_Third", at[1]);
+		// Back at the boss the used dialog stays shut and the ladder answers at once.
+		Assert.Single(o.Split('\n'), l => l.Contains("Nate_portrait_2"));
+		Assert.Contains("CurrentWaypoint=Page12_Adventure_Computer_Third", at[2]);
 	}
 
 	[Fact]

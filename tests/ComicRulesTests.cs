@@ -137,4 +137,101 @@ public class ComicRulesTests
 		ds.StartDialogTree("Door01Locked");
 		Assert.True(ds.IsDialogLocked("Door01Locked"));
 	}
+
+	[Fact]
+	public void ASwipeReleasedAtTheWaypointBoundMovesOn()
+	{
+		NewComicInputHandler input = null;
+		Fresh(() =>
+		{
+			var comic = new GameObject("Comic");
+			var a = Child<ComicWaypoint>(comic, "A");
+			var b = Child<ComicWaypoint>(comic, "B");
+			b.transform.localPosition = new Vector3(0, -4, 0);
+			a.MovementCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1));
+			a.Next = b;
+			input = Child<NewComicInputHandler>(comic, "Comic Input Handler");
+			input.CurrentWaypoint = a;
+			input.ComicCamera = new GameObject("Camera").AddComponent<Camera>();
+			input.ComicCamera.gameObject.AddComponent<Rigidbody>();
+			var swipe = input.ComicCamera.gameObject.AddComponent<NewPageSwipe>();
+			swipe.CamHolder = swipe.gameObject;
+			swipe.TopClampPosition = new Vector2(0, 3.5f);
+			new GameObject("Menu") { tag = "Menu" }.AddComponent<MenuAnimationControl>();
+			SceneComic.Dialog(null);
+		});
+		UICamera.hoveredObject = null;
+
+		// Dragging the mouse up pulls the camera down onto its waypoint's bound; letting go there moves on.
+		Player.MoveMouse(new Vector3(500, 300, 0));
+		Player.KeyDown(KeyCode.Mouse0);
+		Player.Step();
+		for (int y = 310; y <= 340; y += 10)
+		{
+			Player.MoveMouse(new Vector3(500, y, 0));
+			Player.Step();
+		}
+		Player.KeyUp(KeyCode.Mouse0);
+		Player.Step();
+		Frames(90);
+		Assert.Equal("B", input.CurrentWaypoint.name);
+		Assert.Equal(new Vector3(0, -0.5f, 0), input.ComicCamera.transform.position);
+	}
+
+	[Fact]
+	public void UnlockGivesTheCameraItsFullViewAndAFrameIndexPlaysItsClipWhileReading()
+	{
+		ComicCamera comic = null;
+		Camera room = null;
+		Fresh(() =>
+		{
+			comic = new GameObject("Comic Camera").AddComponent<Camera>().gameObject.AddComponent<ComicCamera>();
+			comic.gameObject.AddComponent<Animation>();
+			for (int i = 0; i < 4; i++) comic.animation.AddClip("Animation" + i, 1);
+			comic.gameObject.AddComponent<ComicReadingScript>().DelayTime = 1;
+			room = SceneKit.Cam("Room", null, 0, 0, 0);
+		});
+		comic.LockCameraToPoint(room, new Vector3(1, 1, 10));
+		Player.Step();
+		Assert.NotEqual(new Rect(0, 0, 1, 1), room.rect);
+		comic.UnlockCamera();
+		Player.Step();
+		Assert.Equal(new Rect(0, 0, 1, 1), room.rect);
+		Assert.Equal(SceneKit.Cam("Plain", null, 0, 0, 0).projectionMatrix, room.projectionMatrix);
+
+		// Before the game starts a frame index plays that frame's clip and points past it.
+		var reading = comic.GetComponent<ComicReadingScript>();
+		reading.StartCoroutine(reading.IndexFrame(2));
+		Assert.True(comic.animation.IsPlaying("Animation2"));
+		Assert.Equal(3, reading.CurrentAnimation);
+	}
+
+	[Fact]
+	public void ASecondCrossfadeBeforeTheFirstEndsKeepsTwoSources()
+	{
+		SoundClipManager music = null;
+		Fresh(() =>
+		{
+			var sounds = new GameObject("SoundManager").AddComponent<SoundManager>();
+			sounds.managers = new List<SoundClipManager>();
+			sounds.Clips = new List<AudioClip> { new AudioClip("calm"), new AudioClip("battle"), new AudioClip("boss") };
+			var go = SceneKit.Go("MUSIC", sounds.gameObject);
+			go.AddComponent<AudioSource>();
+			music = go.AddComponent<SoundClipManager>();
+			music.fadeSource = go.AddComponent<AudioSource>();
+		});
+		music.FadeToClip("calm", 0.1f);
+		Frames(30);
+		music.FadeToClip("battle", 0.1f);
+		Frames(900);
+		Assert.NotSame(music.ActiveSource, music.fadeSource);
+		Assert.Equal("battle", music.ActiveSource.clip.name);
+
+		// The next crossfade then fades the playing source out and the other one in.
+		music.FadeToClip("boss", 0.1f);
+		Frames(900);
+		Assert.False(music.fadeSource.isPlaying);
+		Assert.Equal("boss", music.ActiveSource.clip.name);
+		Assert.True(music.ActiveSource.isPlaying);
+	}
 }

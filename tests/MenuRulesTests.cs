@@ -55,6 +55,10 @@ show Menu
 click Menu/MenuButton/PopUpCollider
 key X
 click Menu/MenuButton/PopUpCollider
+show Menu
+send Menu CloseMenu
+click Menu/MenuButton/PopUpCollider
+wait 26
 show Menu");
 		var flags = MenuJobsTests.Lines(o, "MenuAnimationControl");
 		const string closed = "MenuActive=False, Delay=False, DelayTime=0, Status=False, Equip=False, Inventory=False, Index=False, PoppedUp=";
@@ -68,6 +72,8 @@ show Menu");
 		Assert.Contains("enabled=False", MenuJobsTests.Lines(o, "Renderer")[1]);
 		Assert.Contains("click refused: Menu/MenuButton/PopUpCollider", o);
 		Assert.Contains(closed + "True", flags[2]);
+		// The close timer leaves buttons already put away by hand as they are.
+		Assert.Contains(closed + "False", flags[3]);
 	}
 
 	[Fact]
