@@ -104,10 +104,11 @@ public class TutorialScript : MonoBehaviour
 				});
 				break;
 			case "Page12_Adventure_Computer_Boss":
-				// Input comes back when the dialog ends; a dialog whose lock is used shows nothing and
-				// leaves input on.
-				InputEnabled = InstancedMonoBehaviour<DialogSystem>.Instance.usedLocks.Contains(Dialogs.BossDialog.KeyLock);
+				// Input comes back when the dialog ends; a dialog already seen is not shown, so
+				// input stays on.
+				InputEnabled = false;
 				InstancedMonoBehaviour<DialogSystem>.Instance.StartDialogTree(Dialogs.BossDialog, () => { InputEnabled = true; });
+				InputEnabled = !InstancedMonoBehaviour<DialogSystem>.Instance.IsShown;
 				break;
 			case "Page13_End":
 				InstancedMonoBehaviour<NewComicInputHandler>.Instance.UnlockMovement();
