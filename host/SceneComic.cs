@@ -343,7 +343,7 @@ static class SceneComic
 	}
 
 	// Each group plays through its own source and crossfades through a second one.
-	static void Sounds()
+	public static void Sounds()
 	{
 		var root = SceneKit.Go("SoundManager");
 		var sm = SceneKit.Add<SoundManager>(root);

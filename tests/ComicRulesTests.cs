@@ -33,6 +33,26 @@ public class ComicRulesTests
 		return SceneKit.Add<T>(SceneKit.Go(name, parent));
 	}
 
+	// Waypoints four units apart, each leading to the next, with the input handler at the first and the dialog box.
+	static NewComicInputHandler Chain(params string[] names)
+	{
+		var comic = new GameObject("Comic");
+		ComicWaypoint last = null;
+		for (int i = 0; i < names.Length; i++)
+		{
+			var w = Child<ComicWaypoint>(comic, names[i]);
+			w.transform.localPosition = new Vector3(0, -4f * i, 0);
+			w.MovementCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1));
+			if (last != null) last.Next = w;
+			last = w;
+		}
+		var input = Child<NewComicInputHandler>(comic, "Comic Input Handler");
+		input.ComicCamera = new GameObject("Camera").AddComponent<Camera>();
+		input.CurrentWaypoint = comic.transform.Find(names[0]).GetComponent<ComicWaypoint>();
+		SceneComic.Dialog(null);
+		return input;
+	}
+
 	[Fact]
 	public void WaypointMovesFollowTheChainAndStopUnderLocks()
 	{
@@ -42,20 +62,7 @@ public class ComicRulesTests
 		EventMessageSystem.MessageEventEventCustomEvent.RegisterHandler("Comic:ArrivedAtWaypoint", d => arrived.Add(((ComicWaypoint)d[0]).name));
 		Fresh(() =>
 		{
-			var comic = new GameObject("Comic");
-			ComicWaypoint last = null;
-			foreach (var (name, y) in new[] { ("A", 0f), ("B", -4f), ("C", -8f) })
-			{
-				var w = Child<ComicWaypoint>(comic, name);
-				w.transform.localPosition = new Vector3(0, y, 0);
-				w.MovementCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1));
-				if (last != null) last.Next = w;
-				last = w;
-			}
-			input = Child<NewComicInputHandler>(comic, "Comic Input Handler");
-			input.ComicCamera = new GameObject("Camera").AddComponent<Camera>();
-			input.CurrentWaypoint = comic.transform.Find("A").GetComponent<ComicWaypoint>();
-			SceneComic.Dialog(null);
+			input = Chain("A", "B", "C");
 			forward = new GameObject("Forward").AddComponent<ComicControlButton>();
 			forward.gameObject.AddComponent<BoxCollider>();
 			forward.InputHandler = input.gameObject;
@@ -144,21 +151,12 @@ public class ComicRulesTests
 		NewComicInputHandler input = null;
 		Fresh(() =>
 		{
-			var comic = new GameObject("Comic");
-			var a = Child<ComicWaypoint>(comic, "A");
-			var b = Child<ComicWaypoint>(comic, "B");
-			b.transform.localPosition = new Vector3(0, -4, 0);
-			a.MovementCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1));
-			a.Next = b;
-			input = Child<NewComicInputHandler>(comic, "Comic Input Handler");
-			input.CurrentWaypoint = a;
-			input.ComicCamera = new GameObject("Camera").AddComponent<Camera>();
+			input = Chain("A", "B");
 			input.ComicCamera.gameObject.AddComponent<Rigidbody>();
 			var swipe = input.ComicCamera.gameObject.AddComponent<NewPageSwipe>();
 			swipe.CamHolder = swipe.gameObject;
 			swipe.TopClampPosition = new Vector2(0, 3.5f);
 			new GameObject("Menu") { tag = "Menu" }.AddComponent<MenuAnimationControl>();
-			SceneComic.Dialog(null);
 		});
 		UICamera.hoveredObject = null;
 
@@ -209,29 +207,20 @@ public class ComicRulesTests
 	[Fact]
 	public void ASecondCrossfadeBeforeTheFirstEndsKeepsTwoSources()
 	{
-		SoundClipManager music = null;
-		Fresh(() =>
-		{
-			var sounds = new GameObject("SoundManager").AddComponent<SoundManager>();
-			sounds.managers = new List<SoundClipManager>();
-			sounds.Clips = new List<AudioClip> { new AudioClip("calm"), new AudioClip("battle"), new AudioClip("boss") };
-			var go = SceneKit.Go("MUSIC", sounds.gameObject);
-			go.AddComponent<AudioSource>();
-			music = go.AddComponent<SoundClipManager>();
-			music.fadeSource = go.AddComponent<AudioSource>();
-		});
-		music.FadeToClip("calm", 0.1f);
+		Fresh(SceneComic.Sounds);
+		var music = SoundManager.Instance.GetManager("MUSIC");
+		music.FadeToClip("7. What's in here", 0.1f);
 		Frames(30);
-		music.FadeToClip("battle", 0.1f);
+		music.FadeToClip("4. Stuff gets serious (battle theme 2)", 0.1f);
 		Frames(900);
 		Assert.NotSame(music.ActiveSource, music.fadeSource);
-		Assert.Equal("battle", music.ActiveSource.clip.name);
+		Assert.Equal("4. Stuff gets serious (battle theme 2)", music.ActiveSource.clip.name);
 
 		// The next crossfade then fades the playing source out and the other one in.
-		music.FadeToClip("boss", 0.1f);
+		music.FadeToClip("choice_wrong", 0.1f);
 		Frames(900);
 		Assert.False(music.fadeSource.isPlaying);
-		Assert.Equal("boss", music.ActiveSource.clip.name);
+		Assert.Equal("choice_wrong", music.ActiveSource.clip.name);
 		Assert.True(music.ActiveSource.isPlaying);
 	}
 }
