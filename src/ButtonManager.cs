@@ -90,14 +90,14 @@ public class ButtonManager : MonoBehaviour {
 	/// "Sprite_icon" is tinted, and the break stops after the first match. The collider is switched
 	/// off so clicks stop reaching it.
 	/// </summary>
-	private void GreyThis(GameObject greyButton)
+	private void GreyThis(GameObject button)
 	{
-		greyButton.collider.enabled = false;
+		button.collider.enabled = false;
 		
-		UISprite[] sprites = greyButton.GetComponentsInChildren<UISprite>(true);
+		UISprite[] sprites = button.GetComponentsInChildren<UISprite>(true);
 		foreach (UISprite s in sprites) {
 			// The child count is checked per sprite, but it is the same on every pass.
-			if(greyButton.transform.childCount == 0)
+			if(button.transform.childCount == 0)
 			{
 				s.color = Color.grey;
 				break;
@@ -137,13 +137,13 @@ public class ButtonManager : MonoBehaviour {
 		}
 	}
 	
-	private void UnGreyThis(GameObject greyButton)
+	private void UnGreyThis(GameObject button)
 	{
-		greyButton.collider.enabled = true;
+		button.collider.enabled = true;
 		
-		UISprite[] sprites = greyButton.GetComponentsInChildren<UISprite>(true);
+		UISprite[] sprites = button.GetComponentsInChildren<UISprite>(true);
 		foreach (UISprite s in sprites) {
-			if(greyButton.transform.childCount == 0)
+			if(button.transform.childCount == 0)
 			{
 				s.color = Color.white;
 				break;

@@ -152,7 +152,7 @@ public class Challenge : MonoBehaviour
         return c;
     }
     
-    public NewTapCircle CreateAttackTapCircle(CombatChallengeEntity target, float calculateCritChance, string id, TapCircleTapped onTap, int soundNum = 1)
+    public NewTapCircle CreateAttackTapCircle(CombatChallengeEntity target, float critChance, string id, TapCircleTapped onTap, int soundNum = 1)
     {
         var pos = ViewportCamera.WorldToViewportPoint(target.transform.position);
         // Viewport coordinates in 0..1 are mapped to -1..1 around the centre. For example,

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class ChallengeCameraPather : MonoBehaviour 
 {
-	CombatChallengeEntity nate;
+	CombatChallengeEntity target;
 	Vector3 offset;
 	Quaternion rot;
 	/// <summary>
@@ -10,22 +10,22 @@ public class ChallengeCameraPather : MonoBehaviour
 	/// next frame.
 	/// </summary>
 	public void MoveToPoint (Transform point) {
-		nate = null;
+		target = null;
 		transform.position = point.position;
 		transform.rotation = point.rotation;
 	}
 
-	public void FollowTarget (CombatChallengeEntity nate, Vector3 offset, Quaternion rot) {
+	public void FollowTarget (CombatChallengeEntity target, Vector3 offset, Quaternion rot) {
 		this.rot = rot;
 		this.offset = offset;
-		this.nate = nate;
+		this.target = target;
 	}
 
 	void Update () {
-		if (nate != null) {
+		if (target != null) {
 			// Applied every frame, so the camera tracks the entity at a fixed offset with a fixed
 			// rotation that ignores the entity's own rotation.
-			transform.position = nate.transform.position + offset;
+			transform.position = target.transform.position + offset;
 			transform.rotation = rot;
 		}
 	}

@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class ChallengeScript_InitialSlime : ChallengeScript
 {
-	public enum DefendutorialStage
+	public enum DefendTutorialStage
 	{
 		DISABLED,
 		STARTED,
@@ -15,7 +15,7 @@ public class ChallengeScript_InitialSlime : ChallengeScript
 	private int AttackTutorialStage;
 
 	[NonSerialized]
-	public DefendutorialStage DefendTutorialState = DefendutorialStage.SELECTED_DEFEND;
+	public DefendTutorialStage DefendTutorialState = DefendTutorialStage.SELECTED_DEFEND;
 
 	public override bool ExecutingContext(AbilityContext context)
 	{
@@ -33,10 +33,10 @@ public class ChallengeScript_InitialSlime : ChallengeScript
 			AttackTutorialStage = 2;
 			return false;
 		}
-		if (!TutorialScript.PickedFight && !context.Caster.IsAI && DefendTutorialState == DefendutorialStage.SELECTED_DEFEND)
+		if (!TutorialScript.PickedFight && !context.Caster.IsAI && DefendTutorialState == DefendTutorialStage.SELECTED_DEFEND)
 		{
 			// Set before the dialog so the re-run action passes through.
-			DefendTutorialState = DefendutorialStage.DEFENDING;
+			DefendTutorialState = DefendTutorialStage.DEFENDING;
 			Challenge.InputEnabled = false;
 			InstancedMonoBehaviour<DialogSystem>.Instance.StartDialogTree("Igor_TapIntro", delegate
 			{
@@ -63,9 +63,9 @@ public class ChallengeScript_InitialSlime : ChallengeScript
 	public override void NewTurn(CombatChallengeEntity activeEntity)
 	{
 		// Nate's next turn after defending ends the defend tutorial and opens the flee dialog.
-		if (!TutorialScript.PickedFight && activeEntity.Name == "Nate" && DefendTutorialState == DefendutorialStage.DEFENDING)
+		if (!TutorialScript.PickedFight && activeEntity.Name == "Nate" && DefendTutorialState == DefendTutorialStage.DEFENDING)
 		{
-			DefendTutorialState = DefendutorialStage.ENDED;
+			DefendTutorialState = DefendTutorialStage.ENDED;
 			1f.ExecuteIn(delegate
 			{
 				Challenge.InputEnabled = false;

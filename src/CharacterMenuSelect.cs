@@ -34,9 +34,9 @@ public class CharacterMenuSelect : MonoBehaviour {
 			currentButton = this;
 			currentButton.GetComponent<UISprite>().depth += 5;
 			currentButton.GetComponent<UISprite>().color = Color.white;
-			Vector3 pos2 = currentButton.transform.localPosition;
-			pos2.z -= 0.005f; 
-			currentButton.transform.localPosition = pos2;
+			Vector3 raisedPos = currentButton.transform.localPosition;
+			raisedPos.z -= 0.005f; 
+			currentButton.transform.localPosition = raisedPos;
 		}
 		
 	}

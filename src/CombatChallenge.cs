@@ -92,9 +92,9 @@ public class CombatChallenge : Challenge {
     void ItemSelected(object[] data)
     {
 		currentContext = AbilityData.Instance.GetAbility("ITEM").GetContext(ActiveEntity); 
-		ItemAbilityContext IContext = currentContext as ItemAbilityContext;
-		IContext.Item = PlayerInventory.Instance.GetEquippedItemFromName((string)data[0]); 
-		Debug.Log (IContext.Item.UUID + " selected");
+		ItemAbilityContext itemContext = currentContext as ItemAbilityContext;
+		itemContext.Item = PlayerInventory.Instance.GetEquippedItemFromName((string)data[0]); 
+		Debug.Log (itemContext.Item.UUID + " selected");
         
     }
     public void SelectAbility(string id)
@@ -108,9 +108,9 @@ public class CombatChallenge : Challenge {
 	public void SelectItemFromIndex(int index)
 	{
 		currentContext = AbilityData.Instance.GetAbility("ITEM").GetContext(ActiveEntity);
-		ItemAbilityContext IContext = currentContext as ItemAbilityContext;
-		IContext.Item = PlayerInventory.Instance.GetEquippedItemFromIndex (index); 
-		Debug.Log (IContext.Item.UUID + " selected");
+		ItemAbilityContext itemContext = currentContext as ItemAbilityContext;
+		itemContext.Item = PlayerInventory.Instance.GetEquippedItemFromIndex (index); 
+		Debug.Log (itemContext.Item.UUID + " selected");
 		// The "as" cast above yields null if the ITEM ability returns another context type, and
 		// that line would throw before this null check is reached.
 		ItemAbilityContext ContextCast = (ItemAbilityContext) currentContext;
@@ -300,9 +300,9 @@ public class CombatChallenge : Challenge {
                             RaycastHit hit;
                             var wasHit = Physics.Raycast(ray, out hit, 50); // limit the distance as needed (optional)
                             if (wasHit) {
-                                GameObject gameObject = hit.collider.gameObject;
+                                GameObject hitObject = hit.collider.gameObject;
                                 CombatChallengeEntity entity;
-                                entity = gameObject.GetComponent<CombatChallengeEntity>();
+                                entity = hitObject.GetComponent<CombatChallengeEntity>();
                                 if (entity != null) {
                                     EntityClicked(entity); 
                                 }

@@ -30,7 +30,7 @@ public class CombatChallengeEntityCombatData : MonoBehaviour {
     public virtual int TakeDamage(CombatChallengeEntity by, int amount) {
 		// Defense 10 gives 0.3 reduction, so 20 damage becomes (int)(0.7 * 20) = 14. The reduction
 		// stops at 1, so defense above 33 takes no damage.
-		int reducedAmount = (int) (( 1 - Mathf.Clamp01 (CalcuateDamageReduction ()) ) * amount); 
+		int reducedAmount = (int) (( 1 - Mathf.Clamp01 (CalculateDamageReduction ()) ) * amount); 
 		Debug.Log ("Took " + reducedAmount + " damage - reduced from " + amount); 
 		Hitpoints -= reducedAmount; 
 		if (Hitpoints <= 0) {
@@ -61,7 +61,7 @@ public class CombatChallengeEntityCombatData : MonoBehaviour {
         return DamageFormula(this);
     }
 
-    public virtual float CalcuateDamageReduction() {
+    public virtual float CalculateDamageReduction() {
 		return DefenseFormula(this);
     }
 

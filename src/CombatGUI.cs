@@ -34,9 +34,9 @@ public class CombatGUI : ChallengeGUI
 		/// Finish events from other challenges are ignored. Handlers are unregistered before
 		/// Destroy so nothing calls into the destroyed object.
 		/// </summary>
-		private void CombatFinished (Challenge challenge1, TriggerBase triggeredFrom, ChallengeOutcome outcome)
+		private void CombatFinished (Challenge finishedChallenge, TriggerBase triggeredFrom, ChallengeOutcome outcome)
 		{
-				if (challenge1 == challenge) {
+				if (finishedChallenge == challenge) {
 						EventMessageSystem.MessageEventEventCustomEvent.UnregisterHandler (MSG_PLAYERTURN, PlayerTurn);
 						EventMessageSystem.MessageEventEventCustomEvent.UnregisterHandler (MSG_ENTITYDAMAGED, EntityDamaged);
 						EventMessageSystem.MessageEventChallengeFinished.UnregisterHandler (CombatFinished);

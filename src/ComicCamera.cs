@@ -76,11 +76,11 @@ public class ComicCamera : InstancedMonoBehaviour<ComicCamera>
 		if (LockedCamera == null) { return; }
 			
 		// Viewport coordinates of the lock point as seen by this camera, 0..1 when on screen.
-		Vector3 targetPoint = camera.WorldToViewportPoint(LockedPoint);
+		Vector3 viewportPoint = camera.WorldToViewportPoint(LockedPoint);
 
         Vector2 normalDirection = new Vector3();
-        normalDirection.y = 1f - targetPoint.y;
-        normalDirection.x = -targetPoint.x;
+        normalDirection.y = 1f - viewportPoint.y;
+        normalDirection.x = -viewportPoint.x;
             
         Rect cameraRect = new Rect(0, 0, 1, 1);
         Vector2 cameraOrientation = Vector2.one;
@@ -117,18 +117,18 @@ public class ComicCamera : InstancedMonoBehaviour<ComicCamera>
         // frame.
         LockedCamera.rect = new Rect(0, 0, 1, 1);
         LockedCamera.ResetProjectionMatrix();
-        Matrix4x4 pm = LockedCamera.projectionMatrix;
+        Matrix4x4 projection = LockedCamera.projectionMatrix;
         LockedCamera.rect = cameraRect;
         
         // Scales clip space by 1/width, 1/height and shifts it so the content keeps full-screen
         // proportions inside the smaller rect; width 0.5 gives scale 2 and offset -1.
-        Matrix4x4 gizmoM = Matrix4x4.TRS( 
+        Matrix4x4 cropMatrix = Matrix4x4.TRS( 
             new Vector3(cameraOrientation.x * (-1f / cameraRect.width + 1), cameraOrientation.y * (-1f / cameraRect.height + 1), 0f), 
             Quaternion.identity, 
             new Vector3(1f / cameraRect.width, 1f / cameraRect.height, 1)
         );
         
-        LockedCamera.projectionMatrix = gizmoM * pm;
+        LockedCamera.projectionMatrix = cropMatrix * projection;
 	}
 
     public void DisplayRestartButton (System.Action handler) {

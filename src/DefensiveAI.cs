@@ -13,9 +13,9 @@ public class DefensiveAI : CombatChallengeAI
         var healContext = heal.GetContext(Owner);
         healContext.AddTarget(nate);
 
-        bool tlobIsAlive = nate.IsAlive;
+        bool nateIsAlive = nate.IsAlive;
 
-        if (tlobIsAlive)
+        if (nateIsAlive)
         {
             // A null CombatStats counts as not needing a heal.
             if (nate.CombatStats != null && nate.CombatStats.HealthPercentage < .5f)

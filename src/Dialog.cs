@@ -9,11 +9,11 @@ using UnityEngine;
 public class Dialog
 {
     // constructor
-    public Dialog(string dialogText,EventDialogType type,bool b,Action<Dialog, string> handler=null)
+    public Dialog(string dialogText,EventDialogType type,bool isModal,Action<Dialog, string> handler=null)
     {
         DialogText=dialogText;
         Type = type;
-        IsModal = b;
+        IsModal = isModal;
         Handler = handler;
         IsClosed = false;
     }

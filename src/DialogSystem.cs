@@ -269,10 +269,10 @@ public class DialogSystem : InstancedMonoBehaviour<DialogSystem> {
 		}
 	}
 
-	public bool IsDialogLocked(string door01locked) {
+	public bool IsDialogLocked(string treeName) {
 		// Throws for an unknown key. For a tree with an empty lock, it reports whether the empty
 		// string has been added, which never happens.
-		return usedLocks.Contains(DialogTrees[door01locked].KeyLock);
+		return usedLocks.Contains(DialogTrees[treeName].KeyLock);
 	}
 
 }
@@ -283,9 +283,9 @@ public class DialogTree {
 	/// <summary>
 	/// Actions run in the order given. A tree with no actions hides again right after it starts.
 	/// </summary>
-	public DialogTree(string keyLock, params DialogAction[] text) {
+	public DialogTree(string keyLock, params DialogAction[] actions) {
 		this.KeyLock = keyLock;
-		Dialogs.AddRange(text);
+		Dialogs.AddRange(actions);
 	}
 }
 

@@ -20,14 +20,14 @@ public class EnemyAttackAbility : Ability {
     /// The tutorial swaps the spell ID, so Execute runs TUT_ATTACK instead of this ability.
     /// </summary>
     public override AbilityContext GetContext(CombatChallengeEntity caster) {
-        string retId = ID;
+        string spellId = ID;
         if (TutorialScript.UseTutorialAttack)
-            retId = "TUT_ATTACK";
-        AbilityContext ret = new AbilityContext(retId, caster, 1) {
+            spellId = "TUT_ATTACK";
+        AbilityContext context = new AbilityContext(spellId, caster, 1) {
             TargetValidator = ValidateTarget
         };
-        Debug.Log("Using ID " + ret.SpellId);
-        return ret;
+        Debug.Log("Using ID " + context.SpellId);
+        return context;
     }
 
     /// <summary>

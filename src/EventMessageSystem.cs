@@ -88,11 +88,11 @@ public class MessageEventDialogResponse : MessageEventBase<DialogResponse>
 
 public class MessageEventChallengeFinished : MessageEventBase<ChallengeFinished>
 {
-    public void Send(Challenge challenge, TriggerBase triggeredFrom, ChallengeOutcome playerWon)
+    public void Send(Challenge challenge, TriggerBase triggeredFrom, ChallengeOutcome outcome)
     {
         // Same rule as the dialog response: handlers must not change this list during Send.
         handlers.ForEach(delegate(ChallengeFinished x) {
-            x(challenge, triggeredFrom, playerWon);
+            x(challenge, triggeredFrom, outcome);
         });
     }
 }

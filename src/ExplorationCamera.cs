@@ -62,10 +62,10 @@ public class ExplorationCamera : MonoBehaviour
             if (Physics.Raycast(ray, out hit, 100))
             {
                 // Only the hit collider's own GameObject is checked for a TriggerBase.
-                TriggerBase _trigger = hit.collider.gameObject.GetComponent<TriggerBase>();
-                if (_trigger != null)
+                TriggerBase trigger = hit.collider.gameObject.GetComponent<TriggerBase>();
+                if (trigger != null)
                 {
-                    _trigger.Trigger();
+                    trigger.Trigger();
                 }
             }
         }

@@ -30,12 +30,12 @@ public class FeedbackHandler {
 			AddData("price", price) + 
 			AddData("comment", comment);
 
-        WWW post = new WWW(url);
-        yield return post;
+        WWW request = new WWW(url);
+        yield return request;
 
         // A failure is only logged; the answers are lost.
-        if (post.error != null){
-            Debug.Log("ERROR: " + post.error);
+        if (request.error != null){
+            Debug.Log("ERROR: " + request.error);
         }
     }
 

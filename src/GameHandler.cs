@@ -46,19 +46,19 @@ public class GameHandler : MonoBehaviour
         // Collects triggers at load; triggers flagged DisabledByDefault are deactivated, though
         // they stay in the list.
         object[] allTriggers = FindObjectsOfType(typeof(TriggerBase));
-        foreach (TriggerBase objec in allTriggers)
+        foreach (TriggerBase trigger in allTriggers)
         {
-            Triggers.Add(objec);
-            if (objec.DisabledByDefault)
+            Triggers.Add(trigger);
+            if (trigger.DisabledByDefault)
             {
-                objec.gameObject.SetActive(false);
+                trigger.gameObject.SetActive(false);
             }
         }
 
-        object[] charobjects = FindObjectsOfType(typeof(PlayerCharacter));
-        foreach (PlayerCharacter objec in charobjects)
+        object[] characterObjects = FindObjectsOfType(typeof(PlayerCharacter));
+        foreach (PlayerCharacter character in characterObjects)
         {
-            PlayerCharacters.Add(objec);
+            PlayerCharacters.Add(character);
         }
     }
 

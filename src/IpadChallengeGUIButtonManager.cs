@@ -328,13 +328,13 @@ public class IpadChallengeGUIButtonManager : MonoBehaviour {
     /// <summary>
     /// Choosing any small button closes both fans and removes the glow.
     /// </summary>
-    public void Clicked(IpadChallengeGUISmallButton ipadChallengeGUISmallButton) {
+    public void Clicked(IpadChallengeGUISmallButton button) {
         ToggleSpells(false);
         ToggleItems(false);
-        if(ipadChallengeGUISmallButton.Type == "ABILITY") {
-            ChallengeGui.Challenge.SelectAbility(ipadChallengeGUISmallButton.Id);
-        } else if(ipadChallengeGUISmallButton.Type == "ITEM") {
-            ChallengeGui.Challenge.SelectItemFromIndex(ipadChallengeGUISmallButton.Index);
+        if(button.Type == "ABILITY") {
+            ChallengeGui.Challenge.SelectAbility(button.Id);
+        } else if(button.Type == "ITEM") {
+            ChallengeGui.Challenge.SelectItemFromIndex(button.Index);
         }
         ButtonGlow.Hide();
     }

@@ -18,17 +18,17 @@ public class ItemPopupHandler : InstancedMonoBehaviour<ItemPopupHandler> {
 	/// <summary>
 	/// Display the popup (when the item is collected)
 	/// </summary>
-	/// <param name="pname">The name of the item</param>
-	public void Display(string pname) {
-		DisplayText("Found item:[FFFF00]" + pname, 1f);
+	/// <param name="itemName">The name of the item</param>
+	public void Display(string itemName) {
+		DisplayText("Found item:[FFFF00]" + itemName, 1f);
 	}
 
     /// <summary>
     /// Display the popup with the given text
     /// </summary>
-    /// <param name="pname">The text to display</param>
-    public void PureDisplay(string pname, float displayDuration = 2f) {
-        DisplayText(pname, displayDuration);
+    /// <param name="text">The text to display</param>
+    public void PureDisplay(string text, float displayDuration = 2f) {
+        DisplayText(text, displayDuration);
     }
     
     /// <summary>

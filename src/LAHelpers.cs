@@ -5,32 +5,32 @@ using System;
 public static class LAHelpers 
 {
 
-    public static void ExecuteIn(this MonoBehaviour from,float d,Action action)
+    public static void ExecuteIn(this MonoBehaviour from,float delay,Action action)
     {
-        ExecuteIn(d, action, from);
+        ExecuteIn(delay, action, from);
     }
 
-    public static void ExecuteIn(this float d,Action action,MonoBehaviour from=null)
+    public static void ExecuteIn(this float delay,Action action,MonoBehaviour from=null)
     {
         if (from != null)
         {
             // The coroutine belongs to the given behaviour, so it stops if that object is disabled
             // or destroyed before the delay ends.
-            from.StartCoroutine(executeIn(d,action));
+            from.StartCoroutine(executeIn(delay,action));
         }
         else
         {
             // Without a caller, GameHandler hosts the coroutine, so a GameHandler must exist in
             // the scene.
-            GameHandler.Instance.StartCoroutine(executeIn(d, action));
+            GameHandler.Instance.StartCoroutine(executeIn(delay, action));
         }
 
     }
 
-    private static IEnumerator executeIn(float f,Action action)
+    private static IEnumerator executeIn(float delay,Action action)
     {
         // The wait is in scaled time, so Time.timeScale 0 holds the action back indefinitely.
-        yield return new WaitForSeconds(f);
+        yield return new WaitForSeconds(delay);
         action();
     }
 

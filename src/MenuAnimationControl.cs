@@ -12,7 +12,7 @@ public class MenuAnimationControl : InstancedMonoBehaviour<MenuAnimationControl>
 	private GameObject ComicInputHandler;
 	private ComicWaypoint currentWaypoint;
 	public ComicWaypoint ActivateMenuPoint;
-	private bool updated = false;
+	private bool menuButtonShown = false;
 	public CharacterMenuSelect initCharacter;
 	public bool MenuActive;
 	public bool Delay;
@@ -55,13 +55,13 @@ public class MenuAnimationControl : InstancedMonoBehaviour<MenuAnimationControl>
 	void Update()
 	{
 		// Polls until the player reaches ActivateMenuPoint, then shows the menu button once.
-		if(updated == false)
+		if(menuButtonShown == false)
 		{
 			currentWaypoint = ComicInputHandler.GetComponent<NewComicInputHandler>().CurrentWaypoint;
 			if(currentWaypoint == ActivateMenuPoint)
 			{
 				StartCoroutine(MenuButtonDown());
-				updated = true;
+				menuButtonShown = true;
 			}
 		}
 	}

@@ -22,7 +22,7 @@ public class NGUICombatGUI : ChallengeGUI
     {
     	//Register Event handlers
         EventMessageSystem.MessageEventEventCustomEvent.RegisterHandler(CombatGUI.MSG_PLAYERTURN, new CustomEvent(this.PlayerTurn));
-        EventMessageSystem.MessageEventEventCustomEvent.RegisterHandler(CombatGUI.MSG_ACTIVEABILITYCHANGED, new CustomEvent(this.MSG_ACTIVEABILITYCHANGED));
+        EventMessageSystem.MessageEventEventCustomEvent.RegisterHandler(CombatGUI.MSG_ACTIVEABILITYCHANGED, new CustomEvent(this.ActiveAbilityChanged));
         EventMessageSystem.MessageEventEventCustomEvent.RegisterHandler(CombatGUI.MSG_FOLDOUTGUI, new CustomEvent(this.FoldOutButtons));
         EventMessageSystem.MessageEventEventCustomEvent.RegisterHandler(CombatGUI.MSG_SPIRITCHANGED, new CustomEvent(this.SpiritChanged));
         EventMessageSystem.MessageEventEventCustomEvent.RegisterHandler(CombatGUI.MSG_ENTITYDAMAGED, new CustomEvent(EntityDamaged));
@@ -64,7 +64,7 @@ public class NGUICombatGUI : ChallengeGUI
     public override void ChallengeEnded(Challenge c, ChallengeOutcome outcome)
     {
         EventMessageSystem.MessageEventEventCustomEvent.UnregisterHandler(CombatGUI.MSG_PLAYERTURN, new CustomEvent(this.PlayerTurn));
-        EventMessageSystem.MessageEventEventCustomEvent.UnregisterHandler(CombatGUI.MSG_ACTIVEABILITYCHANGED, new CustomEvent(this.MSG_ACTIVEABILITYCHANGED));
+        EventMessageSystem.MessageEventEventCustomEvent.UnregisterHandler(CombatGUI.MSG_ACTIVEABILITYCHANGED, new CustomEvent(this.ActiveAbilityChanged));
         EventMessageSystem.MessageEventEventCustomEvent.UnregisterHandler(CombatGUI.MSG_FOLDOUTGUI, new CustomEvent(this.FoldOutButtons));
         EventMessageSystem.MessageEventEventCustomEvent.UnregisterHandler(CombatGUI.MSG_SPIRITCHANGED, new CustomEvent(this.SpiritChanged));      
     	EventMessageSystem.MessageEventEventCustomEvent.UnregisterHandler(CombatGUI.MSG_ENTITYDAMAGED, new CustomEvent(EntityDamaged));
@@ -83,14 +83,14 @@ public class NGUICombatGUI : ChallengeGUI
         }
     }
 
-    private void MSG_ACTIVEABILITYCHANGED(object[] data)
+    private void ActiveAbilityChanged(object[] data)
     {
         // Folds everything in and clears all glows first, so only the newly chosen ability is left
         // glowing.
         EventMessageSystem.MessageEventEventCustomEvent.Send(CombatGUI.MSG_FOLDOUTGUI, new object[]{"NONE"});
         // data[0] must be a string; any value other than "ATTACK" only clears the glows.
-        string data1 = (string)data[0];
-        if (data1 == "ATTACK")
+        string abilityId = (string)data[0];
+        if (abilityId == "ATTACK")
         {
             gameObject.GetComponentInChildren<ButtonManager>().Glow("Attack");
         }
@@ -190,12 +190,12 @@ public class NGUICombatGUI : ChallengeGUI
 	//Undo what it says on the tin
 	public void RemoveAllGlow()
 	{
-		var combatGUI = this.gameObject.GetComponentInChildren<ButtonManager>();
-		if(combatGUI != null)
+		var bManager = this.gameObject.GetComponentInChildren<ButtonManager>();
+		if(bManager != null)
 		{
-			combatGUI.UnGlow("Attack");
-			combatGUI.UnGlow("Skills");
-			combatGUI.UnGlow("Item");
+			bManager.UnGlow("Attack");
+			bManager.UnGlow("Skills");
+			bManager.UnGlow("Item");
 		}	
 	}
 

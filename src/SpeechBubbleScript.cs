@@ -18,7 +18,7 @@ public class SpeechBubbleScript : MonoBehaviour {
 	/// <summary>
 	/// Delay in seconds before typing and the fade begin.
 	/// </summary>
-	private float SpeedForSpeechBubbleFade = 0.8f;
+	private float FadeDelay = 0.8f;
 
 	private GameObject InputHandler; //Links to the Comic Input Handler.
 	private GameObject CamCam; //Links to the Camera the Speech Bubble is attached to.
@@ -54,7 +54,7 @@ public class SpeechBubbleScript : MonoBehaviour {
 	//which for the first page is bundled with the first part of the speech bubbles.
 	public IEnumerator ActivateSpeechBubble () {
 		
-		yield return new WaitForSeconds(SpeedForSpeechBubbleFade);
+		yield return new WaitForSeconds(FadeDelay);
 		DisplayText(TextLabel.text, DelayPerCharacters);
 		animation["SpeechBubbleFade"].speed = 1f;
 		animation.Play("SpeechBubbleFade");
@@ -117,7 +117,7 @@ public class SpeechBubbleScript : MonoBehaviour {
 	//Activates the Speech bubble with a set delay and as soon as the speech bubble has been activated the text will appear.
 	public IEnumerator AvoidPanel () {
 		
-		yield return new WaitForSeconds(SpeedForSpeechBubbleFade);
+		yield return new WaitForSeconds(FadeDelay);
 		DisplayText(TextLabel.text, DelayPerCharacters);
 		animation["SpeechBubbleFade"].speed = 1f;
 		animation.Play("SpeechBubbleFade");
@@ -129,7 +129,7 @@ public class SpeechBubbleScript : MonoBehaviour {
 	//Activates the Speech bubble with a set delay and as soon as the speech bubble has been activated the text will appear.
 	public IEnumerator FightPanel () {
 		
-		yield return new WaitForSeconds(SpeedForSpeechBubbleFade);
+		yield return new WaitForSeconds(FadeDelay);
 		DisplayText(TextLabel.text, DelayPerCharacters);
 		animation["SpeechBubbleFade"].speed = 1f;
 		animation.Play("SpeechBubbleFade");

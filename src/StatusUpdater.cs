@@ -31,14 +31,14 @@ public class StatusUpdater : MonoBehaviour {
 			starsSTR[k].gameObject.SetActive(true);
 			starsSTR[k].spriteName = "star_5";
 		}
-		// If the loop stopped at the cap, dif1 can be 5 or more, but the k < 5 test skips the
+		// If the loop stopped at the cap, remainder can be 5 or more, but the k < 5 test skips the
 		// partial star.
-		int dif1 = character.CombatChallengeData.Strength - k * 5;
+		int remainder = character.CombatChallengeData.Strength - k * 5;
 		
-		if (k < 5 && dif1 > 0) {
+		if (k < 5 && remainder > 0) {
 			starsSTR[k].gameObject.SetActive(true);
 			// Requires sprites named star_1 to star_4 in the atlas.
-			starsSTR[k].spriteName = "star_" + dif1.ToString();
+			starsSTR[k].spriteName = "star_" + remainder.ToString();
 			k++;
 		}
 		
@@ -53,11 +53,11 @@ public class StatusUpdater : MonoBehaviour {
 			starsSPD[k].gameObject.SetActive(true);
 			starsSPD[k].spriteName = "star_5";
 		}
-		dif1 = character.CombatChallengeData.Agility - k * 5;
+		remainder = character.CombatChallengeData.Agility - k * 5;
 		
-		if (k < 5 && dif1 > 0) {
+		if (k < 5 && remainder > 0) {
 			starsSPD[k].gameObject.SetActive(true);
-			starsSPD[k].spriteName = "star_" + dif1.ToString();
+			starsSPD[k].spriteName = "star_" + remainder.ToString();
 			k++;
 		}
 		for (; k < 5; k++) {
@@ -70,11 +70,11 @@ public class StatusUpdater : MonoBehaviour {
 			starsINT[k].gameObject.SetActive(true);
 			starsINT[k].spriteName = "star_5";
 		}
-		dif1 = character.CombatChallengeData.Intellect- k * 5;
+		remainder = character.CombatChallengeData.Intellect- k * 5;
 		
-		if (k < 5 && dif1 > 0) {
+		if (k < 5 && remainder > 0) {
 			starsINT[k].gameObject.SetActive(true);
-			starsINT[k].spriteName = "star_" + dif1.ToString();
+			starsINT[k].spriteName = "star_" + remainder.ToString();
 			k++;
 		}
 		for (; k < 5; k++) {

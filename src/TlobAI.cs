@@ -10,14 +10,14 @@ public class TlobAI : CombatChallengeAI
 
     public override void DoTurn()
     {
-        var tlob = Challenge.GetEntity("Nate");
+        var nate = Challenge.GetEntity("Nate");
 
         // CombatStats is used without a null check here.
-        if (tlob.IsAlive && tlob.CombatStats.HealthPercentage <= HealPercentage)
+        if (nate.IsAlive && nate.CombatStats.HealthPercentage <= HealPercentage)
         {
             var heal = InstancedMonoBehaviour<AbilityData>.Instance.GetAbility("TLOB_HEAL");
             var healContext = heal.GetContext(Owner);
-            healContext.AddTarget(tlob);
+            healContext.AddTarget(nate);
             Challenge.ExecuteContext(healContext);
         }
         else

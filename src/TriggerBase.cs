@@ -29,7 +29,7 @@ public class TriggerBase : MonoBehaviour
 		Enabled = false;
 	}
 	
-	public static void CloseOnAnyHandler(Dialog arg1, string arg2) {
-		arg1.Close();
+	public static void CloseOnAnyHandler(Dialog dialog, string response) {
+		dialog.Close();
 	}
 }

@@ -382,10 +382,10 @@ public class TutorialScript : MonoBehaviour
 		FinPanel.FadeIn();
 		yield return new WaitForSeconds(0.75F);
 		
-		StartCoroutine(FadeInLabe(FinText));
+		StartCoroutine(FadeInLabel(FinText));
 	}
 	
-	IEnumerator FadeInLabe (UILabel label) {
+	IEnumerator FadeInLabel (UILabel label) {
 		while (true) {
 			// Alpha rises by frame time, so the label reaches full opacity in about one second
 			// whatever the frame rate.
@@ -408,20 +408,20 @@ public class TutorialScript : MonoBehaviour
 		ChallengeFinishedDelegate wrapper = null;
 		// The wrapper refers to itself so it can unsubscribe after one finish; it must be declared
 		// null first for that.
-		wrapper = delegate(Challenge x, ChallengeOutcome y) {
+		wrapper = delegate(Challenge challenge, ChallengeOutcome outcome) {
 			Debug.Log ("Finished " + to);
-			x.OnFinished -= wrapper;
+			challenge.OnFinished -= wrapper;
 			
 			// On a loss nothing is disabled and onFinished is not called, so the trigger remains
 			// and the fight can be retried.
-			if (y == ChallengeOutcome.PLAYER_WIN) {
+			if (outcome == ChallengeOutcome.PLAYER_WIN) {
 				foreach (string obj in objectsToDisableOnFinished) {
 					GameObject go = GameObject.Find(obj);
 					// Find only sees active objects; a path already disabled is skipped.
 					if (go) { go.SetActive(false); }
 				}
 
-				if (onFinished != null) { onFinished(x); }
+				if (onFinished != null) { onFinished(challenge); }
 			}
 		};
 		

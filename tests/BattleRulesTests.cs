@@ -227,7 +227,7 @@ public class BattleRulesTests : IDisposable
 		Action close = () => { Frames(200); while (dialog.IsShown) { dialog.DoNextAction(); Frames(30); } };
 		close();
 		// As after the first defended hit: the slime stunned, its turn passed over, Nate's next turn brings the flee dialog.
-		c.GetComponent<ChallengeScript_InitialSlime>().DefendTutorialState = ChallengeScript_InitialSlime.DefendutorialStage.DEFENDING;
+		c.GetComponent<ChallengeScript_InitialSlime>().DefendTutorialState = ChallengeScript_InitialSlime.DefendTutorialStage.DEFENDING;
 		slime.IsStunned = true;
 		c.EndTurn(nate);
 		close();
