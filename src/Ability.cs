@@ -53,8 +53,7 @@ public class AbilityContext {
 	/// changes which ability runs.
 	/// </summary>
 	public void Execute(Action<AbilityContext> onFinished = null) {
-		Ability a = AbilityData.Instance.GetAbility(SpellId);
-		a.Cast(this, onFinished);
+		AbilityData.Instance.GetAbility(SpellId).Cast(this, onFinished);
 	}
 
 	public CombatChallengeEntity GetTarget(int index) {

@@ -160,8 +160,7 @@ public class Challenge : MonoBehaviour
         pos.x = (pos.x - 0.5f) * 2;
         pos.y = (pos.y - 0.5f) * 2;
         pos.z = 0;
-        var tapCircle = GetComponentInChildren<TapCircleCreator>().StartNewTapFeature(1f, pos, id, onTap, soundNum);
-        return tapCircle;
+        return GetComponentInChildren<TapCircleCreator>().StartNewTapFeature(1f, pos, id, onTap, soundNum);
     }
 
     public virtual void TryFlee()

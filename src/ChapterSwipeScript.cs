@@ -59,10 +59,8 @@ public class ChapterSwipeScript : MonoBehaviour {
 	{
 		if(MouseDown == false)
 		{
-			GameObject Scroll_Object;
-			Scroll_Object = GameObject.FindGameObjectWithTag("Scroll");
 			// Reparenting the scroll under this object makes it follow the drag.
-			Scroll_Object.transform.parent = transform;
+			GameObject.FindGameObjectWithTag("Scroll").transform.parent = transform;
 			Vector3 vec;
 			if(Input.GetKey (KeyCode.Mouse0))
 			{
@@ -127,8 +125,6 @@ public class ChapterSwipeScript : MonoBehaviour {
 	}
 	void ClampScroll()
 	{
-		GameObject Scroll_Object;
-		Scroll_Object = GameObject.FindGameObjectWithTag("Scroll");
 		// Bounds are in local space; LeftPosition can be changed at runtime through SetLeftPage.
 		if(gameObject.transform.localPosition.x < LeftPosition)
 		{

@@ -20,15 +20,14 @@ public class CheerAbility : Ability {
 
         caster.Animation.Play("SpellCheer");
         caster.PlayIdleAnimation();
-        CombatChallenge challenge = (CombatChallenge)context.Challenge;
 
 		// Waits so the buff and particles land partway through the cheer animation.
 		yield return new WaitForSeconds(0.35f);
 
-		bool appliedNew = false;
+		bool appliedNew;
 		// A second cheer on a target that already has the buff only refreshes its duration, so the
 		// stat bonus is never stacked.
-		var buff = BaseBuff.ApplyBuff<NateCheerBuff>(target, caster, out appliedNew);
+		BaseBuff.ApplyBuff<NateCheerBuff>(target, caster, out appliedNew);
 		
         GameObject particle = (GameObject)Object.Instantiate(CheerReceiveParticles, target.transform.position, Quaternion.identity);
         Object.DestroyObject(particle, 5.0f);

@@ -301,8 +301,7 @@ public class CombatChallenge : Challenge {
                             var wasHit = Physics.Raycast(ray, out hit, 50); // limit the distance as needed (optional)
                             if (wasHit) {
                                 GameObject hitObject = hit.collider.gameObject;
-                                CombatChallengeEntity entity;
-                                entity = hitObject.GetComponent<CombatChallengeEntity>();
+                                CombatChallengeEntity entity = hitObject.GetComponent<CombatChallengeEntity>();
                                 if (entity != null) {
                                     EntityClicked(entity); 
                                 }

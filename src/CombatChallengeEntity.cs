@@ -141,8 +141,7 @@ public class CombatChallengeEntity : MonoBehaviour {
 		if (!IsAI) {
 			// Each hit a player fighter takes gains the party 1 spirit, even when the amount
 			// reaches zero.
-			int spiritGain = 1; 
-			PlayerInventory.Instance.GainSpirit (spiritGain);
+			PlayerInventory.Instance.GainSpirit (1);
 		} 
         if (OnDamaged != null) {
             OnDamaged(this, by, amount);

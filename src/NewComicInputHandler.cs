@@ -115,7 +115,7 @@ public class NewComicInputHandler : InstancedMonoBehaviour<NewComicInputHandler>
 		// The previous waypoint is the first active sibling whose Next is the current one; with
 		// none, nothing moves but true is still returned.
 		ComicWaypoint[] points = 
-			transform.parent.gameObject.GetComponentsInChildren<ComicWaypoint>(false) as ComicWaypoint[];
+			transform.parent.gameObject.GetComponentsInChildren<ComicWaypoint>(false);
 		
 		ComicWaypoint point 
 			= Array.
@@ -255,7 +255,7 @@ public class NewComicInputHandler : InstancedMonoBehaviour<NewComicInputHandler>
 	public void MoveToPoint( int pageIndex)
 	{
 
-		ComicWaypoint[] points = CurrentWaypoint.transform.parent.GetComponentsInChildren<ComicWaypoint>(false) as ComicWaypoint[];
+		ComicWaypoint[] points = CurrentWaypoint.transform.parent.GetComponentsInChildren<ComicWaypoint>(false);
 		ComicWaypoint point = Array.Find<ComicWaypoint>(
 			points, 
 			(ComicWaypoint x) =>

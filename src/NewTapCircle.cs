@@ -168,8 +168,6 @@ public class NewTapCircle : MonoBehaviour
 	
 	private int CurrentColorState()
 	{
-		float scale = whiteRing.transform.localScale.x;
-
 		float progress = myTime / lifeTime;
 
 		// Hit window, e.g. with a 2 s lifetime a press between 1.0 s and 1.3 s succeeds.

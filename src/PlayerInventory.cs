@@ -238,8 +238,7 @@ public class PlayerInventory : InstancedMonoBehaviour<PlayerInventory>
 		{
 			if( equippedItemsUsed[i] )
 			{
-				Item itemToRemove = EquippedItems[i];
-				RemoveEquippedItem( itemToRemove );
+				RemoveEquippedItem( EquippedItems[i] );
 			}
 			equippedItemsUsed[i] = false;
 		}

@@ -24,8 +24,7 @@ public class ShieldAbility : Ability {
         {
             Quaternion rot = Quaternion.Euler(0, target.transform.rotation.eulerAngles.y, 0);
 
-            var shieldObj = (GameObject)Instantiate(ShieldParticle, target.transform.position, rot);
-            buff.ShieldParticle = shieldObj;
+            buff.ShieldParticle = (GameObject)Instantiate(ShieldParticle, target.transform.position, rot);
         }
 
         yield return new WaitForSeconds(2.0f);

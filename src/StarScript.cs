@@ -27,13 +27,11 @@ public class StarScript : MonoBehaviour {
 		
 		//Checks if the star's Rating is lower than the Overall rating, to see if it should be "full" or not.	
 		if (OverallRating >= Rating){
-			UISprite sprite = gameObject.GetComponent<UISprite>();
-			sprite.spriteName = "star_full";
+			gameObject.GetComponent<UISprite>().spriteName = "star_full";
 		}
 		//If it should be an "empty" star it changes it to the empty star, using it's UISprite. The UISprite is changed as the Overall rating updates.
 		else {
-			UISprite sprite = gameObject.GetComponent<UISprite>();
-			sprite.spriteName = "star_empty";
+			gameObject.GetComponent<UISprite>().spriteName = "star_empty";
 		}
 	}
 	

@@ -52,7 +52,7 @@ public class StatusScreen : MenuScreen
     playerPortrait.MakePixelPerfect();
 
     // Assumes the team holds a character with this exact name; otherwise playerChar is null.
-    PlayerCharacter playerChar = (PlayerCharacter)(PlayerTeam.Instance.GetCharacter(playerSelected));
+    PlayerCharacter playerChar = PlayerTeam.Instance.GetCharacter(playerSelected);
     playerName.text = playerSelected;
     playerDescription.text = description[NameToNr(playerSelected)];
 		playerLevel.text = playerChar.Level.ToString();

@@ -17,7 +17,6 @@ public class TutorialSystem : InstancedMonoBehaviour<TutorialSystem>
   public void CreateTutorialTapCircle(float speed, string id, TapCircleTapped ontap)
   {
     Debug.Log("Starting tap circle " + id + " " + ontap.Method.Name);
-    Vector3 loc = Vector3.zero;
     float outerSize = 0.1f;
     float middleSize = 0.1f;
     // Inner area is what remains after outer and middle, 0.8, split 65% crit and 35% hit.

@@ -4,7 +4,6 @@ using UnityEngine;
 public class UIStarLabel : MonoBehaviour
 {
 	public List<UISprite> Stars;
-	private int value;
 
 	public virtual void SetValue(int value)
 	{
