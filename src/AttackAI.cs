@@ -11,7 +11,7 @@ public class AttackAI : CombatChallengeAI
     
     public override void DoTurn()
     {
-        var attack = InstancedMonoBehaviour<AbilityData>.Instance.GetAbility("ATTACK");
+        var attack = AbilityData.Instance.GetAbility("ATTACK");
         var attackContext = attack.GetContext(Owner);
         var nate = Challenge.GetEntity("Nate");
         var tlob = Challenge.GetEntity("Tlob");

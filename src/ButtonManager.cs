@@ -209,7 +209,7 @@ public class ButtonManager : MonoBehaviour {
 			HideSkills();
 		else
 		{
-			InstancedMonoBehaviour<SoundManager>.Instance.GetManager("UI").PlayClip("selectskills");
+			SoundManager.Instance.GetManager("UI").PlayClip("selectskills");
 			skillsShown = true;
 			HideItems();
 			HideAttack();
@@ -237,7 +237,7 @@ public class ButtonManager : MonoBehaviour {
 			HideItems();
 		else
 		{
-			InstancedMonoBehaviour<SoundManager>.Instance.GetManager("UI").PlayClip("selectitems");
+			SoundManager.Instance.GetManager("UI").PlayClip("selectitems");
 			itemsShown = true;
 			HideSkills();
 			HideAttack();
@@ -266,7 +266,7 @@ public class ButtonManager : MonoBehaviour {
 			HideAttack();
 		else
 		{
-			InstancedMonoBehaviour<SoundManager>.Instance.GetManager("UI").PlayClip("selectattack");
+			SoundManager.Instance.GetManager("UI").PlayClip("selectattack");
 			attackShown = true;
 			HideSkills();
 			HideItems();
@@ -296,7 +296,7 @@ public class ButtonManager : MonoBehaviour {
 		// slot is used. For example, 6 spells and 4 slots shows the first 4.
 		for(int x=0; curSmallSkill < smallSkillButton.Length && x <curEnt.Abilities.Count;++x)
 		{
-			Ability ab = InstancedMonoBehaviour<AbilityData>.Instance.GetAbility(curEnt.Abilities[x]);
+			Ability ab = AbilityData.Instance.GetAbility(curEnt.Abilities[x]);
 			if(ab.Group == AbilityGroup.SPELLS)
 			{
 				GameObject smallButton = smallSkillButton[curSmallSkill];
@@ -325,7 +325,7 @@ public class ButtonManager : MonoBehaviour {
 	
 	public void SetupItemButton()
 	{
-		List<string> items = InstancedMonoBehaviour<PlayerInventory>.Instance.GetEquippedItems();
+		List<string> items = PlayerInventory.Instance.GetEquippedItems();
 		int currentItem = 0;
 		int curSmallItem = 0;
 		// The slot index advances only for unused items, while the item index advances every pass.
@@ -333,7 +333,7 @@ public class ButtonManager : MonoBehaviour {
 		for(;curSmallItem<smallItemButton.Length && currentItem < items.Count; ++currentItem)
 		{
 			// Items past the end of equippedItemsUsed are treated as used and skipped.
-			if(currentItem < InstancedMonoBehaviour<PlayerInventory>.Instance.equippedItemsUsed.Count && !InstancedMonoBehaviour<PlayerInventory>.Instance.equippedItemsUsed[currentItem])
+			if(currentItem < PlayerInventory.Instance.equippedItemsUsed.Count && !PlayerInventory.Instance.equippedItemsUsed[currentItem])
 			{
 				GameObject smallButton = smallItemButton[curSmallItem];
 				smallButton.SetActive(true);
@@ -342,7 +342,7 @@ public class ButtonManager : MonoBehaviour {
 				foreach (UISprite s in sprites) {
 					if(s.name == "Sprite_Item")
 					{
-						s.spriteName = InstancedMonoBehaviour<PlayerInventory>.Instance.GetEquippedItemFromName(items[currentItem]).IconName;
+						s.spriteName = PlayerInventory.Instance.GetEquippedItemFromName(items[currentItem]).IconName;
 					}
 				}
 				

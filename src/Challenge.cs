@@ -70,7 +70,7 @@ public class Challenge : MonoBehaviour
     public void StartChallenge(bool instant, System.Action<Challenge> midLoadingScreenCallback = null, bool isRestart = false)
     {
         // Equipped items are reset before every start, restarts included.
-        InstancedMonoBehaviour<PlayerInventory>.Instance.ResetEquippedItems();
+        PlayerInventory.Instance.ResetEquippedItems();
         
         if (!instant)
         {
@@ -100,7 +100,7 @@ public class Challenge : MonoBehaviour
     /// </summary>
     private IEnumerator LoadingChallenge(System.Action<Challenge> midLoadingScreenCallback, bool isRestart)
     {
-        InstancedMonoBehaviour<ComicCamera>.Instance.CombatChallengeLoadingScreen.GetComponent<Animation>().Play("ChallengeAnimation");
+        ComicCamera.Instance.CombatChallengeLoadingScreen.GetComponent<Animation>().Play("ChallengeAnimation");
         yield return new WaitForSeconds(2);
         InternalStartChallenge(isRestart);
         foreach (var cs in GetComponents<ChallengeScript>())

@@ -28,7 +28,7 @@ public class ChallengeFinishedScreen : MonoBehaviour {
 		callOnDone = actionDone;
 		xpAmount.text = xpEarned.ToString() + " XP";
 		xpEarned = 0;
-		PlayerCharacter[] chars = InstancedMonoBehaviour<PlayerTeam>.Instance.GetAllCharacters();
+		PlayerCharacter[] chars = PlayerTeam.Instance.GetAllCharacters();
 		// Four slots are fixed. Slots past the team size are hidden.
 		for(int i=0; i<4;++i)
 		{

@@ -24,7 +24,7 @@ public class ChallengeScript_InitialSlime : ChallengeScript
 		if (TutorialScript.PickedFight && AttackTutorialStage == 1 && !context.Caster.IsAI)
 		{
 			Challenge.InputEnabled = false;
-			InstancedMonoBehaviour<DialogSystem>.Instance.StartDialogTree("Igor_TapIntro", delegate
+			DialogSystem.Instance.StartDialogTree("Igor_TapIntro", delegate
 			{
 				DisplayAttackTapTutorial(context);
 			});
@@ -38,7 +38,7 @@ public class ChallengeScript_InitialSlime : ChallengeScript
 			// Set before the dialog so the re-run action passes through.
 			DefendTutorialState = DefendTutorialStage.DEFENDING;
 			Challenge.InputEnabled = false;
-			InstancedMonoBehaviour<DialogSystem>.Instance.StartDialogTree("Igor_TapIntro", delegate
+			DialogSystem.Instance.StartDialogTree("Igor_TapIntro", delegate
 			{
 				DisplayAttackTapTutorial(context);
 			});
@@ -55,7 +55,7 @@ public class ChallengeScript_InitialSlime : ChallengeScript
 
 	public override void AbilitySelected(AbilityContext context)
 	{
-		if (!(InstancedMonoBehaviour<TutorialSystem>.Instance == null))
+		if (!(TutorialSystem.Instance == null))
 		{
 		}
 	}
@@ -69,7 +69,7 @@ public class ChallengeScript_InitialSlime : ChallengeScript
 			1f.ExecuteIn(delegate
 			{
 				Challenge.InputEnabled = false;
-				InstancedMonoBehaviour<DialogSystem>.Instance.StartDialogTree("Igor_StunFleeIntro", FleeIntroductionFinished);
+				DialogSystem.Instance.StartDialogTree("Igor_StunFleeIntro", FleeIntroductionFinished);
 			});
 		}
 	}
@@ -92,14 +92,14 @@ public class ChallengeScript_InitialSlime : ChallengeScript
 			AttackTutorialStage = 1;
 			3f.ExecuteIn(delegate
 			{
-				InstancedMonoBehaviour<DialogSystem>.Instance.StartDialogTree("Igor_AttackIntro", InitialDialogFinished);
+				DialogSystem.Instance.StartDialogTree("Igor_AttackIntro", InitialDialogFinished);
 			});
 		}
 		else
 		{
 			3f.ExecuteIn(delegate
 			{
-				InstancedMonoBehaviour<DialogSystem>.Instance.StartDialogTree("Igor_AvoidIntro", InitialDialogFinished);
+				DialogSystem.Instance.StartDialogTree("Igor_AvoidIntro", InitialDialogFinished);
 			});
 		}
 	}

@@ -9,7 +9,7 @@ public class ChallengeScript_Lizard : ChallengeScript
 	/// </summary>
 	public override void ChallengeStarted(bool isRestart)
 	{
-		InstancedMonoBehaviour<NewComicInputHandler>.Instance.LockMovement();
+		NewComicInputHandler.Instance.LockMovement();
 		GetChallenge<CombatChallenge>().Gui.gameObject.SetActive(false);
 		GetChallenge<CombatChallenge>().InputEnabled = false;
 		GetChallenge<CombatChallenge>().State = CombatChallenge.CombatChallengeState.PAUSED;
@@ -19,13 +19,13 @@ public class ChallengeScript_Lizard : ChallengeScript
 	private IEnumerator CastShield()
 	{
 		CombatChallengeEntity entity = GetChallenge<CombatChallenge>().GetEntity("Tlob");
-		AbilityContext context = InstancedMonoBehaviour<AbilityData>.Instance.GetAbility("TLOB_SHIELD").GetContext(entity);
+		AbilityContext context = AbilityData.Instance.GetAbility("TLOB_SHIELD").GetContext(entity);
 		context.AddTarget(GetChallenge<CombatChallenge>().GetEntity("Nate"));
 		context.Challenge = Challenge;
 		context.Execute();
 		// Gives the shield cast time to play before the dialog opens.
 		yield return new WaitForSeconds(3f);
-		InstancedMonoBehaviour<DialogSystem>.Instance.StartDialogTree(Dialogs.Igor_Items, startGame);
+		DialogSystem.Instance.StartDialogTree(Dialogs.Igor_Items, startGame);
 	}
 
 	private void startGame()

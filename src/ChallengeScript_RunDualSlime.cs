@@ -25,8 +25,8 @@ public class ChallengeScript_RunDualSlime : DefaultChallengeScript
         {
             hasShowntutorial = 0;
             //Disable menu
-            InstancedMonoBehaviour<MenuAnimationControl>.Instance.CanBeOpened = false;
-            InstancedMonoBehaviour<NewComicInputHandler>.Instance.LockMovement();
+            MenuAnimationControl.Instance.CanBeOpened = false;
+            NewComicInputHandler.Instance.LockMovement();
             //Disable combat gui
             GetChallenge<CombatChallenge>().Gui.gameObject.SetActive(false);
             //set combat gui
@@ -86,7 +86,7 @@ public class ChallengeScript_RunDualSlime : DefaultChallengeScript
         // step 0 and shows Defend, while the other path starts at step 5 and shows Attack.
         if (TutorialScript.PickedFight)
         {
-            InstancedMonoBehaviour<DialogSystem>.Instance.StartDialogTree(Dialogs.Igor_IfAttack, () =>
+            DialogSystem.Instance.StartDialogTree(Dialogs.Igor_IfAttack, () =>
             {
                 hasShowntutorial = 0;
                 Challenge.GetGUI<IpadChallengeGUI>().HealthBarManager.InitializeHealthBar(0, GetChallenge<CombatChallenge>().GetEntity("Nate"));
@@ -99,7 +99,7 @@ public class ChallengeScript_RunDualSlime : DefaultChallengeScript
         else
         {
 
-            InstancedMonoBehaviour<DialogSystem>.Instance.StartDialogTree(Dialogs.Igor_IfDefend, () =>
+            DialogSystem.Instance.StartDialogTree(Dialogs.Igor_IfDefend, () =>
             {
                 hasShowntutorial = 5;
 
@@ -147,7 +147,7 @@ public class ChallengeScript_RunDualSlime : DefaultChallengeScript
         {
             hasShowntutorial = 1;
             Challenge.InputEnabled = false;
-            InstancedMonoBehaviour<DialogSystem>.Instance.StartDialogTree("Igor_TapIntro", () =>
+            DialogSystem.Instance.StartDialogTree("Igor_TapIntro", () =>
             {
                 GetChallenge<CombatChallenge>().ExecuteContext(context);
                 Challenge.InputEnabled = true;
@@ -161,7 +161,7 @@ public class ChallengeScript_RunDualSlime : DefaultChallengeScript
 
             hasShowntutorial = 6;
             Challenge.InputEnabled = false;
-            InstancedMonoBehaviour<DialogSystem>.Instance.StartDialogTree("Igor_TapIntro", () =>
+            DialogSystem.Instance.StartDialogTree("Igor_TapIntro", () =>
             {
                 GetChallenge<CombatChallenge>().ExecuteContext(context);
                 Challenge.InputEnabled = true;
@@ -181,7 +181,7 @@ public class ChallengeScript_RunDualSlime : DefaultChallengeScript
             Challenge.InputEnabled = false;
             hasShowntutorial = 2;
             
-            InstancedMonoBehaviour<DialogSystem>.Instance.StartDialogTree(Dialogs.Igor_StunFleeIntro, () =>
+            DialogSystem.Instance.StartDialogTree(Dialogs.Igor_StunFleeIntro, () =>
             {
                 Challenge.GetGUI<IpadChallengeGUI>().ButtonManager.FleeButton.PopIn(null, iTween.EaseType.easeOutElastic);
                 LAHelpers.ExecuteIn(2f, () => { 

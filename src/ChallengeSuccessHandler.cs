@@ -84,7 +84,7 @@ public class ChallengeSuccessHandler : InstancedMonoBehaviour <ChallengeSuccessH
 				// The stored callback is overwritten, so only the latest caller is notified.
 				this.finished = finished;
 				SuccessScreen.ExperienceGainedLabel.text = "[00FF00]" + amount + "[FFD000] Experience Gained!";
-				PlayerCharacter[] chars = InstancedMonoBehaviour<PlayerTeam>.Instance.GetAllCharacters ();
+				PlayerCharacter[] chars = PlayerTeam.Instance.GetAllCharacters ();
 				foreach (PlayerCharacter c in chars) {
 						// Level and stats are read before the XP is added, so the differences give
 						// the levels and stat points gained from this award.

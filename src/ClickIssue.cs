@@ -36,7 +36,7 @@ public class ClickIssue : MonoBehaviour
 				
 				// Skipped while the scroll wheel reports a swipe, so dragging across the wheel
 				// does not also jump.
-				InstancedMonoBehaviour<NewComicInputHandler>.Instance.MoveToPoint(VisibleAt);
+				NewComicInputHandler.Instance.MoveToPoint(VisibleAt);
 				
 			}
 		}

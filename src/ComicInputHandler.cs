@@ -61,13 +61,13 @@ public class ComicInputHandler : MonoBehaviour {
 		if (Input.GetKeyDown (KeyCode.U)) {
 			var chal = GameObject.Find("Challenge00_Initial Slime").GetComponent<Challenge>();
 			var camlockPoint = GameObject.Find("CameraLock_Slime");
-			InstancedMonoBehaviour<ComicCamera>.Instance.LockCameraToPoint(chal.Camera, camlockPoint.transform.position);
+			ComicCamera.Instance.LockCameraToPoint(chal.Camera, camlockPoint.transform.position);
 			chal.StartChallenge(true, null, false);
 		}
 		if (Input.GetKeyDown (KeyCode.I)) {
 			var chal2 = GameObject.Find("Challenge01_Run And Slime Battle").GetComponent<Challenge>();
 			var camlockPoint = GameObject.Find("CameraLock_2Slime");
-			InstancedMonoBehaviour<ComicCamera>.Instance.LockCameraToPoint(chal2.Camera, camlockPoint.transform.position);
+			ComicCamera.Instance.LockCameraToPoint(chal2.Camera, camlockPoint.transform.position);
 			chal2.StartChallenge(true, null, false);
 		}
 
@@ -75,10 +75,10 @@ public class ComicInputHandler : MonoBehaviour {
 		if (Input.GetKeyDown (KeyCode.J)) {
 			var adS = GameObject.Find("Adventure01_Cave_Mid").GetComponent<Adventure>();
 			var camlockPoint = GameObject.Find("CameraLock_Adventure_Cave_Mid");
-			InstancedMonoBehaviour<ComicCamera>.Instance.LockCameraToPoint(adS.Camera, camlockPoint.transform.position);
+			ComicCamera.Instance.LockCameraToPoint(adS.Camera, camlockPoint.transform.position);
 			adS = GameObject.Find("Adventure01_Cave_Top").GetComponent<Adventure>();
 			camlockPoint = GameObject.Find("CameraLock_Adventure_Cave_Top");
-			InstancedMonoBehaviour<ComicCamera>.Instance.LockCameraToPoint(adS.Camera, camlockPoint.transform.position);
+			ComicCamera.Instance.LockCameraToPoint(adS.Camera, camlockPoint.transform.position);
 		}
 		
 	}

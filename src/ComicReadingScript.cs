@@ -46,8 +46,8 @@ public class ComicReadingScript : MonoBehaviour {
 			{
 				// In game mode paging is handed to the waypoint handler; Mathf.Abs on a positive
 				// constant leaves it unchanged.
-				InstancedMonoBehaviour<NewComicInputHandler>.Instance.MoveToNext (Mathf.Abs(5));
-				InstancedMonoBehaviour<NewComicInputHandler>.Instance.MoveToNext (Mathf.Abs(10));
+				NewComicInputHandler.Instance.MoveToNext (Mathf.Abs(5));
+				NewComicInputHandler.Instance.MoveToNext (Mathf.Abs(10));
 			}
 		}
 		
@@ -93,8 +93,8 @@ public class ComicReadingScript : MonoBehaviour {
 			}
 			else if (GameStart)
 			{
-				InstancedMonoBehaviour<NewComicInputHandler>.Instance.MoveToNext (Mathf.Abs(5));
-				InstancedMonoBehaviour<NewComicInputHandler>.Instance.MoveToNext (Mathf.Abs(10));
+				NewComicInputHandler.Instance.MoveToNext (Mathf.Abs(5));
+				NewComicInputHandler.Instance.MoveToNext (Mathf.Abs(10));
 			}
 		}
 		

@@ -20,7 +20,7 @@ public class DefaultAdventureChallengeScript : ChallengeScript
         // oldSong is set only when FadeToSong was non-empty at start.
         if (!string.IsNullOrEmpty(oldSong))
         {
-            InstancedMonoBehaviour<SoundManager>.Instance.GetManager("MUSIC").FadeToClip(oldSong, SoundManager.MUSIC_VOLUME);
+            SoundManager.Instance.GetManager("MUSIC").FadeToClip(oldSong, SoundManager.MUSIC_VOLUME);
         }
         
         
@@ -31,32 +31,32 @@ public class DefaultAdventureChallengeScript : ChallengeScript
             GameOverOverlay.FadeIn(() =>
             {
                 Challenge.SetCameraEnabled(false);
-                InstancedMonoBehaviour<ComicCamera>.Instance.DisplayRestartButton(() =>
+                ComicCamera.Instance.DisplayRestartButton(() =>
                 {
                     GameOverOverlay.FadeOut();
-                    InstancedMonoBehaviour<ComicCamera>.Instance.HideRestartButton();
-                    InstancedMonoBehaviour<MenuAnimationControl>.Instance.CanBeOpened = true;
+                    ComicCamera.Instance.HideRestartButton();
+                    MenuAnimationControl.Instance.CanBeOpened = true;
                     Challenge.StartedFromAdventure.Camera.gameObject.SetActive(true);
                 });
             });
             return;
         }
 
-        InstancedMonoBehaviour<PlayerInventory>.Instance.RemoveUsedEquippedItems();
+        PlayerInventory.Instance.RemoveUsedEquippedItems();
         // Stats are saved before any XP, so level-ups are not overwritten by the save.
         GetChallenge<CombatChallenge>().SaveCharacterStats();
         // Each entity whose name matches a team character gets a flat 18 XP, on top of
         // ExperienceReward.
         foreach (var entity in GetChallenge<CombatChallenge>().Entities)
         {
-            var character = InstancedMonoBehaviour<PlayerTeam>.Instance.GetCharacter(entity.Name);
+            var character = PlayerTeam.Instance.GetCharacter(entity.Name);
             if (character != null)
             {
                 character.CurrentXp += 18;
             }
         }
         // The overlays come after the XP screen, through the callback.
-        InstancedMonoBehaviour<ChallengeSuccessHandler>.Instance.GiveExperience(Challenge.ExperienceReward, PostFinishScreen);
+        ChallengeSuccessHandler.Instance.GiveExperience(Challenge.ExperienceReward, PostFinishScreen);
     }
 
     private void PostFinishScreen()
@@ -64,7 +64,7 @@ public class DefaultAdventureChallengeScript : ChallengeScript
         switch (outcome)
         {
             case ChallengeOutcome.PLAYER_WIN:
-                InstancedMonoBehaviour<MenuAnimationControl>.Instance.CanBeOpened = true;
+                MenuAnimationControl.Instance.CanBeOpened = true;
                 WinOverlay.FadeIn(() =>
                 {
                     Challenge.SetCameraEnabled(false);
@@ -75,7 +75,7 @@ public class DefaultAdventureChallengeScript : ChallengeScript
             case ChallengeOutcome.PLAYER_LOSS:
                 break;
             case ChallengeOutcome.PLAYER_FLEE:
-                InstancedMonoBehaviour<MenuAnimationControl>.Instance.CanBeOpened = true;
+                MenuAnimationControl.Instance.CanBeOpened = true;
                 WinOverlay.FadeIn(() =>
                 {
                     Challenge.SetCameraEnabled(false);  
@@ -90,7 +90,7 @@ public class DefaultAdventureChallengeScript : ChallengeScript
 
     private void HandlePlayerLoss()
     {
-        InstancedMonoBehaviour<ComicCamera>.Instance.DisplayRestartButton(HandleRestart);
+        ComicCamera.Instance.DisplayRestartButton(HandleRestart);
     }
 
   
@@ -98,7 +98,7 @@ public class DefaultAdventureChallengeScript : ChallengeScript
     private void HandleRestart()
     {
         Debug.Log("Restart!");
-        InstancedMonoBehaviour<ComicCamera>.Instance.HideRestartButton();
+        ComicCamera.Instance.HideRestartButton();
         Challenge.StartChallenge(true, null, true);
         GameOverOverlay.FadeOut();
     }
@@ -112,17 +112,17 @@ public class DefaultAdventureChallengeScript : ChallengeScript
         base.ChallengeStarted(isRestart);
         
  
-        InstancedMonoBehaviour<NewComicInputHandler>.Instance.LockMovement();
+        NewComicInputHandler.Instance.LockMovement();
         Challenge.InputEnabled = true;
         //Disable menu
-        InstancedMonoBehaviour<MenuAnimationControl>.Instance.CanBeOpened = false;
+        MenuAnimationControl.Instance.CanBeOpened = false;
 
         if (FadeToSong != string.Empty)
         {
             // Keeps the current clip name so ChallengeFinished can fade back to it. This assumes a
             // clip is playing on the active music source.
-            oldSong = InstancedMonoBehaviour<SoundManager>.Instance.GetManager("MUSIC").ActiveSource.clip.name;
-            InstancedMonoBehaviour<SoundManager>.Instance.GetManager("MUSIC").FadeToClip(FadeToSong, SoundManager.MUSIC_VOLUME);
+            oldSong = SoundManager.Instance.GetManager("MUSIC").ActiveSource.clip.name;
+            SoundManager.Instance.GetManager("MUSIC").FadeToClip(FadeToSong, SoundManager.MUSIC_VOLUME);
         }
         
         Challenge.SetCameraEnabled(true);
@@ -133,11 +133,11 @@ public class DefaultAdventureChallengeScript : ChallengeScript
     private void ShowRestartButton()
     {
         Challenge.SetCameraEnabled(false);
-        InstancedMonoBehaviour<ComicCamera>.Instance.DisplayRestartButton(() =>
+        ComicCamera.Instance.DisplayRestartButton(() =>
         {
             GameOverOverlay.FadeOut();
-            InstancedMonoBehaviour<ComicCamera>.Instance.HideRestartButton();
-            InstancedMonoBehaviour<MenuAnimationControl>.Instance.CanBeOpened = true;
+            ComicCamera.Instance.HideRestartButton();
+            MenuAnimationControl.Instance.CanBeOpened = true;
             Challenge.StartedFromAdventure.Camera.gameObject.SetActive(true);
         });
     }

@@ -29,7 +29,7 @@ public class DefaultChallengeScript : ChallengeScript
         //enable menu
         if (DisableMenu)
         {
-            InstancedMonoBehaviour<MenuAnimationControl>.Instance.CanBeOpened = true;
+            MenuAnimationControl.Instance.CanBeOpened = true;
         }
 
         // On a loss, the restart button appears only after GameOverOverlay fades in. If there is
@@ -47,9 +47,9 @@ public class DefaultChallengeScript : ChallengeScript
 
         // Only a win or a flee reaches here. Used items are removed, the fighters' stats saved and
         // XP granted before the outcome screen, so level-ups are not overwritten by the save.
-        InstancedMonoBehaviour<PlayerInventory>.Instance.RemoveUsedEquippedItems();
+        PlayerInventory.Instance.RemoveUsedEquippedItems();
         GetChallenge<CombatChallenge>().SaveCharacterStats();
-        InstancedMonoBehaviour<ChallengeSuccessHandler>.Instance.GiveExperience(Challenge.ExperienceReward, PostFinishScreen);
+        ChallengeSuccessHandler.Instance.GiveExperience(Challenge.ExperienceReward, PostFinishScreen);
     }
     
     private void PostFinishScreen()
@@ -59,7 +59,7 @@ public class DefaultChallengeScript : ChallengeScript
             case ChallengeOutcome.PLAYER_WIN:
                 if (LockComicMovement)
                 {
-                    InstancedMonoBehaviour<NewComicInputHandler>.Instance.UnlockMovement();
+                    NewComicInputHandler.Instance.UnlockMovement();
                 }
       
                 if (WinOverlay != null)
@@ -73,7 +73,7 @@ public class DefaultChallengeScript : ChallengeScript
             case ChallengeOutcome.PLAYER_FLEE:
                 if (LockComicMovement)
                 {
-                    InstancedMonoBehaviour<NewComicInputHandler>.Instance.UnlockMovement();
+                    NewComicInputHandler.Instance.UnlockMovement();
                 }
                 
                 if (FleeOverlay != null)
@@ -104,7 +104,7 @@ public class DefaultChallengeScript : ChallengeScript
 
     private void HandlePlayerLoss()
     {
-        InstancedMonoBehaviour<ComicCamera>.Instance.DisplayRestartButton(HandleRestart);
+        ComicCamera.Instance.DisplayRestartButton(HandleRestart);
     }
 
   
@@ -115,7 +115,7 @@ public class DefaultChallengeScript : ChallengeScript
     private void HandleRestart()
     {
         UnityEngine.Debug.Log("Restart!");
-        InstancedMonoBehaviour<ComicCamera>.Instance.HideRestartButton();
+        ComicCamera.Instance.HideRestartButton();
         Challenge.StartChallenge(true, null, true);
         GameOverOverlay.FadeOut();
     }
@@ -127,7 +127,7 @@ public class DefaultChallengeScript : ChallengeScript
         // Movement is locked only on the first start. On a restart it is still locked from before.
         if (LockComicMovement && !isRestart)
         {
-            InstancedMonoBehaviour<NewComicInputHandler>.Instance.LockMovement();
+            NewComicInputHandler.Instance.LockMovement();
         }
         
         if (EnableDisableChallengeInput)
@@ -138,7 +138,7 @@ public class DefaultChallengeScript : ChallengeScript
         //Disable menu
         if (DisableMenu)
         {
-            InstancedMonoBehaviour<MenuAnimationControl>.Instance.CanBeOpened = false;
+            MenuAnimationControl.Instance.CanBeOpened = false;
         }
         
         Challenge.SetCameraEnabled(true);

@@ -16,7 +16,7 @@ public class DefendAbility : Ability {
         // Only player characters gain spirit for defending.
         if (!context.Caster.IsAI)
         {
-            InstancedMonoBehaviour<PlayerInventory>.Instance.GainSpirit(1);
+            PlayerInventory.Instance.GainSpirit(1);
         }
 
         // Waits one frame before Finish so the callback does not run inside Cast.

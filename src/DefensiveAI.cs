@@ -8,7 +8,7 @@ public class DefensiveAI : CombatChallengeAI
 {
     public override void DoTurn()
     {
-        var heal = InstancedMonoBehaviour<AbilityData>.Instance.GetAbility("TLOB_HEAL");
+        var heal = AbilityData.Instance.GetAbility("TLOB_HEAL");
         var nate = Challenge.GetEntity("Nate");
         var healContext = heal.GetContext(Owner);
         healContext.AddTarget(nate);

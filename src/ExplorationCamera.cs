@@ -31,7 +31,7 @@ public class ExplorationCamera : MonoBehaviour
             return;
 
         // Panning and taps are ignored while a dialog is shown.
-        if (InstancedMonoBehaviour<DialogSystem>.Instance != null && InstancedMonoBehaviour<DialogSystem>.Instance.IsShown)
+        if (DialogSystem.Instance != null && DialogSystem.Instance.IsShown)
             return;
 
         // Drag delta since the previous frame. After an early return the stored position is stale,

@@ -14,7 +14,7 @@ public class FeedbackHandler {
 		Debug.Log("Sending feedback data");
 		// Borrows the NewComicInputHandler instance to run the coroutine, since this class is not
 		// a MonoBehaviour; the request dies if that object is destroyed.
-		InstancedMonoBehaviour<NewComicInputHandler>.Instance.StartCoroutine( SendFeedbackToServer(rating, tablet, phone, desktop, steam, price, comment) );
+		NewComicInputHandler.Instance.StartCoroutine( SendFeedbackToServer(rating, tablet, phone, desktop, steam, price, comment) );
 	}
 
 	

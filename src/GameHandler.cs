@@ -80,7 +80,7 @@ public class GameHandler : MonoBehaviour
     {
         // X toggles whether the menu can be opened; the arrow keys mute or restore all audio.
         if (Input.GetKeyDown(KeyCode.X))
-            InstancedMonoBehaviour<MenuAnimationControl>.Instance.CanBeOpened = !InstancedMonoBehaviour<MenuAnimationControl>.Instance.CanBeOpened;
+            MenuAnimationControl.Instance.CanBeOpened = !MenuAnimationControl.Instance.CanBeOpened;
         
         if (Input.GetKeyDown(KeyCode.DownArrow))
             AudioListener.volume = 0;

@@ -172,7 +172,7 @@ public class IpadChallengeGUIButtonManager : MonoBehaviour {
             // The spell fan opens only if the active entity has at least one SPELLS ability.
             bool canSpell = false;
             foreach(string a in ChallengeGui.Challenge.ActiveEntity.Abilities) {
-                var ability = InstancedMonoBehaviour<AbilityData>.Instance.GetAbility(a);
+                var ability = AbilityData.Instance.GetAbility(a);
                 if(ability.Group == AbilityGroup.SPELLS) {
                     canSpell = true;
                     break;
@@ -190,7 +190,7 @@ public class IpadChallengeGUIButtonManager : MonoBehaviour {
         }
         if( button == ItemButton ) {
             // With no equipped items the item button does nothing.
-            if(InstancedMonoBehaviour<PlayerInventory>.Instance.EquippedItems.Count <= 0) {
+            if(PlayerInventory.Instance.EquippedItems.Count <= 0) {
                 return;
             }
             ToggleSpells(false);
@@ -243,7 +243,7 @@ public class IpadChallengeGUIButtonManager : MonoBehaviour {
             // follow the ability's position; non-spell positions leave gaps. Both lists need an
             // entry for every ability index.
             for(int i = 0; i < ChallengeGui.Challenge.ActiveEntity.Abilities.Count; i++) {
-                var ability = InstancedMonoBehaviour<AbilityData>.Instance.GetAbility(ChallengeGui.Challenge.ActiveEntity.Abilities[i]);
+                var ability = AbilityData.Instance.GetAbility(ChallengeGui.Challenge.ActiveEntity.Abilities[i]);
                 if(ability.Group != AbilityGroup.SPELLS) {
                     continue;
                 }
@@ -303,15 +303,15 @@ public class IpadChallengeGUIButtonManager : MonoBehaviour {
             ButtonGlow.Unhide();
             // ItemButtons and equippedItemsUsed must have at least as many entries as
             // EquippedItems.
-            for(int i = 0; i < InstancedMonoBehaviour<PlayerInventory>.Instance.EquippedItems.Count; i++) {
-                var item = InstancedMonoBehaviour<PlayerInventory>.Instance.EquippedItems[i];
+            for(int i = 0; i < PlayerInventory.Instance.EquippedItems.Count; i++) {
+                var item = PlayerInventory.Instance.EquippedItems[i];
                 var btn = ItemButtons[i];
                 btn.transform.position = ItemButton.transform.position;
                 var fov = ChallengeGui.Challenge.Camera.fieldOfView / 30f;
                 // Items line up to the right: 0.05, 0.085, 0.12 times the fov factor, each
                 // starting 0.15 s later.
                 btn.MoveByAndUnhide(new Vector3(0.05f * fov + 0.035f * i * fov, 0, 0), true, 0.25f + 0.15f * i, iTween.EaseType.easeOutBack);
-                btn.SetData(item, InstancedMonoBehaviour<PlayerInventory>.Instance.equippedItemsUsed[i], i);
+                btn.SetData(item, PlayerInventory.Instance.equippedItemsUsed[i], i);
             }
         } else {
             if(!itemsToggled) {

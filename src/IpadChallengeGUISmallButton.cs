@@ -23,7 +23,7 @@ public class IpadChallengeGUISmallButton : MonoBehaviour {
     }
     
     public void SetData(string id, string type) {
-        var ab = InstancedMonoBehaviour<AbilityData>.Instance.GetAbility(id);
+        var ab = AbilityData.Instance.GetAbility(id);
         var sprite = GetComponentInChildren<UISprite>();
         sprite.spriteName = ab.IconName;
         Type = type;

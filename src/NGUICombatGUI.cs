@@ -28,7 +28,7 @@ public class NGUICombatGUI : ChallengeGUI
         EventMessageSystem.MessageEventEventCustomEvent.RegisterHandler(CombatGUI.MSG_ENTITYDAMAGED, new CustomEvent(EntityDamaged));
 		
 		//Make sure all the sprite icons are unequipped.
-		InstancedMonoBehaviour<PlayerInventory>.Instance.ResetEquippedItems();
+		PlayerInventory.Instance.ResetEquippedItems();
 
 		//Save challenge until needed.
         this.challenge = pchal;

@@ -37,7 +37,7 @@ public class NewComicInputHandler : InstancedMonoBehaviour<NewComicInputHandler>
 	/// </summary>
 	public bool IsMovementLocked
 	{
-		get{ return IsMoving || movementLockCount > 0 || InstancedMonoBehaviour<DialogSystem>.Instance.IsShown; }
+		get{ return IsMoving || movementLockCount > 0 || DialogSystem.Instance.IsShown; }
 	}
 	
 	

@@ -74,9 +74,9 @@ public class NewPageSwipe : MonoBehaviour
 
 		// All input is ignored while the camera moves, movement is locked, or the pointer is over
 		// an NGUI object.
-		if(InstancedMonoBehaviour<NewComicInputHandler>.Instance.IsMoving)
+		if(NewComicInputHandler.Instance.IsMoving)
 			return;
-		if(InstancedMonoBehaviour<NewComicInputHandler>.Instance.IsMovementLocked)
+		if(NewComicInputHandler.Instance.IsMovementLocked)
 			return;
 		if( UICamera.hoveredObject != null )
 			return;
@@ -114,7 +114,7 @@ public class NewPageSwipe : MonoBehaviour
 			// Space advances only when sitting exactly on the waypoint clamp.
 			if(Input.GetMouseButton(0)== false && Input.GetKeyDown(KeyCode.Space) && WaypointLock == true)
 			{
-				if( InstancedMonoBehaviour<NewComicInputHandler>.Instance.MoveToNext( null ) ) {
+				if( NewComicInputHandler.Instance.MoveToNext( null ) ) {
 				};
 			}
 			
@@ -137,12 +137,12 @@ public class NewPageSwipe : MonoBehaviour
 			}
 			
 			// Vector3.zero marks no press; a drag becomes a swipe after more than 10 pixels.
-			if(Input.GetMouseButtonDown(0) && !InstancedMonoBehaviour<NewComicInputHandler>.Instance.IsMovementLocked)
+			if(Input.GetMouseButtonDown(0) && !NewComicInputHandler.Instance.IsMovementLocked)
 			{
 				startedSwipePoint = Input.mousePosition;
 			}
 			else if(Input.GetMouseButton (0) && 
-			        !InstancedMonoBehaviour<NewComicInputHandler>.Instance.IsMovementLocked && 
+			        !NewComicInputHandler.Instance.IsMovementLocked && 
 			        startedSwipePoint != Vector3.zero &&
 			        Vector3.Distance(startedSwipePoint,Input.mousePosition) > 10.0f)
 			{
@@ -152,7 +152,7 @@ public class NewPageSwipe : MonoBehaviour
 			
 			// On release, with no menu screen open, the next waypoint is loaded from the clamp;
 			// otherwise the holder is tweened back to it over 2 seconds.
-			if(Input.GetMouseButtonUp( 0 ) && !InstancedMonoBehaviour<NewComicInputHandler>.Instance.IsMovementLocked && startedSwipePoint !=  Vector3.zero)
+			if(Input.GetMouseButtonUp( 0 ) && !NewComicInputHandler.Instance.IsMovementLocked && startedSwipePoint !=  Vector3.zero)
 			{
 				startedSwipePoint = Vector3.zero;
 				if(!MenuActive)
@@ -162,7 +162,7 @@ public class NewPageSwipe : MonoBehaviour
 						
 						Debug.Log ("Moving to new");
 						
-						if( InstancedMonoBehaviour<NewComicInputHandler>.Instance.MoveToNext( null ) ) 
+						if( NewComicInputHandler.Instance.MoveToNext( null ) ) 
 						{
 						}
 					}

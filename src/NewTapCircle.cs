@@ -126,7 +126,7 @@ public class NewTapCircle : MonoBehaviour
 		{
 			case 0:
 			{
-				InstancedMonoBehaviour<SoundManager>.Instance.GetManager("UI").PlayClip("combo_"+soundNum, 0.5f);
+				SoundManager.Instance.GetManager("UI").PlayClip("combo_"+soundNum, 0.5f);
 				Debug.Log("Tapped in Inner id:"+CircleId);
 				if(OnTap != null)
 				{

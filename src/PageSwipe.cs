@@ -181,15 +181,15 @@ public class PageSwipe : MonoBehaviour
 	public void PageForward()
 	{	
 		
-		InstancedMonoBehaviour<NewComicInputHandler>.Instance.MoveToNext( Mathf.Abs( VerticalSpeed * 5.0f ) );
+		NewComicInputHandler.Instance.MoveToNext( Mathf.Abs( VerticalSpeed * 5.0f ) );
 		
-		InstancedMonoBehaviour<NewComicInputHandler>.Instance.MoveToNext( Mathf.Abs( VerticalSpeed * 10.0f ) );
+		NewComicInputHandler.Instance.MoveToNext( Mathf.Abs( VerticalSpeed * 10.0f ) );
 		
 	}
 	
 	public void PageBackward()
 	{
-		InstancedMonoBehaviour<NewComicInputHandler>.Instance.MoveToPrevious();
+		NewComicInputHandler.Instance.MoveToPrevious();
 	}
 	
 	public void PageLeft()

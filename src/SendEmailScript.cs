@@ -37,7 +37,7 @@ public class SendEmailScript : MonoBehaviour {
 		
 		
 		// Moves the camera to the credits waypoint right after the submit call.
-		InstancedMonoBehaviour<NewComicInputHandler>.Instance.MoveToPoint("Page13_Cred1");
+		NewComicInputHandler.Instance.MoveToPoint("Page13_Cred1");
 
 		//Plays the Submit animation.
 		animation["Submit"].speed = 1.0f;

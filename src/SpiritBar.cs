@@ -14,14 +14,14 @@ public class SpiritBar : MonoBehaviour
 		// The full-width scale of filler 1 is read once at start and used as the 100% width.
 		maxX = spiritFiller[1].transform.localScale.x;
 
-		SetSpiritValue(InstancedMonoBehaviour<PlayerInventory>.Instance.CurrentSpirit);
+		SetSpiritValue(PlayerInventory.Instance.CurrentSpirit);
 	}
 
     public void SetSpiritValue(int newSpirit)
     {
         spiritNr.text = ""+newSpirit;
 
-	    int maxSpirit = InstancedMonoBehaviour<PlayerInventory>.Instance.MaxSpirit;
+	    int maxSpirit = PlayerInventory.Instance.MaxSpirit;
 
 		// Zero or negative spirit hides all fillers.
 		if(newSpirit <= 0)

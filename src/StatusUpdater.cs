@@ -24,7 +24,7 @@ public class StatusUpdater : MonoBehaviour {
 		// Each stat is drawn as up to five stars worth 5 points each, with one partial star for
 		// the remainder. Strength 12 gives star_5, star_5, star_2, and two hidden stars. Values
 		// above 25 are capped at five full stars.
-		PlayerCharacter character = InstancedMonoBehaviour<PlayerTeam>.Instance.GetCharacter(NrToName(Char));
+		PlayerCharacter character = PlayerTeam.Instance.GetCharacter(NrToName(Char));
 		
 		// STR
 		for (; k < Mathf.FloorToInt((float)character.CombatChallengeData.Strength / 5) && k < 5; k++) {
@@ -86,7 +86,7 @@ public class StatusUpdater : MonoBehaviour {
 		// Runs every frame, once for each HitPoints entry. Each pass redraws the same character,
 		// chosen by Char, and writes only HitPoints[Char].
 		for (int i = 0; i < HitPoints.Length; i++){
-			PlayerCharacter character = InstancedMonoBehaviour<PlayerTeam>.Instance.GetCharacter(NrToName(Char));
+			PlayerCharacter character = PlayerTeam.Instance.GetCharacter(NrToName(Char));
 			ChangeStats();
 			HitPoints[Char].text = character.Hitpoints.ToString();
 		}

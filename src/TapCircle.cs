@@ -107,7 +107,7 @@ public class TapCircle : MonoBehaviour
 		{
 			case 0:
 			{
-				InstancedMonoBehaviour<SoundManager>.Instance.GetManager("UI").PlayClip("combo_"+soundNum, 0.5f);
+				SoundManager.Instance.GetManager("UI").PlayClip("combo_"+soundNum, 0.5f);
 				Debug.Log("Tapped in Inner id:"+CircleId);
 				if(OnTap != null)
 				{
@@ -123,7 +123,7 @@ public class TapCircle : MonoBehaviour
 			break;
 			case 1:
 			{
-				InstancedMonoBehaviour<SoundManager>.Instance.GetManager("UI").PlayClip("combo_"+soundNum, 0.5f);
+				SoundManager.Instance.GetManager("UI").PlayClip("combo_"+soundNum, 0.5f);
 				Debug.Log("Tapped Middle id:"+CircleId);
 				if(OnTap != null)
 				{
@@ -138,7 +138,7 @@ public class TapCircle : MonoBehaviour
 			break;
 			case 2:
 			{
-				InstancedMonoBehaviour<SoundManager>.Instance.GetManager("UI").PlayClip("combo_"+soundNum, 0.5f);
+				SoundManager.Instance.GetManager("UI").PlayClip("combo_"+soundNum, 0.5f);
 				Debug.Log("Tapped Outer id:"+CircleId);
 				if(OnTap != null)
 				{

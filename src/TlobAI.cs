@@ -15,7 +15,7 @@ public class TlobAI : CombatChallengeAI
         // CombatStats is used without a null check here.
         if (nate.IsAlive && nate.CombatStats.HealthPercentage <= HealPercentage)
         {
-            var heal = InstancedMonoBehaviour<AbilityData>.Instance.GetAbility("TLOB_HEAL");
+            var heal = AbilityData.Instance.GetAbility("TLOB_HEAL");
             var healContext = heal.GetContext(Owner);
             healContext.AddTarget(nate);
             Challenge.ExecuteContext(healContext);

@@ -76,12 +76,12 @@ public class TutorialScript : MonoBehaviour
 		});
 		
 		// Nate inventory
-		InstancedMonoBehaviour<PlayerInventory>.Instance.AddItem(new HealingPotion());
+		PlayerInventory.Instance.AddItem(new HealingPotion());
 		// Four potions in all, added once per Awake; a reloaded scene adds four more if the
 		// inventory persists.
-		InstancedMonoBehaviour<PlayerInventory>.Instance.AddItem(new HealingPotion());
-		InstancedMonoBehaviour<PlayerInventory>.Instance.AddItem(new HealingPotion());
-		InstancedMonoBehaviour<PlayerInventory>.Instance.AddItem(new HealingPotion());
+		PlayerInventory.Instance.AddItem(new HealingPotion());
+		PlayerInventory.Instance.AddItem(new HealingPotion());
+		PlayerInventory.Instance.AddItem(new HealingPotion());
 	}
 
 	/// <summary>
@@ -100,21 +100,21 @@ public class TutorialScript : MonoBehaviour
 				break;
 			case "Page11_3":
 				this.ExecuteIn(2F, () => {
-					InstancedMonoBehaviour<ItemPopupHandler>.Instance.PureDisplay("Nate got the [F0BE1A]Cheer[FFFFFF] skill!", 2F);
+					ItemPopupHandler.Instance.PureDisplay("Nate got the [F0BE1A]Cheer[FFFFFF] skill!", 2F);
 				});
 				break;
 			case "Page12_Adventure_Computer_Boss":
 				// Input comes back when the dialog ends; a dialog already seen is not shown, so
 				// input stays on.
 				InputEnabled = false;
-				InstancedMonoBehaviour<DialogSystem>.Instance.StartDialogTree(Dialogs.BossDialog, () => { InputEnabled = true; });
-				InputEnabled = !InstancedMonoBehaviour<DialogSystem>.Instance.IsShown;
+				DialogSystem.Instance.StartDialogTree(Dialogs.BossDialog, () => { InputEnabled = true; });
+				InputEnabled = !DialogSystem.Instance.IsShown;
 				break;
 			case "Page13_End":
-				InstancedMonoBehaviour<NewComicInputHandler>.Instance.UnlockMovement();
+				NewComicInputHandler.Instance.UnlockMovement();
 				break;
 			case "Page13_Form2":
-				InstancedMonoBehaviour<NewComicInputHandler>.Instance.LockMovement();
+				NewComicInputHandler.Instance.LockMovement();
 				break;
 			default:
 				ComicControlButton.btns[1].Disabled = false;
@@ -132,27 +132,27 @@ public class TutorialScript : MonoBehaviour
 		switch (wp.name)
 		{
 			case "Page1_1":
-				InstancedMonoBehaviour<SoundManager>.Instance.GetManager("MUSIC").FadeToClip("7. What's in here", SoundManager.MUSIC_VOLUME);
+				SoundManager.Instance.GetManager("MUSIC").FadeToClip("7. What's in here", SoundManager.MUSIC_VOLUME);
 				break;
 			case "Page8_2":
-				InstancedMonoBehaviour<SoundManager>.Instance.GetManager("MUSIC").FadeToClip("4. Stuff gets serious (battle theme 2)", SoundManager.MUSIC_VOLUME);
+				SoundManager.Instance.GetManager("MUSIC").FadeToClip("4. Stuff gets serious (battle theme 2)", SoundManager.MUSIC_VOLUME);
 				break;
 			case "Page11_3":
 				InputEnabled = false;
 				this.ExecuteIn(2F, () => {
 					// Input comes back only in the dialog's completion callback, so the intro
 					// cannot be clicked past.
-					InstancedMonoBehaviour<DialogSystem>.Instance.StartDialogTree(Dialogs.Igor_AdventureIntro, () => { InputEnabled = true; });
+					DialogSystem.Instance.StartDialogTree(Dialogs.Igor_AdventureIntro, () => { InputEnabled = true; });
 				});
 				break;
 		}
 		
 		if (wp.name == "Page11_3") {
-			InstancedMonoBehaviour<NewComicInputHandler>.Instance.LockMovement();
+			NewComicInputHandler.Instance.LockMovement();
 		}
 		
 		if (wp.name == "Page8_1") {
-			InstancedMonoBehaviour<NewComicInputHandler>.Instance.LockMovement();
+			NewComicInputHandler.Instance.LockMovement();
 		}
 
 		if (wp.name == "Page8_2")
@@ -192,13 +192,13 @@ public class TutorialScript : MonoBehaviour
 	void InitialSlimeFinished(Challenge challenge, ChallengeOutcome outcome)
 	{
     	challenge.OnFinished -= InitialSlimeFinished;
-        InstancedMonoBehaviour<SoundManager>.Instance.GetManager("MUSIC").FadeToClip("7. What's in here", SoundManager.MUSIC_VOLUME);
+        SoundManager.Instance.GetManager("MUSIC").FadeToClip("7. What's in here", SoundManager.MUSIC_VOLUME);
 	}
 
 	void DualSlimeFinished(Challenge challenge, ChallengeOutcome outcome)
 	{
 	    challenge.OnFinished -= DualSlimeFinished;
-        InstancedMonoBehaviour<SoundManager>.Instance.GetManager("MUSIC").FadeToClip("7. What's in here", SoundManager.MUSIC_VOLUME);
+        SoundManager.Instance.GetManager("MUSIC").FadeToClip("7. What's in here", SoundManager.MUSIC_VOLUME);
 	}
 
 	/// <summary>
@@ -227,19 +227,19 @@ public class TutorialScript : MonoBehaviour
 					StartCoroutine(GiveItem(1F, new NamedQuestItem("Key")));
 					tb.Use();
 				} else {
-					InstancedMonoBehaviour<DialogSystem>.Instance.StartDialogTree("Adv1_Lizard_Block");
+					DialogSystem.Instance.StartDialogTree("Adv1_Lizard_Block");
 				}
 				break;
 
 			case "Adventure01_MidToTopDoor":
-				InstancedMonoBehaviour<NewComicInputHandler>.Instance.MoveToPoint("Page12_AdventureTop");
+				NewComicInputHandler.Instance.MoveToPoint("Page12_AdventureTop");
 				break;
 			case "Adventure01_BotToMidDoor":
 			case "Adventure01_TopToMidDoor":
-				InstancedMonoBehaviour<NewComicInputHandler>.Instance.MoveToPoint("Page12_AdventureMid");
+				NewComicInputHandler.Instance.MoveToPoint("Page12_AdventureMid");
 				break;
 			case "Adventure01_MidToBotDoor":
-				InstancedMonoBehaviour<NewComicInputHandler>.Instance.MoveToPoint("Page12_AdventureBot");
+				NewComicInputHandler.Instance.MoveToPoint("Page12_AdventureBot");
 				break;
 			
 			case "Adventure01_Bot_Lizard":
@@ -257,7 +257,7 @@ public class TutorialScript : MonoBehaviour
 				break;
 			
 			case "Ext_First_Door":
-				InstancedMonoBehaviour<NewComicInputHandler>.Instance.MoveToPoint("Page12_AdventureMid");
+				NewComicInputHandler.Instance.MoveToPoint("Page12_AdventureMid");
 				break;
 
 			case "Ext_First_Slimes":
@@ -267,9 +267,9 @@ public class TutorialScript : MonoBehaviour
 				// The slimes are cleared once their trigger object has been deactivated, which the
 				// challenge wrapper does on a win.
 				if (GameObject.Find("Adventure01_Ext_First/Slime Trigger") == null || TriggerCheating) {
-					InstancedMonoBehaviour<NewComicInputHandler>.Instance.MoveToPoint("Page12_Adventure_Computer_Second");
+					NewComicInputHandler.Instance.MoveToPoint("Page12_Adventure_Computer_Second");
 				} else {
-					InstancedMonoBehaviour<ItemPopupHandler>.Instance.PureDisplay("The ladder is blocked by the slimes!", 2F);
+					ItemPopupHandler.Instance.PureDisplay("The ladder is blocked by the slimes!", 2F);
 				}
 				break;
 			case "Ext_Second_Chest":
@@ -279,35 +279,35 @@ public class TutorialScript : MonoBehaviour
 					StartCoroutine(GiveItem(1F, new HealingPotion()));
 					tb.Use();
 				} else {
-					InstancedMonoBehaviour<ItemPopupHandler>.Instance.PureDisplay("The chest is blocked by the slimes!", 2F);
+					ItemPopupHandler.Instance.PureDisplay("The chest is blocked by the slimes!", 2F);
 				}
 				break;
 			case "Ext_Computer":
-				InstancedMonoBehaviour<DialogSystem>.Instance.StartDialogTree(Dialogs.ComputerDialog);
+				DialogSystem.Instance.StartDialogTree(Dialogs.ComputerDialog);
 				break;
 
 			case "Ext_Second_LadderDown":
-				InstancedMonoBehaviour<NewComicInputHandler>.Instance.MoveToPoint("Page12_Adventure_Computer_First");
+				NewComicInputHandler.Instance.MoveToPoint("Page12_Adventure_Computer_First");
 				break;
 			case "Ext_Second_LadderUp":
-				InstancedMonoBehaviour<NewComicInputHandler>.Instance.MoveToPoint("Page12_Adventure_Computer_Third");
+				NewComicInputHandler.Instance.MoveToPoint("Page12_Adventure_Computer_Third");
 				break;
 			case "Ext_Second_Slimes":
 				StartAdventureToChallenge("Adventure01_Ext_Second", "Adventure01_Ext_Second_Challenge", null, "Adventure01_Ext_Second/Slime Trigger");
 				break;
 
 			case "Ext_Third_LadderDown":
-				InstancedMonoBehaviour<NewComicInputHandler>.Instance.MoveToPoint("Page12_Adventure_Computer_Second");
+				NewComicInputHandler.Instance.MoveToPoint("Page12_Adventure_Computer_Second");
 				break;
 			case "Ext_Third_LadderUp":
-				InstancedMonoBehaviour<NewComicInputHandler>.Instance.MoveToPoint("Page12_Adventure_Computer_Boss");
+				NewComicInputHandler.Instance.MoveToPoint("Page12_Adventure_Computer_Boss");
 				break;
 			case "Ext_Third_Lizards":
 				StartAdventureToChallenge("Adventure01_Ext_Third", "Adventure01_Ext_Third_Challenge", null, "Adventure01_Ext_Third/Lizard Trigger");
 				break;
 
 			case "Ext_Boss_Ladder":
-				InstancedMonoBehaviour<NewComicInputHandler>.Instance.MoveToPoint("Page12_Adventure_Computer_Third");
+				NewComicInputHandler.Instance.MoveToPoint("Page12_Adventure_Computer_Third");
 				break;
 			case "Ext_Boss_Slimes":
 				StartAdventureToChallenge("Adventure01_Ext_Boss", "Adventure01_Ext_Boss_Challenge", (challenge) => { 
@@ -319,14 +319,14 @@ public class TutorialScript : MonoBehaviour
 				break;
 			case "Ext_Boss_Door":
 				if (HasKilledBoss || TriggerCheating) {
-					InstancedMonoBehaviour<NewComicInputHandler>.Instance.MoveToPoint("Page13_End");
+					NewComicInputHandler.Instance.MoveToPoint("Page13_End");
 				}
 				break;
 
 			// The first click with the key opens all three doors and stops; only later clicks walk
 			// through.
 			case "Door01":
-				if (InstancedMonoBehaviour<PlayerInventory>.Instance.GetItemFromName("Key") != null || TriggerCheating) {
+				if (PlayerInventory.Instance.GetItemFromName("Key") != null || TriggerCheating) {
 					if (!KeypadUsed) {
 						GameObject.Find("/Adventure01_Cave_Mid/TechDoorway").SendMessage("Open", SendMessageOptions.DontRequireReceiver);
 						GameObject.Find("/Adventure01_Ext_First/Doorway").SendMessage("Open", SendMessageOptions.DontRequireReceiver);
@@ -338,23 +338,23 @@ public class TutorialScript : MonoBehaviour
 				}
 
 				if (KeypadUsed) {
-					InstancedMonoBehaviour<NewComicInputHandler>.Instance.MoveToPoint("Page12_Adventure_Computer_First");
-				} else if (InstancedMonoBehaviour<PlayerInventory>.Instance.GetItemFromName("Key") != null) {
-					InstancedMonoBehaviour<DialogSystem>.Instance.StartDialogTree(Dialogs.Door01WithKey);
+					NewComicInputHandler.Instance.MoveToPoint("Page12_Adventure_Computer_First");
+				} else if (PlayerInventory.Instance.GetItemFromName("Key") != null) {
+					DialogSystem.Instance.StartDialogTree(Dialogs.Door01WithKey);
 				} else {
 					// IsDialogLocked tells whether Door01Locked was shown already; that picks the
 					// repeat line.
-					if (InstancedMonoBehaviour<DialogSystem>.Instance.IsDialogLocked("Door01Locked")) {
-						InstancedMonoBehaviour<DialogSystem>.Instance.StartDialogTree("Door01LockedAgain");
+					if (DialogSystem.Instance.IsDialogLocked("Door01Locked")) {
+						DialogSystem.Instance.StartDialogTree("Door01LockedAgain");
 					} else {
-						InstancedMonoBehaviour<DialogSystem>.Instance.StartDialogTree("Door01Locked");
+						DialogSystem.Instance.StartDialogTree("Door01Locked");
 					}
 				}
 				break;
 			// Same unlock as Door01 but never moves the hero; once used, a second click does
 			// nothing.
 			case "Door01_Keypad":
-				if (InstancedMonoBehaviour<PlayerInventory>.Instance.GetItemFromName("Key") != null || TriggerCheating) {
+				if (PlayerInventory.Instance.GetItemFromName("Key") != null || TriggerCheating) {
 					if (!KeypadUsed) {
 						GameObject.Find("/Adventure01_Cave_Mid/TechDoorway").SendMessage("Open", SendMessageOptions.DontRequireReceiver);
 						GameObject.Find("/Adventure01_Ext_First/Doorway").SendMessage("Open", SendMessageOptions.DontRequireReceiver);
@@ -362,12 +362,12 @@ public class TutorialScript : MonoBehaviour
 						KeypadUsed = true;
 					}
 				} else {
-					InstancedMonoBehaviour<DialogSystem>.Instance.StartDialogTree("KeypadLockedNoKey");
+					DialogSystem.Instance.StartDialogTree("KeypadLockedNoKey");
 				}
 				break;
 
 			case "Adventure01_Crystals":
-				InstancedMonoBehaviour<DialogSystem>.Instance.StartDialogTree("Debug");
+				DialogSystem.Instance.StartDialogTree("Debug");
 				tb.Use();
 				break;
 		}
@@ -448,8 +448,8 @@ public class TutorialScript : MonoBehaviour
 	IEnumerator GiveItem(float delay, Item item) {
 		yield return new WaitForSeconds(delay);
 		
-		InstancedMonoBehaviour<ItemPopupHandler>.Instance.Display(item.Name);
-    	InstancedMonoBehaviour<PlayerInventory>.Instance.AddItem(item);
+		ItemPopupHandler.Instance.Display(item.Name);
+    	PlayerInventory.Instance.AddItem(item);
 	}
 
 	#region comic stuff
@@ -468,7 +468,7 @@ public class TutorialScript : MonoBehaviour
 
 		GameObject result_box = GameObject.Find("Page_08/Question/Fight Panel");
 		result_box.FadeIn(() => {
-			InstancedMonoBehaviour<NewComicInputHandler>.Instance.UnlockMovement();
+			NewComicInputHandler.Instance.UnlockMovement();
 		});
         StartCoroutine(FightBubble.GetComponent<SpeechBubbleScript>().FightPanel());
     }
@@ -484,7 +484,7 @@ public class TutorialScript : MonoBehaviour
 
         GameObject result_box = GameObject.Find("Page_08/Question/Avoid Panel");
 		result_box.FadeIn(() => {
-			InstancedMonoBehaviour<NewComicInputHandler>.Instance.UnlockMovement();
+			NewComicInputHandler.Instance.UnlockMovement();
 		});
         StartCoroutine(AvoidBubble.GetComponent<SpeechBubbleScript>().AvoidPanel());
     }
@@ -493,7 +493,7 @@ public class TutorialScript : MonoBehaviour
 		// Each hero's labels are optional; a null Strength label skips that hero's whole block, so
 		// the other three fields must be set together with it.
 		if (ComicStarsStrength != null){
-			PlayerCharacter nate = InstancedMonoBehaviour<PlayerTeam>.Instance.GetCharacter("Nate");
+			PlayerCharacter nate = PlayerTeam.Instance.GetCharacter("Nate");
 			ComicStarsStrength.SetValue( nate.CombatChallengeData.Strength );
 			ComicStarsSpeed.SetValue( nate.CombatChallengeData.Agility );
 			ComicStarsIntelligence.SetValue( nate.CombatChallengeData.Intellect );
@@ -501,7 +501,7 @@ public class TutorialScript : MonoBehaviour
 		}
 
 		if (ComicStarsStrengthTlob != null){
-			PlayerCharacter tlob = InstancedMonoBehaviour<PlayerTeam>.Instance.GetCharacter("Tlob");
+			PlayerCharacter tlob = PlayerTeam.Instance.GetCharacter("Tlob");
 			ComicStarsStrengthTlob.SetValue( tlob.CombatChallengeData.Strength );
 			ComicStarsSpeedTlob.SetValue( tlob.CombatChallengeData.Agility );
 			ComicStarsIntelligenceTlob.SetValue( tlob.CombatChallengeData.Intellect );
