@@ -55,7 +55,7 @@ public class ChallengeScript_InitialSlime : ChallengeScript
 
 	public override void AbilitySelected(AbilityContext context)
 	{
-		if (!(TutorialSystem.Instance == null))
+		if (TutorialSystem.Instance != null)
 		{
 		}
 	}

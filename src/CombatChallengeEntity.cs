@@ -70,7 +70,7 @@ public class CombatChallengeEntity : MonoBehaviour {
     public bool IsAlive {
         get {
             // Without combat data a fighter counts as alive, so it never triggers a win or loss.
-            return CombatStats == null ? true : CombatStats.IsAlive;
+            return CombatStats == null || CombatStats.IsAlive;
         }
     }
 

@@ -78,7 +78,7 @@ public class ComicCamera : InstancedMonoBehaviour<ComicCamera>
 		// Viewport coordinates of the lock point as seen by this camera, 0..1 when on screen.
 		Vector3 viewportPoint = camera.WorldToViewportPoint(LockedPoint);
 
-        Vector2 normalDirection = new Vector3();
+        Vector2 normalDirection = new Vector2();
         normalDirection.y = 1f - viewportPoint.y;
         normalDirection.x = -viewportPoint.x;
             

@@ -44,10 +44,9 @@ public class ComicReadingScript : MonoBehaviour {
 				}
 			else if(GameStart)
 			{
-				// In game mode paging is handed to the waypoint handler; Mathf.Abs on a positive
-				// constant leaves it unchanged.
-				NewComicInputHandler.Instance.MoveToNext (Mathf.Abs(5));
-				NewComicInputHandler.Instance.MoveToNext (Mathf.Abs(10));
+				// In game mode paging is handed to the waypoint handler.
+				NewComicInputHandler.Instance.MoveToNext (5);
+				NewComicInputHandler.Instance.MoveToNext (10);
 			}
 		}
 		
@@ -93,8 +92,8 @@ public class ComicReadingScript : MonoBehaviour {
 			}
 			else if (GameStart)
 			{
-				NewComicInputHandler.Instance.MoveToNext (Mathf.Abs(5));
-				NewComicInputHandler.Instance.MoveToNext (Mathf.Abs(10));
+				NewComicInputHandler.Instance.MoveToNext (5);
+				NewComicInputHandler.Instance.MoveToNext (10);
 			}
 		}
 		

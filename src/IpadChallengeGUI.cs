@@ -41,7 +41,7 @@ public class IpadChallengeGUI : ChallengeGUI {
         point.x = (point.x - 0.5f) * 2;
         point.y = (point.y - 0.5f) * 2;
         point.z = 0;
-        base.GetComponentInChildren<DamageNumbers>().NewDamageNumber(text, point, size, color);
+        GetComponentInChildren<DamageNumbers>().NewDamageNumber(text, point, size, color);
     }
     
     public void Flee() {

@@ -15,7 +15,7 @@ public class IpadChallengeGUIHealthBar : MonoBehaviour {
     
     
     void Awake() {
-        Scale.gameObject.SetActive(false);
+        Scale.SetActive(false);
     }
 
     public void Update() {
@@ -28,7 +28,7 @@ public class IpadChallengeGUIHealthBar : MonoBehaviour {
         // Moves about 5*deltaTime of the remaining gap each frame; at 60 fps roughly 8 percent, so
         // it eases rather than jumps.
         internalHealth = Mathf.Lerp(internalHealth, playerCharacter.CombatStats.Hitpoints, Time.deltaTime * 5);
-        int max = playerCharacter.CombatStats.MaxHitpoints;;
+        int max = playerCharacter.CombatStats.MaxHitpoints;
         
         internalHealth = Mathf.Clamp(internalHealth, 0, 4.212332e+08f);
         CurHealth.text = Mathf.RoundToInt(internalHealth).ToString();
@@ -56,6 +56,6 @@ public class IpadChallengeGUIHealthBar : MonoBehaviour {
         var percent = (float)pc.CombatStats.Hitpoints / (float)pc.CombatStats.MaxHitpoints;
         BarSprite.fillAmount = percent;
         // Update is inert until this activates Scale.
-        Scale.gameObject.SetActive(true);
+        Scale.SetActive(true);
     }
 }

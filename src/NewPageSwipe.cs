@@ -114,8 +114,7 @@ public class NewPageSwipe : MonoBehaviour
 			// Space advances only when sitting exactly on the waypoint clamp.
 			if(Input.GetMouseButton(0)== false && Input.GetKeyDown(KeyCode.Space) && WaypointLock == true)
 			{
-				if( NewComicInputHandler.Instance.MoveToNext( null ) ) {
-				};
+				NewComicInputHandler.Instance.MoveToNext( null );
 			}
 			
 			if (!Input.GetMouseButtonDown(0) && Input.GetAxis("Mouse ScrollWheel") > 0.0f ) // back
@@ -162,9 +161,7 @@ public class NewPageSwipe : MonoBehaviour
 						
 						Debug.Log ("Moving to new");
 						
-						if( NewComicInputHandler.Instance.MoveToNext( null ) ) 
-						{
-						}
+						NewComicInputHandler.Instance.MoveToNext( null );
 					}
 					
 					else

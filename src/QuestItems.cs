@@ -61,8 +61,8 @@ public class RevivePotion : Item
 	{
 		if(target.Hitpoints <= 0)
 		{
-			// Revives at a quarter of max, rounded: MaxHitpoints 50 gives 13 (12.5 rounds to even
-			// 12 with banker's rounding... RoundToInt gives 12).
+			// Revives at a quarter of max, rounded: MaxHitpoints 50 gives 12 (RoundToInt rounds
+			// 12.5 to even).
 			target.Hitpoints = Mathf.RoundToInt(0.25f * target.MaxHitpoints);
 			return base.PassiveCast(target);
 		}

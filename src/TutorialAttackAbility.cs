@@ -36,7 +36,7 @@ public class TutorialAttackAbility : EnemyAttackAbility {
 			float preHitTime = totalAnimationTime * preHitPercent;
 			float postHitTime = totalAnimationTime * postHitPercent;
 
-			var attackTap = context.Challenge.CreateAttackTapCircle(target, caster.CombatStats.CalculateCritChance(), "ComboAttack" + (0 + 1), delegate(string id, TapCircleResult r) {
+			var attackTap = context.Challenge.CreateAttackTapCircle(target, caster.CombatStats.CalculateCritChance(), "ComboAttack1", delegate(string id, TapCircleResult r) {
 				result = r;
 			}, 1);
 
@@ -108,7 +108,7 @@ public class TutorialAttackAbility : EnemyAttackAbility {
 
 				caster.Animation[comboAnimation].speed = 0.0f;
 
-				var attackTap = context.Challenge.CreateAttackTapCircle(target, caster.CombatStats.CalculateCritChance(), "ComboAttack" + (0 + 1), delegate(string id, TapCircleResult r) {
+				var attackTap = context.Challenge.CreateAttackTapCircle(target, caster.CombatStats.CalculateCritChance(), "ComboAttack1", delegate(string id, TapCircleResult r) {
 					result = r;
 				}, 1);
 				attackTap.PauseAt = 0.6f;

@@ -68,11 +68,11 @@ public class TutorialScript : MonoBehaviour
 
 		UpdateComicNateStats();
 
-		// Runs half a second late, presumably after ComicControlButton.btns is filled; btns[1]
-		// must exist by then.
+		// Runs half a second late, presumably after ComicControlButton.btns is filled; the
+		// backwards button must exist by then.
 		this.ExecuteIn(0.5F, () => {
-			// Eee, hacky, this will hide the move continue button.
-			ComicControlButton.btns[1].EnableDisable(false);
+			// Eee, hacky, this will hide the move back button.
+			ComicControlButton.btns[(int)ComicControlButton.ControlType.BACKWARDS].EnableDisable(false);
 		});
 		
 		// Nate inventory
@@ -94,9 +94,9 @@ public class TutorialScript : MonoBehaviour
 		switch (wp.name)
 		{
 			case "Cover1_1":
-				// Only Cover1_1 disables the continue button; every waypoint without its own case
+				// Only Cover1_1 disables the backwards button; every waypoint without its own case
 				// enables it again, so those listed leave it as it was.
-				ComicControlButton.btns[1].Disabled = true;
+				ComicControlButton.btns[(int)ComicControlButton.ControlType.BACKWARDS].Disabled = true;
 				break;
 			case "Page11_3":
 				this.ExecuteIn(2F, () => {
@@ -117,7 +117,7 @@ public class TutorialScript : MonoBehaviour
 				NewComicInputHandler.Instance.LockMovement();
 				break;
 			default:
-				ComicControlButton.btns[1].Disabled = false;
+				ComicControlButton.btns[(int)ComicControlButton.ControlType.BACKWARDS].Disabled = false;
 				break;
 		}
 	}
