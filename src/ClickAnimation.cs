@@ -31,12 +31,6 @@ public class ClickAnimation : MonoBehaviour
 
 
 
-	// Update is called once per frame
-	void Update () 
-	{
-		
-		
-	}
 	public void OnPress()
 	{
 		// Ignores further presses until ClickFunction clears Pressing.

@@ -28,17 +28,7 @@ public class DefaultAdventureChallengeScript : ChallengeScript
         // back and shows the adventure camera again; it does not restart the challenge.
         if (outcome == ChallengeOutcome.PLAYER_LOSS)
         {
-            GameOverOverlay.FadeIn(() =>
-            {
-                Challenge.SetCameraEnabled(false);
-                ComicCamera.Instance.DisplayRestartButton(() =>
-                {
-                    GameOverOverlay.FadeOut();
-                    ComicCamera.Instance.HideRestartButton();
-                    MenuAnimationControl.Instance.CanBeOpened = true;
-                    Challenge.StartedFromAdventure.Camera.gameObject.SetActive(true);
-                });
-            });
+            GameOverOverlay.FadeIn(ShowRestartButton);
             return;
         }
 
